@@ -4,7 +4,6 @@ using System.Globalization;
 using Aspose.Words;
 using Aspose.Words.Tables;
 using Board.Reporting.Excel;
-using Board.Reporting.Word.Aspose.Worksheet.Pictures;
 
 namespace Board.Reporting.Word.Aspose.Worksheet
 {
