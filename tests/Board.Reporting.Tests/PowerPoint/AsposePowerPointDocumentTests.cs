@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using Board.Reporting.PowerPoint;
+using Board.Reporting.PowerPoint.Aspose;
+using Board.Reporting.Report;
+using DocumentFormat.OpenXml.Packaging;
+using Xunit;
+using D = DocumentFormat.OpenXml.Drawing;
+using P = DocumentFormat.OpenXml.Presentation;
+
+namespace Board.Reporting.Tests.PowerPoint
+{
+    public class AsposePowerPointDocumentTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+
+        public AsposePowerPointDocumentTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void S1_Deck_SavesImageTextAndSectionSlidesToFileAndStream()
+        {
+            var document = new AsposePowerPointDocument();
+            document.Add(Image(100, 50, Color.Green, annotation: "<p>First</p><p>Second</p>"));
+            document.Add(new PowerPointTextSource { Name = "Agenda", Content = "One\r\nTwo" });
+            document.Add(new ReportFullPageSource
+            {
+                Background = Color.Navy, Title = "Q1", TitleFont = new ReportFont { Foreground = Color.Red },
+                SubTitle = "Board", SubTitleFont = new ReportFont { Foreground = Color.Yellow }
+            });
+            document.SlideSize = PowerPointSlideSize.WideScreen;
+            var path = Path.Combine(_folder, "deck.pptx");
+            document.Save(path);
+            Assert.False(document.IsLicensed());
+
+            using (var stream = document.Save())
+            using (var fromStream = PresentationDocument.Open(stream, false))
+            using (var deck = PresentationDocument.Open(path, false))
+            {
+                Assert.Equal(3, Slides(fromStream).Count);
+                var size = deck.PresentationPart.Presentation.SlideSize;
+                Assert.Equal(new[] { 9144000, 5143500 }, new[] { size.Cx.Value, size.Cy.Value });
+                var slides = Slides(deck);
+                Assert.Equal(3, slides.Count);
+
+                Assert.Equal("TitleAndContent", Layout(slides[0]));
+                Assert.Equal("Chart", Text(slides[0], "Title 1"));
+                Assert.Null(Shape(slides[0], "Content Placeholder 2"));
+                var picture = slides[0].Slide.CommonSlideData.ShapeTree.Elements<P.Picture>().Single();
+                Assert.Equal("Content Placeholder 2", picture.NonVisualPictureProperties.NonVisualDrawingProperties.Name.Value);
+                var image = slides[0].GetPartById(picture.BlipFill.Blip.Embed.Value);
+                using (var bitmap = new Bitmap(image.GetStream()))
+                {
+                    Assert.Equal(Color.Green.ToArgb(), bitmap.GetPixel(50, 25).ToArgb());
+                }
+                Assert.Equal("First|Second|", Notes(slides[0]));
+
+                Assert.Equal("Agenda", Text(slides[1], "Title 1"));
+                Assert.Equal("One|Two", Text(slides[1], "Content Placeholder 2"));
+                Assert.Null(Notes(slides[1]));
+
+                Assert.Equal("SectionHeader", Layout(slides[2]));
+                Assert.Equal("000080", slides[2].Slide.CommonSlideData.Background.BackgroundProperties.GetFirstChild<D.SolidFill>().RgbColorModelHex.Val.Value);
+                Assert.Equal("Q1", Text(slides[2], "Title 1"));
+                Assert.Equal("FF0000", Shape(slides[2], "Title 1").Descendants<D.Run>().Single().RunProperties.GetFirstChild<D.SolidFill>().RgbColorModelHex.Val.Value);
+                Assert.Equal("Board", Text(slides[2], "Text Placeholder 2"));
+                Assert.Equal("FFFF00", Shape(slides[2], "Text Placeholder 2").Descendants<D.Run>().Single().RunProperties.GetFirstChild<D.SolidFill>().RgbColorModelHex.Val.Value);
+            }
+        }
+
+        [Fact]
+        public void S2_Compare_NamesTheFirstDifference()
+        {
+            var deck = Save("deck", Image(40, 30, Color.Red), new PowerPointTextSource { Name = "Text", Content = "A" }, Image(40, 30, Color.Blue, annotation: "<p>Note</p>"));
+            var copy = Save("copy", Image(40, 30, Color.Red), new PowerPointTextSource { Name = "Text", Content = "A" }, Image(40, 30, Color.Blue, annotation: "<p>Note</p>"));
+            var shorter = Save("shorter", Image(40, 30, Color.Red));
+            var otherText = Save("text", Image(40, 30, Color.Red), new PowerPointTextSource { Name = "Text", Content = "B" }, Image(40, 30, Color.Blue, annotation: "<p>Note</p>"));
+            var otherNotes = Save("notes", Image(40, 30, Color.Red), new PowerPointTextSource { Name = "Text", Content = "A" }, Image(40, 30, Color.Blue, annotation: "<p>Other</p>"));
+            string message;
+
+            Assert.True(AsposePowerPointComparison.Compare(deck, copy, out message));
+            Assert.Equal("", message);
+            Assert.False(AsposePowerPointComparison.Compare(deck, shorter, out message));
+            Assert.Equal("different count", message);
+            Assert.False(AsposePowerPointComparison.Compare(deck, otherText, out message));
+            Assert.Equal("slide 2", message);
+            Assert.False(AsposePowerPointComparison.Compare(deck, otherNotes, out message));
+            Assert.Equal("slide 3", message);
+        }
+
+        private static PowerPointStreamSource Image(int width, int height, Color color, string name = "Chart", string annotation = null)
+        {
+            var stream = new MemoryStream();
+            using (var bitmap = new Bitmap(width, height))
+            {
+                using (var graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(color);
+                }
+                bitmap.Save(stream, ImageFormat.Png);
+            }
+            stream.Position = 0;
+            return new PowerPointStreamSource { Name = name, Annotation = annotation, OriginWidth = width, OriginHeight = height, Stream = stream };
+        }
+
+        private string Save(string name, params IPowerPointSource[] sources)
+        {
+            var document = new AsposePowerPointDocument();
+            foreach (var source in sources)
+            {
+                document.Add(source);
+            }
+            var path = Path.Combine(_folder, name + ".pptx");
+            document.Save(path);
+            return path;
+        }
+
+        private static List<SlidePart> Slides(PresentationDocument deck)
+        {
+            var part = deck.PresentationPart;
+            return part.Presentation.SlideIdList.Elements<P.SlideId>().Select(id => (SlidePart)part.GetPartById(id.RelationshipId)).ToList();
+        }
+
+        private static P.Shape Shape(SlidePart slide, string name)
+        {
+            return slide.Slide.CommonSlideData.ShapeTree.Elements<P.Shape>().SingleOrDefault(shape => shape.NonVisualShapeProperties.NonVisualDrawingProperties.Name == name);
+        }
+
+        private static string Text(SlidePart slide, string name)
+        {
+            return string.Join("|", Shape(slide, name).TextBody.Elements<D.Paragraph>().Select(paragraph => paragraph.InnerText));
+        }
+
+        private static string Notes(SlidePart slide)
+        {
+            var body = slide.NotesSlidePart?.NotesSlide.CommonSlideData.ShapeTree.Elements<P.Shape>()
+                .Single(shape => shape.Descendants<P.PlaceholderShape>().Any(placeholder => placeholder.Type?.Value == P.PlaceholderValues.Body));
+            return body == null ? null : string.Join("|", body.TextBody.Elements<D.Paragraph>().Select(paragraph => paragraph.InnerText));
+        }
+
+        private static string Layout(SlidePart slide)
+        {
+            return slide.SlideLayoutPart.SlideLayout.CommonSlideData.Name;
+        }
+    }
+}
