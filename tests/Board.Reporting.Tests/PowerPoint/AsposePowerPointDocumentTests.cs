@@ -99,6 +99,63 @@ namespace Board.Reporting.Tests.PowerPoint
             Assert.Equal("slide 3", message);
         }
 
+        [Theory]
+        [InlineData("<p>Line&nbsp;one</p>\r\n<p><span>&nbsp;</span></p><p><b>Two</b></p>", "Line one|Two|")]
+        [InlineData("", null)]
+        public void ImageSlide_AnnotationHtml_BecomesOneNotesParagraphPerLine(string annotation, string expected)
+        {
+            using (var deck = PresentationDocument.Open(Save("notes", Image(10, 10, Color.Red, annotation: annotation)), false))
+            {
+                Assert.Equal(expected, Notes(Slides(deck)[0]));
+            }
+        }
+
+        [Theory]
+        [InlineData(100, 50, 1)]
+        [InlineData(1728, 100, 0.5)]
+        [InlineData(100, 1000, 0.4751667)]
+        public void ImageSlide_ImageIsShrunkToFitNeverEnlarged_AndCentredInContentPlaceholder(int width, int height, double scale)
+        {
+            // The content placeholder of the template's TitleAndContent layout, in EMU.
+            const double left = 457200, top = 1600200, boxWidth = 8229600, boxHeight = 4525963, emuPerPixel = 9525;
+            using (var deck = PresentationDocument.Open(Save("image", Image(width, height, Color.Red)), false))
+            {
+                var transform = Slides(deck)[0].Slide.CommonSlideData.ShapeTree.Elements<P.Picture>().Single().ShapeProperties.Transform2D;
+                var frameWidth = scale * width * emuPerPixel;
+                var frameHeight = scale * height * emuPerPixel;
+                Assert.InRange(transform.Extents.Cx.Value, frameWidth - 3, frameWidth + 3);
+                Assert.InRange(transform.Extents.Cy.Value, frameHeight - 3, frameHeight + 3);
+                Assert.InRange(transform.Offset.X.Value, left + (boxWidth - frameWidth) / 2 - 3, left + (boxWidth - frameWidth) / 2 + 3);
+                Assert.InRange(transform.Offset.Y.Value, top + (boxHeight - frameHeight) / 2 - 3, top + (boxHeight - frameHeight) / 2 + 3);
+            }
+        }
+
+        [Theory]
+        [InlineData("One\r\nTwo\r\n", "One|Two")]
+        [InlineData("One\n\nTwo", "One||Two")]
+        public void TextSlide_OneParagraphPerLine_SingleTrailingNewlineDropped(string content, string expected)
+        {
+            using (var deck = PresentationDocument.Open(Save("text", new PowerPointTextSource { Name = "Text", Content = content }), false))
+            {
+                Assert.Equal(expected, Text(Slides(deck)[0], "Content Placeholder 2"));
+            }
+        }
+
+        [Fact]
+        public void UntitledSlides_UseContentLayoutWithoutTitle()
+        {
+            var path = Save("untitled", Image(10, 10, Color.Red, name: ""), new PowerPointTextSource { Name = null, Content = "Body" });
+            using (var deck = PresentationDocument.Open(path, false))
+            {
+                foreach (var slide in Slides(deck))
+                {
+                    Assert.Equal("Content", Layout(slide));
+                    Assert.Null(Shape(slide, "Title 1"));
+                }
+                Assert.Equal("Body", Text(Slides(deck)[1], "Content Placeholder 2"));
+            }
+        }
+
         private static PowerPointStreamSource Image(int width, int height, Color color, string name = "Chart", string annotation = null)
         {
             var stream = new MemoryStream();
