@@ -37,7 +37,7 @@ namespace Aspose.Slides
             {
                 if (element is P.Shape shape)
                 {
-                    yield return new AutoShape(shape);
+                    yield return new AutoShape(shape, _part);
                 }
                 else if (element is P.Picture picture)
                 {
@@ -74,20 +74,47 @@ namespace Aspose.Slides
     }
 
     /// <summary>
-    /// A shape's name, and its place and size in points from its own a:xfrm (0 where it has none).
+    /// A shape's name, and its place and size in points from its own a:xfrm; a placeholder without
+    /// one takes that of the matching placeholder (by index when it has one, else by type) of its layout, else
+    /// of its master; 0 when none has one.
     /// </summary>
     public abstract class Shape
     {
         private const float EmuPerPoint = 12700;
+        private readonly SlidePart _slide;
 
-        protected Shape(OpenXmlCompositeElement element)
+        internal Shape(OpenXmlCompositeElement element, SlidePart slide)
         {
             Element = element;
+            _slide = slide;
         }
 
         internal OpenXmlCompositeElement Element { get; }
 
-        internal D.Transform2D Transform => Element.GetFirstChild<P.ShapeProperties>()?.Transform2D;
+        internal D.Transform2D OwnTransform => OwnTransformOf(Element);
+
+        internal D.Transform2D Transform => OwnTransform ?? InheritedTransform();
+
+        private static D.Transform2D OwnTransformOf(OpenXmlElement shape)
+        {
+            return shape.GetFirstChild<P.ShapeProperties>()?.Transform2D;
+        }
+
+        private D.Transform2D InheritedTransform()
+        {
+            var placeholder = Element.Descendants<P.PlaceholderShape>().FirstOrDefault();
+            var layout = _slide?.SlideLayoutPart;
+            if (placeholder == null || layout == null)
+            {
+                return null;
+            }
+            var trees = new[] { layout.SlideLayout.CommonSlideData.ShapeTree, layout.SlideMasterPart?.SlideMaster.CommonSlideData.ShapeTree };
+            return trees.Where(tree => tree != null).SelectMany(tree => tree.Elements<P.Shape>())
+                .Select(shape => new { Placeholder = shape.Descendants<P.PlaceholderShape>().FirstOrDefault(), Transform = OwnTransformOf(shape) })
+                .Where(candidate => candidate.Placeholder != null && candidate.Transform != null)
+                .Where(candidate => placeholder.Index != null ? candidate.Placeholder.Index?.Value == placeholder.Index.Value : candidate.Placeholder.Type?.Value == placeholder.Type?.Value)
+                .Select(candidate => candidate.Transform).FirstOrDefault();
+        }
 
         private P.NonVisualDrawingProperties Properties => Element.Descendants<P.NonVisualDrawingProperties>().First();
 
@@ -115,7 +142,7 @@ namespace Aspose.Slides
 
     public class AutoShape : Shape
     {
-        internal AutoShape(P.Shape shape) : base(shape)
+        internal AutoShape(P.Shape shape, SlidePart slide) : base(shape, slide)
         {
         }
 
@@ -136,7 +163,7 @@ namespace Aspose.Slides
     {
         private readonly SlidePart _part;
 
-        internal PictureFrame(P.Picture picture, SlidePart part) : base(picture)
+        internal PictureFrame(P.Picture picture, SlidePart part) : base(picture, part)
         {
             _part = part;
         }
@@ -148,13 +175,13 @@ namespace Aspose.Slides
         public float RelativeScaleWidth
         {
             get { return Width / NativeSize().Width; }
-            set { Transform.Extents.Cx = Emu(value * NativeSize().Width); }
+            set { OwnTransform.Extents.Cx = Emu(value * NativeSize().Width); }
         }
 
         public float RelativeScaleHeight
         {
             get { return Height / NativeSize().Height; }
-            set { Transform.Extents.Cy = Emu(value * NativeSize().Height); }
+            set { OwnTransform.Extents.Cy = Emu(value * NativeSize().Height); }
         }
 
         private SizeF NativeSize()

@@ -159,7 +159,7 @@ namespace Aspose.Slides
             {
                 var body = _part.NotesSlide.CommonSlideData.ShapeTree.Elements<P.Shape>()
                     .FirstOrDefault(shape => shape.Descendants<P.PlaceholderShape>().Any(placeholder => placeholder.Type?.Value == P.PlaceholderValues.Body));
-                return body == null ? null : new AutoShape(body).TextFrame;
+                return body == null ? null : new AutoShape(body, null).TextFrame;
             }
         }
     }
