@@ -133,6 +133,7 @@ namespace Aspose.Slides
         {
             var buffer = new MemoryStream();
             stream.CopyTo(buffer);
+            buffer.Position = 0;
             using (var image = Image.FromStream(buffer))
             {
                 var mimeType = ImageCodecInfo.GetImageDecoders().First(codec => codec.FormatID == image.RawFormat.Guid).MimeType;

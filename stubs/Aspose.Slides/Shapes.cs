@@ -52,7 +52,8 @@ namespace Aspose.Slides
         }
 
         /// <summary>
-        /// Puts the image into the slide part and adds a frame showing it stretched over the given box (points).
+        /// Puts the image into the slide part and adds a rectangular frame showing it stretched over
+        /// the given box (points).
         /// </summary>
         public PictureFrame AddPictureFrame(ShapeType shapeType, float x, float y, float width, float height, PPImage image)
         {
@@ -75,8 +76,8 @@ namespace Aspose.Slides
 
     /// <summary>
     /// A shape's name, and its place and size in points from its own a:xfrm; a placeholder without
-    /// one takes that of the matching placeholder (by index when it has one, else by type) of its layout, else
-    /// of its master; 0 when none has one.
+    /// one takes that of the matching placeholder (by index when it has one, else by type) of its
+    /// layout, else of its master; 0 when none has one.
     /// </summary>
     public abstract class Shape
     {

@@ -14,11 +14,11 @@ using P = DocumentFormat.OpenXml.Presentation;
 
 namespace Board.Reporting.Tests.PowerPoint
 {
-    public class AsposePowerPointDocumentTests : IDisposable
+    public class AsposePowerPointTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 
-        public AsposePowerPointDocumentTests()
+        public AsposePowerPointTests()
         {
             Directory.CreateDirectory(_folder);
         }
@@ -194,16 +194,21 @@ namespace Board.Reporting.Tests.PowerPoint
             return slide.Slide.CommonSlideData.ShapeTree.Elements<P.Shape>().SingleOrDefault(shape => shape.NonVisualShapeProperties.NonVisualDrawingProperties.Name == name);
         }
 
+        private static string Paragraphs(P.Shape shape)
+        {
+            return string.Join("|", shape.TextBody.Elements<D.Paragraph>().Select(paragraph => paragraph.InnerText));
+        }
+
         private static string Text(SlidePart slide, string name)
         {
-            return string.Join("|", Shape(slide, name).TextBody.Elements<D.Paragraph>().Select(paragraph => paragraph.InnerText));
+            return Paragraphs(Shape(slide, name));
         }
 
         private static string Notes(SlidePart slide)
         {
             var body = slide.NotesSlidePart?.NotesSlide.CommonSlideData.ShapeTree.Elements<P.Shape>()
                 .Single(shape => shape.Descendants<P.PlaceholderShape>().Any(placeholder => placeholder.Type?.Value == P.PlaceholderValues.Body));
-            return body == null ? null : string.Join("|", body.TextBody.Elements<D.Paragraph>().Select(paragraph => paragraph.InnerText));
+            return body == null ? null : Paragraphs(body);
         }
 
         private static string Layout(SlidePart slide)
