@@ -160,16 +160,15 @@ namespace Aspose.Words
                 builder.Write(value.Text.Substring(index, match.Index - index));
                 index = match.Index + match.Length;
 
-                // The switch is case-sensitive while the regex ignores case, so a match in any
-                // other casing reaches the default and throws.
-                switch (match.Value)
+                // The regex ignores case, so the match is lowered before the switch.
+                switch (match.Value.ToLowerInvariant())
                 {
-                    case @"@PageNumber":
+                    case @"@pagenumber":
                         // Page fields are updated as they are inserted so they show a number
                         // before the document is laid out again.
                         builder.InsertField(Aspose.Words.Fields.FieldType.FieldPage, true);
                         break;
-                    case @"@TotalPageNumber":
+                    case @"@totalpagenumber":
                         builder.InsertField(Aspose.Words.Fields.FieldType.FieldNumPages, true);
                         break;
                     default:

@@ -134,9 +134,9 @@ namespace Board.Reporting.Word.Aspose.Worksheet
                 ApplyActionOnCells((row, column, cell) =>
                 {
                     var formattedValue = string.Empty;
-                    // Numeric text is formatted as a number with the range culture; "1234.5" with
-                    // "0.00" gives "1234.50".
-                    if (double.TryParse(_originValue.ToString(), out var currentValue))
+                    // Numeric text under a format without "@" is formatted as a number with the range
+                    // culture; "1234.5" with "0.00" gives "1234.50".
+                    if (!_numberFormat.Contains(StringNumberFormatPlaceholder) && double.TryParse(_originValue.ToString(), out var currentValue))
                         formattedValue = currentValue.ToString(_numberFormat, _cultureInfo);
                     else if (_numberFormat.Contains(StringNumberFormatPlaceholder))
                         formattedValue = _numberFormat.Replace(StringNumberFormatPlaceholder, _originValue.ToString()).Replace("\"", string.Empty);

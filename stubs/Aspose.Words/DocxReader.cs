@@ -1,0 +1,139 @@
+// Stand-in for Aspose.Words written from the calls in src/: a .docx read back into the model through DocumentFormat.OpenXml.
+using System;
+using System.Linq;
+using Aspose.Words.Fonts;
+using Aspose.Words.Tables;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using W = DocumentFormat.OpenXml.Wordprocessing;
+
+namespace Aspose.Words
+{
+    /// <summary>
+    /// Reads the body: sections with their page size and margins, paragraphs with their runs
+    /// (text and font), tables. Tracked insertions and deletions become revisions of the document.
+    /// </summary>
+    internal static class DocxReader
+    {
+        internal static void Read(Document doc, string fileName)
+        {
+            using (var package = WordprocessingDocument.Open(fileName, false))
+            {
+                var section = NewSection(doc);
+                foreach (var element in package.MainDocumentPart.Document.Body.ChildElements)
+                {
+                    if (element is W.SectionProperties last)
+                    {
+                        ReadSetup(section.PageSetup, last);
+                        continue;
+                    }
+                    Block(section.Body, element);
+                    var properties = (element as W.Paragraph)?.ParagraphProperties?.GetFirstChild<W.SectionProperties>();
+                    if (properties != null)
+                    {
+                        ReadSetup(section.PageSetup, properties);
+                        section = NewSection(doc);
+                    }
+                }
+                if (section.Body.Children.Count == 0 && doc.Sections.Count > 1)
+                    section.Remove();
+            }
+        }
+
+        private static Section NewSection(Document doc)
+        {
+            var section = (Section) doc.AppendChild(new Section(doc));
+            section.AppendChild(new Body(doc));
+            return section;
+        }
+
+        private static void ReadSetup(PageSetup setup, W.SectionProperties properties)
+        {
+            var size = properties.GetFirstChild<W.PageSize>();
+            if (size?.Width != null && size.Height != null)
+            {
+                setup.PaperSize = PaperSize.Custom;
+                setup.Orientation = size.Orient?.Value == W.PageOrientationValues.Landscape ? Orientation.Landscape : Orientation.Portrait;
+                double width = size.Width.Value / 20.0, height = size.Height.Value / 20.0;
+                setup.Portrait = setup.Orientation == Orientation.Landscape ? new System.Drawing.SizeF((float) height, (float) width) : new System.Drawing.SizeF((float) width, (float) height);
+            }
+            var margin = properties.GetFirstChild<W.PageMargin>();
+            if (margin == null)
+                return;
+            setup.TopMargin = (margin.Top?.Value ?? 0) / 20.0;
+            setup.BottomMargin = (margin.Bottom?.Value ?? 0) / 20.0;
+            setup.LeftMargin = (margin.Left?.Value ?? 0) / 20.0;
+            setup.RightMargin = (margin.Right?.Value ?? 0) / 20.0;
+            setup.HeaderDistance = (margin.Header?.Value ?? 0) / 20.0;
+            setup.FooterDistance = (margin.Footer?.Value ?? 0) / 20.0;
+        }
+
+        private static void Block(CompositeNode parent, OpenXmlElement element)
+        {
+            var doc = parent.Document;
+            if (element is W.Paragraph source)
+            {
+                var paragraph = (Paragraph) parent.AppendChild(new Paragraph(doc));
+                var properties = source.ParagraphProperties;
+                var justification = properties?.Justification?.Val?.Value;
+                paragraph.ParagraphFormat.Alignment = justification == W.JustificationValues.Center ? ParagraphAlignment.Center
+                    : justification == W.JustificationValues.Right || justification == W.JustificationValues.End ? ParagraphAlignment.Right
+                    : justification == W.JustificationValues.Both ? ParagraphAlignment.Justify : ParagraphAlignment.Left;
+                paragraph.ParagraphFormat.SpaceAfter = double.TryParse(properties?.SpacingBetweenLines?.After?.Value, out var after) ? after / 20 : 0;
+                foreach (var child in source.ChildElements)
+                    Inline(paragraph, child);
+            }
+            else if (element is W.Table table)
+            {
+                var result = (Table) parent.AppendChild(new Table(doc));
+                foreach (var sourceRow in table.Elements<W.TableRow>())
+                {
+                    var row = result.AppendChild(new Row(doc));
+                    foreach (var sourceCell in sourceRow.Elements<W.TableCell>())
+                    {
+                        var cell = (Cell) ((Row) row).AppendChild(new Cell(doc));
+                        foreach (var child in sourceCell.ChildElements)
+                            Block(cell, child);
+                    }
+                }
+            }
+            else if (element is W.SdtBlock block)
+            {
+                foreach (var child in block.SdtContentBlock?.ChildElements ?? Enumerable.Empty<OpenXmlElement>())
+                    Block(parent, child);
+            }
+        }
+
+        /// <summary>
+        /// Runs are read with their text ("\f" for a page break, "\v" for a line break, "\t" for a
+        /// tab); containers such as fields, hyperlinks and content controls are read through.
+        /// </summary>
+        private static void Inline(Paragraph paragraph, OpenXmlElement element)
+        {
+            if (element is W.Run source)
+            {
+                var text = string.Concat(source.ChildElements.Select(e => e is W.Text || e is W.DeletedText ? e.InnerText
+                    : e is W.TabChar ? "\t" : e is W.Break br ? (br.Type?.Value == W.BreakValues.Page ? "\f" : "\v") : string.Empty));
+                if (text.Length == 0)
+                    return;
+                var run = new Run(paragraph.Document, text);
+                FontXml.Read(run.Font, source.RunProperties);
+                paragraph.AppendChild(run);
+                return;
+            }
+            if (element is W.ParagraphProperties)
+                return;
+            var before = paragraph.Children.Count;
+            foreach (var child in element.ChildElements)
+                Inline(paragraph, child);
+            if (!(element is W.InsertedRun) && !(element is W.DeletedRun))
+                return;
+            var author = element.GetAttributes().FirstOrDefault(a => a.LocalName == "author").Value;
+            DateTime.TryParse(element.GetAttributes().FirstOrDefault(a => a.LocalName == "date").Value, out var date);
+            foreach (var node in paragraph.Children.Skip(before).ToList())
+                paragraph.Document.Revisions.Items.Add(element is W.InsertedRun
+                    ? new Revision(RevisionType.Insertion, author, date, node, node.Remove)
+                    : new Revision(RevisionType.Deletion, author, date, node, () => { }));
+        }
+    }
+}
