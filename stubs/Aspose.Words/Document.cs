@@ -18,19 +18,17 @@ namespace Aspose.Words
 
     public class Revision
     {
-        internal Revision(RevisionType type, string author, DateTime dateTime, Node node, Action reject)
+        internal Revision(RevisionType type, string author, DateTime dateTime, Action reject)
         {
             RevisionType = type;
             Author = author;
             DateTime = dateTime;
-            ParentNode = node;
             Reject = reject;
         }
 
         public RevisionType RevisionType { get; }
         public string Author { get; }
         public DateTime DateTime { get; }
-        public Node ParentNode { get; }
         internal Action Reject { get; }
     }
 
@@ -120,7 +118,7 @@ namespace Aspose.Words
                 }
                 else if (m < mine.Count && (t == theirs.Count || common[m + 1, t] >= common[m, t + 1]))
                 {
-                    Revisions.Items.Add(new Revision(RevisionType.Deletion, author, dateTime, mine[m], () => { }));
+                    Revisions.Items.Add(new Revision(RevisionType.Deletion, author, dateTime, () => { }));
                     last = mine[m++];
                 }
                 else
@@ -128,7 +126,7 @@ namespace Aspose.Words
                     var inserted = (Paragraph) theirs[t++].Clone(this);
                     var parent = last?.ParentNode ?? LastSection.Body;
                     parent.InsertAt(last == null ? 0 : parent.Children.IndexOf(last) + 1, inserted);
-                    Revisions.Items.Add(new Revision(RevisionType.Insertion, author, dateTime, inserted, inserted.Remove));
+                    Revisions.Items.Add(new Revision(RevisionType.Insertion, author, dateTime, inserted.Remove));
                     last = inserted;
                 }
             }
@@ -146,7 +144,7 @@ namespace Aspose.Words
                 run.Remove();
             foreach (var run in other.Runs)
                 paragraph.AppendChild(run.Clone(this));
-            Revisions.Items.Add(new Revision(RevisionType.FormatChange, author, dateTime, paragraph, () =>
+            Revisions.Items.Add(new Revision(RevisionType.FormatChange, author, dateTime, () =>
             {
                 foreach (var run in paragraph.Runs.ToList())
                     run.Remove();

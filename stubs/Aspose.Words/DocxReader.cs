@@ -10,8 +10,8 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 namespace Aspose.Words
 {
     /// <summary>
-    /// Reads the body: sections with their page size and margins, paragraphs with their runs
-    /// (text and font), tables. Tracked insertions and deletions become revisions of the document.
+    /// Reads the body for comparison: sections, paragraphs with their runs (text and font),
+    /// tables. Tracked insertions and deletions become revisions of the document.
     /// </summary>
     internal static class DocxReader
     {
@@ -22,18 +22,9 @@ namespace Aspose.Words
                 var section = NewSection(doc);
                 foreach (var element in package.MainDocumentPart.Document.Body.ChildElements)
                 {
-                    if (element is W.SectionProperties last)
-                    {
-                        ReadSetup(section.PageSetup, last);
-                        continue;
-                    }
                     Block(section.Body, element);
-                    var properties = (element as W.Paragraph)?.ParagraphProperties?.GetFirstChild<W.SectionProperties>();
-                    if (properties != null)
-                    {
-                        ReadSetup(section.PageSetup, properties);
+                    if ((element as W.Paragraph)?.ParagraphProperties?.GetFirstChild<W.SectionProperties>() != null)
                         section = NewSection(doc);
-                    }
                 }
                 if (section.Body.Children.Count == 0 && doc.Sections.Count > 1)
                     section.Remove();
@@ -47,39 +38,12 @@ namespace Aspose.Words
             return section;
         }
 
-        private static void ReadSetup(PageSetup setup, W.SectionProperties properties)
-        {
-            var size = properties.GetFirstChild<W.PageSize>();
-            if (size?.Width != null && size.Height != null)
-            {
-                setup.PaperSize = PaperSize.Custom;
-                setup.Orientation = size.Orient?.Value == W.PageOrientationValues.Landscape ? Orientation.Landscape : Orientation.Portrait;
-                double width = size.Width.Value / 20.0, height = size.Height.Value / 20.0;
-                setup.Portrait = setup.Orientation == Orientation.Landscape ? new System.Drawing.SizeF((float) height, (float) width) : new System.Drawing.SizeF((float) width, (float) height);
-            }
-            var margin = properties.GetFirstChild<W.PageMargin>();
-            if (margin == null)
-                return;
-            setup.TopMargin = (margin.Top?.Value ?? 0) / 20.0;
-            setup.BottomMargin = (margin.Bottom?.Value ?? 0) / 20.0;
-            setup.LeftMargin = (margin.Left?.Value ?? 0) / 20.0;
-            setup.RightMargin = (margin.Right?.Value ?? 0) / 20.0;
-            setup.HeaderDistance = (margin.Header?.Value ?? 0) / 20.0;
-            setup.FooterDistance = (margin.Footer?.Value ?? 0) / 20.0;
-        }
-
         private static void Block(CompositeNode parent, OpenXmlElement element)
         {
             var doc = parent.Document;
             if (element is W.Paragraph source)
             {
                 var paragraph = (Paragraph) parent.AppendChild(new Paragraph(doc));
-                var properties = source.ParagraphProperties;
-                var justification = properties?.Justification?.Val?.Value;
-                paragraph.ParagraphFormat.Alignment = justification == W.JustificationValues.Center ? ParagraphAlignment.Center
-                    : justification == W.JustificationValues.Right || justification == W.JustificationValues.End ? ParagraphAlignment.Right
-                    : justification == W.JustificationValues.Both ? ParagraphAlignment.Justify : ParagraphAlignment.Left;
-                paragraph.ParagraphFormat.SpaceAfter = double.TryParse(properties?.SpacingBetweenLines?.After?.Value, out var after) ? after / 20 : 0;
                 foreach (var child in source.ChildElements)
                     Inline(paragraph, child);
             }
@@ -88,10 +52,10 @@ namespace Aspose.Words
                 var result = (Table) parent.AppendChild(new Table(doc));
                 foreach (var sourceRow in table.Elements<W.TableRow>())
                 {
-                    var row = result.AppendChild(new Row(doc));
+                    var row = (Row) result.AppendChild(new Row(doc));
                     foreach (var sourceCell in sourceRow.Elements<W.TableCell>())
                     {
-                        var cell = (Cell) ((Row) row).AppendChild(new Cell(doc));
+                        var cell = (Cell) row.AppendChild(new Cell(doc));
                         foreach (var child in sourceCell.ChildElements)
                             Block(cell, child);
                     }
@@ -132,8 +96,8 @@ namespace Aspose.Words
             DateTime.TryParse(element.GetAttributes().FirstOrDefault(a => a.LocalName == "date").Value, out var date);
             foreach (var node in paragraph.Children.Skip(before).ToList())
                 paragraph.Document.Revisions.Items.Add(element is W.InsertedRun
-                    ? new Revision(RevisionType.Insertion, author, date, node, node.Remove)
-                    : new Revision(RevisionType.Deletion, author, date, node, () => { }));
+                    ? new Revision(RevisionType.Insertion, author, date, node.Remove)
+                    : new Revision(RevisionType.Deletion, author, date, () => { }));
         }
     }
 }

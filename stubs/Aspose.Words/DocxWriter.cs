@@ -96,8 +96,8 @@ namespace Aspose.Words
             var properties = new W.SectionProperties();
             foreach (var story in section.HeadersFooters)
             {
-                var kind = story.HeaderFooterType == HeaderFooterType.HeaderFirst || story.HeaderFooterType == HeaderFooterType.FooterFirst ? W.HeaderFooterValues.First
-                    : story.HeaderFooterType == HeaderFooterType.HeaderEven || story.HeaderFooterType == HeaderFooterType.FooterEven ? W.HeaderFooterValues.Even : W.HeaderFooterValues.Default;
+                var type = story.HeaderFooterType.ToString();
+                var kind = type.EndsWith("First") ? W.HeaderFooterValues.First : type.EndsWith("Even") ? W.HeaderFooterValues.Even : W.HeaderFooterValues.Default;
                 if (story.IsHeader)
                 {
                     var part = _main.AddNewPart<HeaderPart>();
@@ -162,8 +162,7 @@ namespace Aspose.Words
             if (format.Alignment != ParagraphAlignment.Left)
                 properties.Append(new W.Justification
                 {
-                    Val = format.Alignment == ParagraphAlignment.Center ? W.JustificationValues.Center
-                        : format.Alignment == ParagraphAlignment.Right ? W.JustificationValues.Right : W.JustificationValues.Both
+                    Val = format.Alignment == ParagraphAlignment.Center ? W.JustificationValues.Center : W.JustificationValues.Right
                 });
             var result = new W.Paragraph(properties);
             foreach (var node in paragraph.Children)

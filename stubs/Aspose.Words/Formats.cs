@@ -11,7 +11,7 @@ namespace Aspose.Words
 
     public enum ParagraphAlignment
     {
-        Left, Center, Right, Justify
+        Left, Center, Right
     }
 
     public enum BreakType
@@ -26,7 +26,7 @@ namespace Aspose.Words
 
     public enum PaperSize
     {
-        A3, A4, A5, Letter, Legal, Custom
+        A3, A4, A5, Letter, Legal
     }
 
     public enum BorderType
@@ -119,7 +119,7 @@ namespace Aspose.Words
         };
 
         private PaperSize _paperSize;
-        internal SizeF Portrait;
+        private SizeF _portrait;
 
         public PageSetup()
         {
@@ -132,14 +132,13 @@ namespace Aspose.Words
             set
             {
                 _paperSize = value;
-                if (Sizes.TryGetValue(value, out var size))
-                    Portrait = size;
+                _portrait = Sizes[value];
             }
         }
 
         public Orientation Orientation { get; set; }
-        public double PageWidth => Orientation == Orientation.Landscape ? Portrait.Height : Portrait.Width;
-        public double PageHeight => Orientation == Orientation.Landscape ? Portrait.Width : Portrait.Height;
+        public double PageWidth => Orientation == Orientation.Landscape ? _portrait.Height : _portrait.Width;
+        public double PageHeight => Orientation == Orientation.Landscape ? _portrait.Width : _portrait.Height;
         public double TopMargin { get; set; }
         public double BottomMargin { get; set; }
         public double LeftMargin { get; set; }

@@ -97,26 +97,30 @@ namespace Aspose.Words
     }
 
     /// <summary>
-    /// A live view of the children (or descendants) of one type; Add appends to the parent.
+    /// A live view of the children (or descendants) of one type; Add appends to the parent. Over
+    /// a parent that holds only that type (rows of a table, cells of a row) it counts and indexes
+    /// the children directly.
     /// </summary>
     public class NodeCollection<T> : IEnumerable<T> where T : Node
     {
         private readonly CompositeNode _parent;
         private readonly NodeType _type;
         private readonly bool _deep;
+        private readonly bool _only;
 
-        internal NodeCollection(CompositeNode parent, NodeType type, bool deep = false)
+        internal NodeCollection(CompositeNode parent, NodeType type, bool deep = false, bool only = false)
         {
             _parent = parent;
             _type = type;
             _deep = deep;
+            _only = only;
         }
 
         private IEnumerable<T> Items => _parent.Walk(_deep).Where(n => n.NodeType == _type).Cast<T>();
 
-        public int Count => Items.Count();
+        public int Count => _only ? _parent.Children.Count : Items.Count();
 
-        public T this[int index] => Items.ElementAt(index);
+        public T this[int index] => _only ? (T) _parent.Children[index] : Items.ElementAt(index);
 
         public void Add(Node node)
         {

@@ -50,7 +50,7 @@ namespace Aspose.Words.Tables
         }
 
         public override NodeType NodeType => NodeType.Table;
-        public NodeCollection<Row> Rows => new NodeCollection<Row>(this, NodeType.Row);
+        public NodeCollection<Row> Rows => new NodeCollection<Row>(this, NodeType.Row, only: true);
         internal AutoFitBehavior? AutoFitBehavior { get; private set; }
 
         public void ClearBorders()
@@ -82,7 +82,7 @@ namespace Aspose.Words.Tables
 
         public override NodeType NodeType => NodeType.Row;
         public RowFormat RowFormat { get; } = new RowFormat();
-        public NodeCollection<Cell> Cells => new NodeCollection<Cell>(this, NodeType.Cell);
+        public NodeCollection<Cell> Cells => new NodeCollection<Cell>(this, NodeType.Cell, only: true);
     }
 
     public class RowFormat
