@@ -148,7 +148,7 @@ namespace Aspose.Words
         }
 
         /// <summary>
-        /// Adds a cell to the table's first row, formatted like the previous cell, and moves into it.
+        /// Adds a cell to the row being built, formatted like the previous cell, and moves into it.
         /// </summary>
         public Cell InsertCell()
         {
