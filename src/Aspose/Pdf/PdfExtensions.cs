@@ -1,3 +1,4 @@
+using Aspose.Pdf.Text;
 using Board.Reporting.Report;
 using System;
 using System.Drawing;
