@@ -78,8 +78,8 @@ namespace Aspose.Pdf
         }
 
         /// <summary>
-        /// Wraps runs into lines at spaces and line breaks; each line is aligned when drawn, once its page number
-        /// is known.
+        /// Wraps runs into lines at spaces and line breaks; the runs of a line share its baseline, and the line is
+        /// aligned when drawn, once its page number is known.
         /// </summary>
         internal static List<Piece> Text(IEnumerable<Run> runs, double width, HorizontalAlignment align)
         {
@@ -128,6 +128,7 @@ namespace Aspose.Pdf
         private static Piece Line(Run[] runs, double width, HorizontalAlignment align, XFont font)
         {
             var height = runs.Length == 0 ? font.GetHeight() : runs.Max(r => r.Font.GetHeight());
+            var ascent = runs.Select(r => r.Font.Size * r.Font.Metrics.Ascent / r.Font.Metrics.UnitsPerEm).DefaultIfEmpty(0).Max();
             return new Piece(height, (g, x, y, rewrite) =>
             {
                 var texts = runs.Select(r => rewrite(r.Text)).ToArray();
@@ -136,7 +137,7 @@ namespace Aspose.Pdf
                 x += align == HorizontalAlignment.Center ? free / 2 : align == HorizontalAlignment.Right ? free : 0;
                 for (var i = 0; i < runs.Length; i++)
                 {
-                    g.DrawString(texts[i], runs[i].Font, runs[i].Brush, new XPoint(x, y), XStringFormats.TopLeft);
+                    g.DrawString(texts[i], runs[i].Font, runs[i].Brush, new XPoint(x, y + ascent), XStringFormats.BaseLineLeft);
                     x += widths[i];
                 }
             });
