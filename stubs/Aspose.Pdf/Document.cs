@@ -49,6 +49,10 @@ namespace Aspose.Pdf
         public bool FitWindow { get; set; }
         public bool DisplayDocTitle { get; set; }
         public bool CenterWindow { get; set; }
+        /// <summary>
+        /// PdfSharpCore draws every page taken from one opened PDF from a single copy of it, so content is always
+        /// reused; the setting is kept for callers.
+        /// </summary>
         public bool AllowReusePageContent { get; set; }
         public PageLayout PageLayout { get; set; }
 
@@ -74,6 +78,9 @@ namespace Aspose.Pdf
 
     public class PageCollection : Collection<Page>
     {
+        /// <summary>
+        /// A new portrait A4 page with margins of one inch (72 points) on every side.
+        /// </summary>
         public Page Add()
         {
             var page = new Page(null);
