@@ -4,6 +4,7 @@ using Aspose.Cells;
 
 namespace Board.Reporting.Excel.Aspose
 {
+  using FormatConditionType = global::Aspose.Cells.FormatConditionType;
   /// <summary>
   /// Exposes the conditional formats of a worksheet through the generic interface; adding attaches
   /// to this range, enumerating walks the whole sheet.

@@ -1,0 +1,389 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Board.Reporting.Excel;
+using Board.Reporting.Excel.Aspose;
+using Board.Reporting.Pdf;
+using Board.Reporting.Report;
+using ClosedXML.Excel;
+using UglyToad.PdfPig;
+using Xunit;
+
+namespace Board.Reporting.Tests.Excel.Aspose
+{
+    /// <summary>
+    /// One test a job (W1..W10), through AsposeWorkbook as a caller uses it.
+    /// </summary>
+    public class AsposeWorkbookTests : IDisposable
+    {
+        internal const int ErrorCode = -2146826246;
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "cells-" + Guid.NewGuid().ToString("N"));
+
+        public AsposeWorkbookTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        internal string PathOf(string name)
+        {
+            return Path.Combine(_folder, name);
+        }
+
+        internal static IWorkbook Reload(IWorkbook workbook, string path)
+        {
+            workbook.Save(path);
+            return new AsposeWorkbook().Load(path);
+        }
+
+        internal static IRange Area(IWorksheet sheet, int row1, int col1, int row2, int col2)
+        {
+            return sheet.Cells[sheet.GetCell(row1, col1), sheet.GetCell(row2, col2)];
+        }
+
+        [Fact]
+        public void W1_Sheets_AddFindRenameDeleteSaveAndLoad()
+        {
+            var path = PathOf("w1.xlsx");
+            using (var workbook = new AsposeWorkbook())
+            {
+                Assert.Equal(1, workbook.Worksheets.Count);
+                Assert.Throws<ArgumentNullException>(() => workbook.Worksheets.Add(""));
+                workbook.Worksheets[1].Name = "First";
+                workbook.Worksheets.Add("Data").GetCell(1, 1).Value = "kept";
+                Assert.Equal("Data", workbook.Worksheets["data"].Name);
+                workbook.Worksheets.AddOrUpdate(4, "Fourth");
+                Assert.Equal(4, workbook.Worksheets.Count);
+                Assert.Equal("Fourth", workbook.Worksheets[4].Name);
+                workbook.Worksheets[3].Delete();
+                Assert.Equal(new[] { "First", "Data", "Fourth" }, workbook.Worksheets.Select(w => w.Name));
+                using (var stream = workbook.Save())
+                using (var saved = new XLWorkbook(stream))
+                {
+                    Assert.Equal(3, saved.Worksheets.Count);
+                }
+                using (var loaded = Reload(workbook, path))
+                {
+                    Assert.Equal(new[] { "First", "Data", "Fourth" }, loaded.Worksheets.Select(w => w.Name));
+                    Assert.Equal("kept", loaded.Worksheets["Data"].GetCell(1, 1).GetValue()[1, 1]);
+                }
+            }
+        }
+
+        [Fact]
+        public void W2_Values_ArrayPaddingFormulaClearAndRanges()
+        {
+            using (var workbook = new AsposeWorkbook())
+            {
+                var sheet = workbook.Worksheets[1];
+                var block = Area(sheet, 1, 1, 3, 3);
+                block.Value = new object[,] { { 1, 2 }, { 3, 4 } };
+                sheet.GetCell(4, 1).Value = "=SUM(A1:B2)";
+                sheet.GetCell(4, 2).Value = "text";
+                sheet.GetCell(4, 2).Value = "";
+                sheet.GetCell(4, 3).Value = 7;
+                Area(sheet, 4, 3, 4, 3).Value = null;
+
+                var values = Area(sheet, 1, 1, 4, 3).GetValue();
+                Assert.Equal(1, values.GetLowerBound(0));
+                Assert.Equal(1, values.GetLowerBound(1));
+                Assert.Equal(2.0, values[1, 2]);
+                Assert.Equal(ErrorCode, values[1, 3]);
+                Assert.Equal(ErrorCode, values[3, 1]);
+                Assert.Equal(10.0, values[4, 1]);
+                Assert.Null(values[4, 2]);
+                Assert.Null(values[4, 3]);
+
+                var sub = block[sheet.GetCell(3, 2), sheet.GetCell(2, 3)];
+                Assert.Equal(new[] { 2, 2, 2, 2 }, new[] { sub.Row, sub.Column, sub.Rows.Count, sub.Columns.Count });
+                Assert.Equal(4, sub.Count);
+                var cell = sub.GetCell(2, 1);
+                Assert.Equal(new[] { 3, 2 }, new[] { cell.Row, cell.Column });
+                Assert.Equal(1, cell.Sheet);
+                Assert.Equal("Sheet1", cell.Worksheet.Name);
+            }
+        }
+
+        [Fact]
+        public void W3_Formatting_ReadsBackAndSurvivesSave()
+        {
+            var path = PathOf("w3.xlsx");
+            using (var workbook = new AsposeWorkbook())
+            {
+                var sheet = workbook.Worksheets[1];
+                var range = Area(sheet, 2, 2, 3, 3);
+                range.Value = "a rather long text for autofit";
+                range.Font.Name = "Liberation Serif";
+                range.Font.Size = 14;
+                range.Font.Bold = true;
+                range.Font.Italic = true;
+                range.Font.Color = Color.Blue;
+                range.Interior.Color = Color.Yellow;
+                range.Borders.Weight = BorderWeight.Medium;
+                range.Borders[BorderIndex.Top].Color = Color.Red;
+                range.HorizontalAlignment = HorizontalAlignment.Center;
+                range.VerticalAlignment = VerticalAlignment.Top;
+                range.WrapText = true;
+                range.Locked = false;
+                range.NumberFormat = "0.00";
+                range.Width = 100;
+                range.Height = 40;
+                Area(sheet, 5, 1, 5, 2).Merge();
+                Area(sheet, 6, 1, 7, 1).HideRows();
+                sheet.GetCell(8, 6).Value = "a much longer text than the column";
+                Area(sheet, 8, 6, 8, 6).Autofit(false, true);
+                Assert.True(Area(sheet, 8, 6, 8, 6).Width > 64);
+                sheet.GetCell(9, 1).Value = 5;
+                Area(sheet, 9, 1, 9, 1).Font.Bold = true;
+                Area(sheet, 9, 1, 9, 1).ClearFormats();
+                Assert.False(Area(sheet, 9, 1, 9, 1).Font.Bold);
+                Assert.Equal(5.0, Area(sheet, 9, 1, 9, 1).GetValue()[1, 1]);
+                Area(sheet, 9, 1, 9, 1).Clear();
+                Assert.Null(Area(sheet, 9, 1, 9, 1).GetValue()[1, 1]);
+
+                using (var loaded = Reload(workbook, path))
+                {
+                    var back = Area(loaded.Worksheets[1], 2, 2, 3, 3);
+                    Assert.Equal("Liberation Serif", back.Font.Name);
+                    Assert.Equal(14, back.Font.Size);
+                    Assert.True(back.Font.Bold && back.Font.Italic);
+                    Assert.Equal(Color.Blue.ToArgb(), back.Font.Color.ToArgb());
+                    Assert.Equal(Color.Yellow.ToArgb(), back.Interior.Color.ToArgb());
+                    Assert.Equal(BorderWeight.Medium, back.Borders.Weight);
+                    Assert.Equal(BorderStyle.Continuous, back.Borders[BorderIndex.Bottom].LineStyle);
+                    Assert.Equal(Color.Red.ToArgb(), back.Borders[BorderIndex.Top].Color.ToArgb());
+                    Assert.Equal(HorizontalAlignment.Center, back.HorizontalAlignment);
+                    Assert.Equal(VerticalAlignment.Top, back.VerticalAlignment);
+                    Assert.True(back.WrapText);
+                    Assert.False(back.Locked);
+                    Assert.Equal("0.00", back.NumberFormat);
+                    Assert.Equal(100, back.Width);
+                    Assert.Equal(40, back.Height);
+                }
+                using (var saved = new XLWorkbook(path))
+                {
+                    Assert.Equal("A5:B5", saved.Worksheet(1).MergedRanges.Single().RangeAddress.ToString());
+                    Assert.True(saved.Worksheet(1).Row(6).IsHidden && saved.Worksheet(1).Row(7).IsHidden);
+                }
+            }
+        }
+
+        [Fact]
+        public void W4_ConditionalFormats_AddEnumeratePriorityAndDelete()
+        {
+            var path = PathOf("w4.xlsx");
+            using (var workbook = new AsposeWorkbook())
+            {
+                var range = Area(workbook.Worksheets[1], 1, 1, 5, 1);
+                var cellValue = range.FormatConditions.AddCellValue(FormatConditionOperator.Greater, 10);
+                cellValue.Font.Bold = true;
+                cellValue.Interior.Color = Color.Orange;
+                range.FormatConditions.AddDatabar().Color = Color.Blue;
+                var scale = range.FormatConditions.AddColorScale();
+                scale.ColorScaleCriteria[1].Type = ConditionValueType.ValueNumber;
+                scale.ColorScaleCriteria[1].Value = 1;
+                scale.ColorScaleCriteria[2].Color = Color.Green;
+                var icons = range.FormatConditions.AddIconSet();
+                icons.IconSet = IconSet.Arrows5;
+                icons.ShowIconOnly = true;
+                icons.IconCriteria[2].Type = ConditionValueType.ValueNumber;
+                icons.IconCriteria[2].Value = 3;
+                icons.IconCriteria[2].Operator = FormatConditionOperator.Greater;
+                Assert.False(icons.HasFirstPriority());
+                icons.SetFirstPriority();
+                Assert.True(icons.HasFirstPriority());
+
+                using (var loaded = Reload(workbook, path))
+                {
+                    var rules = Area(loaded.Worksheets[1], 1, 1, 1, 1).FormatConditions.ToList();
+                    Assert.Equal(4, rules.Count);
+                    var first = Assert.IsAssignableFrom<IIconSetCondition>(rules[0]);
+                    Assert.Equal(IconSet.Arrows5, first.IconSet);
+                    Assert.True(first.ShowIconOnly);
+                    Assert.Equal(3, first.IconCriteria[2].Value);
+                    Assert.Equal(FormatConditionOperator.Greater, first.IconCriteria[2].Operator);
+                    var rule = rules.OfType<ICellValueCondition>().Single();
+                    Assert.Equal(FormatConditionOperator.Greater, rule.Operator);
+                    Assert.Equal("10", rule.Formula);
+                    Assert.True(rule.Font.Bold);
+                    Assert.Equal(Color.Orange.ToArgb(), rule.Interior.Color.ToArgb());
+                    Assert.Equal(5, rule.ReferTo.Rows.Count);
+                    Assert.Equal(Color.Blue.ToArgb(), rules.OfType<IDatabarFormatCondition>().Single().Color.ToArgb());
+                    var criteria = rules.OfType<IColorScaleCondition>().Single().ColorScaleCriteria;
+                    Assert.Equal(ConditionValueType.ValueNumber, criteria[1].Type);
+                    Assert.Equal(1, criteria[1].Value);
+                    Assert.Equal(Color.Green.ToArgb(), criteria[2].Color.ToArgb());
+
+                    Area(loaded.Worksheets[1], 1, 1, 5, 1).FormatConditions.Delete();
+                    Assert.Empty(Area(loaded.Worksheets[1], 1, 1, 1, 1).FormatConditions);
+                }
+            }
+        }
+
+        [Fact]
+        public void W4_ValidationDelete_KeepsTheRestOfTheValidatedRange()
+        {
+            var path = PathOf("w4v.xlsx");
+            using (var source = new XLWorkbook())
+            {
+                source.AddWorksheet("Sheet1").Range("A1:A10").CreateDataValidation().WholeNumber.Between(1, 5);
+                source.SaveAs(path);
+            }
+            using (var workbook = new AsposeWorkbook().Load(path))
+            {
+                Area(workbook.Worksheets[1], 1, 1, 5, 1).Validation.Delete();
+                workbook.Save(path);
+            }
+            using (var saved = new XLWorkbook(path))
+            {
+                var ranges = saved.Worksheet(1).DataValidations.SelectMany(v => v.Ranges).Select(r => r.RangeAddress.ToString());
+                Assert.Equal(new[] { "A6:A10" }, ranges);
+            }
+        }
+
+        [Fact]
+        public void W5_Names_AddEnumerateRefersToAndDelete()
+        {
+            using (var workbook = new AsposeWorkbook())
+            {
+                var sheet = workbook.Worksheets.Add("Sales Data");
+                Assert.Throws<ArgumentException>(() => workbook.Names.Add("", Area(sheet, 1, 1, 1, 1)));
+                Assert.Throws<ArgumentException>(() => workbook.Names.Add("Total", null));
+                workbook.Names.Add("Total", Area(sheet, 2, 2, 10, 4));
+                Assert.Equal(1, workbook.Names.Count);
+                var name = workbook.Names.Single();
+                Assert.Equal("Total", name.Name);
+                Assert.Equal("='Sales Data'!$B$2:$D$10", name.Value);
+                Assert.Equal(new[] { 2, 2, 9, 3, 2 }, new[] { name.RefersToRange.Row, name.RefersToRange.Column, name.RefersToRange.Rows.Count, name.RefersToRange.Columns.Count, name.RefersToRange.Sheet });
+                name.Delete();
+                Assert.Equal(0, workbook.Names.Count);
+            }
+        }
+
+        [Fact]
+        public void W6_Properties_DocumentAndSheet_SurviveSaveAndLoad()
+        {
+            var path = PathOf("w6.xlsx");
+            var text = new string('x', 300) + new string('y', 300);
+            using (var workbook = new AsposeWorkbook())
+            {
+                workbook.CustomDocumentProperties.Set("Long", text, s => s);
+                workbook.CustomDocumentProperties.Set("Gone", "1", s => s);
+                workbook.CustomDocumentProperties.Delete("Gone");
+                workbook.Worksheets[1].CustomProperties.Set("Kind", "report", s => s);
+                using (var loaded = Reload(workbook, path))
+                {
+                    Assert.True(loaded.CustomDocumentProperties.Contains("Long"));
+                    Assert.False(loaded.CustomDocumentProperties.Contains("Gone"));
+                    Assert.Equal(text, loaded.CustomDocumentProperties.Get<string>("Long", s => s));
+                    Assert.Equal("report", loaded.Worksheets[1].CustomProperties.Get<string>("Kind", s => s));
+                }
+            }
+        }
+
+        [Fact]
+        public void W7_PicturesAndCheckBoxes_AtACell()
+        {
+            using (var workbook = new AsposeWorkbook())
+            using (var image = new MemoryStream())
+            {
+                using (var bitmap = new Bitmap(40, 20))
+                {
+                    bitmap.Save(image, ImageFormat.Png);
+                }
+                image.Position = 0;
+                var sheet = workbook.Worksheets[1];
+                var picture = sheet.Pictures.Add(sheet.GetCell(2, 3), image);
+                picture.Width = 80;
+                picture.Left = 5;
+                var box = sheet.CheckBoxes.Add(sheet.GetCell(4, 2), 20, 60);
+                box.Value = true;
+                box.Color = Color.Red;
+
+                var back = workbook.Worksheets[1].Pictures.Single();
+                Assert.Equal(new[] { 2, 3 }, new[] { back.RefersTo.Row, back.RefersTo.Column });
+                Assert.Equal(new[] { 40, 20, 80, 20, 5, 0 }, new[] { back.OriginalWidth, back.OriginalHeight, back.Width, back.Height, back.Left, back.Top });
+                var found = workbook.Worksheets[1].CheckBoxes.Single();
+                Assert.Equal(new[] { 4, 2, 60, 20 }, new[] { found.RefersTo.Row, found.RefersTo.Column, found.Width, found.Height });
+                Assert.True(found.Value);
+                Assert.Equal(Color.Red, found.Color);
+            }
+        }
+
+        [Fact]
+        public void W8_ImportDataTable_AndFreezePanes()
+        {
+            var path = PathOf("w8.xlsx");
+            var table = new DataTable();
+            table.Columns.Add("Name", typeof(string));
+            table.Columns.Add("Day", typeof(DateTime));
+            table.Columns.Add("Count", typeof(int));
+            table.Rows.Add("one", new DateTime(2024, 3, 5), 7);
+            using (var workbook = new AsposeWorkbook())
+            {
+                var sheet = workbook.Worksheets[1];
+                sheet.GetCell(5, 5).Value = "old";
+                sheet.Import(table, "yyyy-mm-dd");
+                sheet.FreezePanes(1, 0);
+                var values = Area(sheet, 1, 1, 2, 3).GetValue();
+                Assert.Equal(new object[] { "Name", "Day", "Count", "one", 7.0 }, new[] { values[1, 1], values[1, 2], values[1, 3], values[2, 1], values[2, 3] });
+                workbook.Save(path);
+            }
+            using (var saved = new XLWorkbook(path))
+            {
+                var sheet = saved.Worksheet(1);
+                Assert.Equal("2024-03-05", sheet.Cell("B2").GetFormattedString());
+                Assert.True(sheet.Cell("E5").IsEmpty());
+                Assert.Equal(1, sheet.SheetView.SplitRow);
+                Assert.Equal(0, sheet.SheetView.SplitColumn);
+            }
+        }
+
+        [Fact]
+        public void W9_SaveToPdf_PagesOfTheSectionWithTitleRows()
+        {
+            using (var workbook = new AsposeWorkbook())
+            {
+                var sheet = workbook.Worksheets[1];
+                sheet.GetCell(1, 1).Value = "Heading";
+                Area(sheet, 2, 1, 120, 1).Value = "row";
+                sheet.FreezePanes(1, 0);
+                var settings = new PaperReportSectionSettings { PageSize = ReportPageSize.A5, Landscape = true, Margin = new ReportMargin { Left = 2, Top = 2, Right = 2, Bottom = 2 } };
+                using (var stream = workbook.SaveToPdf(settings, PdfWorkbookFitMode.None))
+                using (var pdf = PdfDocument.Open(stream))
+                {
+                    Assert.True(pdf.NumberOfPages > 1);
+                    foreach (var page in pdf.GetPages())
+                    {
+                        Assert.Equal(595, page.Width, 0);
+                        Assert.Equal(420, page.Height, 0);
+                        Assert.Contains("Heading", page.Text);
+                        Assert.True(page.Letters.Min(l => l.GlyphRectangle.Left) >= 2 * 72 / 2.54);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void W10_Application_CultureScreenUpdatingAndLicence()
+        {
+            using (var workbook = new AsposeWorkbook())
+            {
+                workbook.Application.Culture = new CultureInfo("de-DE");
+                workbook.Application.ScreenUpdating = false;
+                workbook.ScreenUpdating = true;
+                Assert.Equal("de-DE", workbook.Application.Culture.Name);
+                Assert.True(workbook.ScreenUpdating);
+                Assert.False(workbook.IsLicensed());
+            }
+        }
+    }
+}
