@@ -10,7 +10,8 @@ namespace Aspose.Cells
 {
     public enum ShiftType { None }
 
-    public enum CellValueType { IsNull, IsNumeric, IsString, IsBool, IsDateTime, IsError }
+    // In the order of ClosedXML's XLDataType, so each casts to the one of the same place.
+    public enum CellValueType { IsNull, IsBool, IsNumeric, IsString, IsError, IsDateTime, IsTimeSpan }
 
     public struct CellArea
     {
@@ -19,15 +20,10 @@ namespace Aspose.Cells
         public int StartColumn;
         public int EndColumn;
 
-        internal bool Intersects(CellArea other)
-        {
-            return StartRow <= other.EndRow && other.StartRow <= EndRow && StartColumn <= other.EndColumn && other.StartColumn <= EndColumn;
-        }
+        internal bool Intersects(CellArea other) => StartRow <= other.EndRow && other.StartRow <= EndRow && StartColumn <= other.EndColumn && other.StartColumn <= EndColumn;
 
-        /// <summary>
-        /// The parts of this area left when the cut is taken out: up to four areas (above, below,
-        /// left and right of the cut).
-        /// </summary>
+        // The parts of this area left when the cut is taken out: up to four areas (above, below,
+        // left and right of the cut).
         internal CellArea[] Subtract(CellArea cut)
         {
             if (!Intersects(cut))
@@ -45,10 +41,7 @@ namespace Aspose.Cells
             return parts.Where(p => p.StartRow <= p.EndRow && p.StartColumn <= p.EndColumn).ToArray();
         }
 
-        internal IXLRange ToXl(IXLWorksheet sheet)
-        {
-            return sheet.Range(StartRow + 1, StartColumn + 1, EndRow + 1, EndColumn + 1);
-        }
+        internal IXLRange ToXl(IXLWorksheet sheet) => sheet.Range(StartRow + 1, StartColumn + 1, EndRow + 1, EndColumn + 1);
 
         internal static CellArea FromXl(IXLRangeAddress address)
         {
@@ -62,9 +55,7 @@ namespace Aspose.Cells
         }
     }
 
-    /// <summary>
-    /// The cells of one sheet; rows and columns are 0-based.
-    /// </summary>
+    // The cells of one sheet; rows and columns are 0-based.
     public class Cells
     {
         private readonly Worksheet _sheet;
@@ -74,24 +65,13 @@ namespace Aspose.Cells
             _sheet = sheet;
         }
 
-        public Cell this[int row, int column]
-        {
-            get { return new Cell(_sheet, row, column); }
-        }
+        public Cell this[int row, int column] => new Cell(_sheet, row, column);
 
-        public Cell GetCell(int row, int column)
-        {
-            return this[row, column];
-        }
+        public Cell GetCell(int row, int column) => this[row, column];
 
-        public Range CreateRange(int firstRow, int firstColumn, int rowCount, int columnCount)
-        {
-            return new Range(_sheet, firstRow, firstColumn, rowCount, columnCount);
-        }
+        public Range CreateRange(int firstRow, int firstColumn, int rowCount, int columnCount) => new Range(_sheet, firstRow, firstColumn, rowCount, columnCount);
 
-        /// <summary>
-        /// Corners by their A1 names, e.g. "B2" and "D4".
-        /// </summary>
+        // Corners by their A1 names, e.g. "B2" and "D4".
         public Range CreateRange(string upperLeftCell, string lowerRightCell)
         {
             var first = _sheet.Xl.Cell(upperLeftCell).Address;
@@ -99,9 +79,7 @@ namespace Aspose.Cells
             return CreateRange(first.RowNumber - 1, first.ColumnNumber - 1, last.RowNumber - first.RowNumber + 1, last.ColumnNumber - first.ColumnNumber + 1);
         }
 
-        /// <summary>
-        /// From A1 to the last used row and column (values or formats); A1 alone on an empty sheet.
-        /// </summary>
+        // From A1 to the last used row and column (values or formats); A1 alone on an empty sheet.
         public Range MaxDisplayRange
         {
             get
@@ -112,60 +90,28 @@ namespace Aspose.Cells
             }
         }
 
-        /// <summary>
-        /// Pixels at the default font's 7-pixel digit width: a width of 8.43 characters is 64 pixels.
-        /// </summary>
-        public int GetColumnWidthPixel(int column)
-        {
-            return (int)Math.Round(_sheet.Xl.Column(column + 1).Width * 7 + 5);
-        }
+        // Pixels at the default font's 7-pixel digit width: a width of 8.43 characters is 64 pixels.
+        public int GetColumnWidthPixel(int column) => (int)Math.Round(_sheet.Xl.Column(column + 1).Width * 7 + 5);
 
-        public void SetColumnWidthPixel(int column, int pixels)
-        {
-            _sheet.Xl.Column(column + 1).Width = Math.Max(0, Math.Truncate((pixels - 5) / 7.0 * 100 + 0.5) / 100);
-        }
+        public void SetColumnWidthPixel(int column, int pixels) => _sheet.Xl.Column(column + 1).Width = Math.Max(0, Math.Truncate((pixels - 5) / 7.0 * 100 + 0.5) / 100);
 
-        /// <summary>
-        /// Row heights are kept in points; a pixel is 3/4 point.
-        /// </summary>
-        public int GetRowHeightPixel(int row)
-        {
-            return (int)Math.Round(_sheet.Xl.Row(row + 1).Height / 0.75);
-        }
+        // Row heights are kept in points; a pixel is 3/4 point.
+        public int GetRowHeightPixel(int row) => (int)Math.Round(_sheet.Xl.Row(row + 1).Height / 0.75);
 
-        public void SetRowHeightPixel(int row, int pixels)
-        {
-            _sheet.Xl.Row(row + 1).Height = pixels * 0.75;
-        }
+        public void SetRowHeightPixel(int row, int pixels) => _sheet.Xl.Row(row + 1).Height = pixels * 0.75;
 
-        public Style GetCellStyle(int row, int column)
-        {
-            return Style.FromXl(_sheet.Xl.Cell(row + 1, column + 1).Style);
-        }
+        public Style GetCellStyle(int row, int column) => Style.FromXl(_sheet.Xl.Cell(row + 1, column + 1).Style);
 
-        public void DeleteRange(int startRow, int startColumn, int endRow, int endColumn, ShiftType shiftType)
-        {
-            _sheet.Xl.Range(startRow + 1, startColumn + 1, endRow + 1, endColumn + 1).Clear(XLClearOptions.Contents | XLClearOptions.NormalFormats);
-        }
+        public void DeleteRange(int startRow, int startColumn, int endRow, int endColumn, ShiftType shiftType) => _sheet.Xl.Range(startRow + 1, startColumn + 1, endRow + 1, endColumn + 1).Clear(XLClearOptions.Contents | XLClearOptions.NormalFormats);
 
-        public void HideRows(int row, int count)
-        {
-            _sheet.Xl.Rows(row + 1, row + count).Hide();
-        }
+        public void HideRows(int row, int count) => _sheet.Xl.Rows(row + 1, row + count).Hide();
 
-        /// <summary>
-        /// Empties every cell of the sheet, values and formats.
-        /// </summary>
-        public void Clear()
-        {
-            _sheet.Xl.Cells().Clear(XLClearOptions.Contents | XLClearOptions.NormalFormats);
-        }
+        // Empties every cell of the sheet, values and formats.
+        public void Clear() => _sheet.Xl.Cells().Clear(XLClearOptions.Contents | XLClearOptions.NormalFormats);
 
-        /// <summary>
-        /// Writes the table at (firstRow, firstColumn), the column names first when asked; dates
-        /// get the given number format, and strings that read as numbers in the workbook's
-        /// culture become numbers when asked.
-        /// </summary>
+        // Writes the table at (firstRow, firstColumn), the column names first when asked; dates
+        // get the given number format, and strings that read as numbers in the workbook's
+        // culture become numbers when asked.
         public void ImportDataTable(DataTable table, bool isFieldNameShown, int firstRow, int firstColumn, int rowNumber, int columnNumber, bool insertRows, string dateFormatString, bool convertStringToNumber)
         {
             var culture = _sheet.Workbook.Settings.CultureInfo;
@@ -220,23 +166,13 @@ namespace Aspose.Cells
 
         public int Column { get; }
 
-        internal IXLCell Xl
-        {
-            get { return _sheet.Xl.Cell(Row + 1, Column + 1); }
-        }
+        internal IXLCell Xl => _sheet.Xl.Cell(Row + 1, Column + 1);
 
-        /// <summary>
-        /// The A1 name, e.g. "B3" for row 2, column 1.
-        /// </summary>
-        public string Name
-        {
-            get { return CellsHelper.ColumnIndexToName(Column) + CellsHelper.RowIndexToName(Row); }
-        }
+        // The A1 name, e.g. "B3" for row 2, column 1.
+        public string Name => CellsHelper.ColumnIndexToName(Column) + CellsHelper.RowIndexToName(Row);
 
-        /// <summary>
-        /// A formula cell gives its computed value; an error cell its text, e.g. "#N/A". A string
-        /// that is an error's text sets that error, as it does when typed into a sheet.
-        /// </summary>
+        // A formula cell gives its computed value; an error cell its text, e.g. "#N/A". A string
+        // that is an error's text sets that error, as it does when typed into a sheet.
         public object Value
         {
             get { return ToObject(Xl.Value); }
@@ -248,42 +184,20 @@ namespace Aspose.Cells
             }
         }
 
-        public CellValueType Type
-        {
-            get
-            {
-                switch (Xl.DataType)
-                {
-                    case XLDataType.Blank: return CellValueType.IsNull;
-                    case XLDataType.Number: return CellValueType.IsNumeric;
-                    case XLDataType.Boolean: return CellValueType.IsBool;
-                    case XLDataType.DateTime: return CellValueType.IsDateTime;
-                    case XLDataType.Error: return CellValueType.IsError;
-                    default: return CellValueType.IsString;
-                }
-            }
-        }
+        public CellValueType Type => (CellValueType)Xl.DataType;
 
-        public bool IsFormula
-        {
-            get { return Xl.HasFormula; }
-        }
+        public bool IsFormula => Xl.HasFormula;
 
-        /// <summary>
-        /// The formula with its "=", or null when the cell holds none.
-        /// </summary>
+        // The formula with its "=", or null when the cell holds none.
         public string Formula
         {
             get { return Xl.HasFormula ? "=" + Xl.FormulaA1 : null; }
             set { Xl.FormulaA1 = value.TrimStart('='); }
         }
 
-        /// <summary>
-        /// An empty formula clears the cell's content.
-        /// </summary>
+        // An empty formula clears the cell's content.
         public string R1C1Formula
         {
-            get { return Xl.HasFormula ? "=" + Xl.FormulaR1C1 : null; }
             set
             {
                 if (string.IsNullOrEmpty(value))
@@ -297,10 +211,7 @@ namespace Aspose.Cells
             }
         }
 
-        public Style GetStyle()
-        {
-            return Style.FromXl(Xl.Style);
-        }
+        public Style GetStyle() => Style.FromXl(Xl.Style);
 
         internal static object ToObject(XLCellValue value)
         {
@@ -317,9 +228,7 @@ namespace Aspose.Cells
         }
     }
 
-    /// <summary>
-    /// A block of cells; enumerating it gives its cells row by row.
-    /// </summary>
+    // A block of cells; enumerating it gives its cells row by row.
     public class Range : IEnumerable
     {
         internal Range(Worksheet sheet, int firstRow, int firstColumn, int rowCount, int columnCount)
@@ -341,14 +250,9 @@ namespace Aspose.Cells
 
         public int ColumnCount { get; }
 
-        internal IXLRange Xl
-        {
-            get { return Worksheet.Xl.Range(FirstRow + 1, FirstColumn + 1, FirstRow + RowCount, FirstColumn + ColumnCount); }
-        }
+        internal IXLRange Xl => Worksheet.Xl.Range(FirstRow + 1, FirstColumn + 1, FirstRow + RowCount, FirstColumn + ColumnCount);
 
-        /// <summary>
-        /// One value for a one-cell range, otherwise an object[rows, columns] from 0.
-        /// </summary>
+        // One value for a one-cell range, otherwise an object[rows, columns] from 0.
         public object Value
         {
             get
@@ -377,17 +281,10 @@ namespace Aspose.Cells
             }
         }
 
-        /// <summary>
-        /// Applies the parts of the style chosen in the flag to every cell.
-        /// </summary>
-        public void ApplyStyle(Style style, StyleFlag flag)
-        {
-            style.ApplyTo(Xl.Style, flag);
-        }
+        // Applies the parts of the style chosen in the flag to every cell.
+        public void ApplyStyle(Style style, StyleFlag flag) => style.ApplyTo(Xl.Style, flag);
 
-        /// <summary>
-        /// Replaces the whole style of every cell, borders included.
-        /// </summary>
+        // Replaces the whole style of every cell, borders included.
         public void SetStyle(Style style)
         {
             Xl.Style = Worksheet.Workbook.Xl.Style;
@@ -399,15 +296,10 @@ namespace Aspose.Cells
             }
         }
 
-        public void Merge()
-        {
-            Xl.Merge();
-        }
+        public void Merge() => Xl.Merge();
 
-        /// <summary>
-        /// Sets one outer edge of the range: the top border of the first row's cells, and so on.
-        /// An empty colour leaves the edge's colour as it is.
-        /// </summary>
+        // Sets one outer edge of the range: the top border of the first row's cells, and so on.
+        // An empty colour leaves the edge's colour as it is.
         public void SetOutlineBorder(BorderType type, CellBorderType lineStyle, System.Drawing.Color color)
         {
             bool rowEdge = type == BorderType.TopBorder || type == BorderType.BottomBorder;

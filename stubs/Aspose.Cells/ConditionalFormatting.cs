@@ -11,40 +11,32 @@ namespace Aspose.Cells
 {
     public enum FormatConditionType { CellValue, DataBar, ColorScale, IconSet }
 
-    public enum OperatorType { Equal, NotEqual, GreaterThan, GreaterOrEqual, LessThan, LessOrEqual }
+    // In the order of ClosedXML's XLCFOperator, so each casts to the one of the same place.
+    public enum OperatorType { Equal, NotEqual, GreaterThan, LessThan, GreaterOrEqual, LessOrEqual }
 
-    public enum FormatConditionValueType { Number, Percent, Percentile, Formula, Min, Max }
+    // In the order of ClosedXML's XLCFContentType, so each casts to the one of the same place.
+    public enum FormatConditionValueType { Number, Percent, Formula, Percentile, Min, Max }
 
+    // Named as ClosedXML's icon set styles.
     public enum IconSetType { ThreeArrows, ThreeArrowsGray, ThreeFlags, ThreeTrafficLights1, ThreeTrafficLights2, ThreeSigns, ThreeSymbols, ThreeSymbols2, FiveArrows, FiveArrowsGray, FiveRating, FiveQuarters }
 
-    /// <summary>
-    /// A threshold of a colour scale or icon set: a number, percent, ... and its value.
-    /// </summary>
+    // A threshold of a colour scale or icon set: its kind and value.
     public class ConditionalFormattingValue
     {
         public FormatConditionValueType Type { get; set; }
         public object Value { get; set; }
         public bool IsGTE { get; set; } = true;
 
-        internal XLCFContentType XlType
-        {
-            get { return Type == FormatConditionValueType.Min ? XLCFContentType.Minimum : Type == FormatConditionValueType.Max ? XLCFContentType.Maximum : (XLCFContentType)Enum.Parse(typeof(XLCFContentType), Type.ToString()); }
-        }
+        internal string Text => Convert.ToString(Value ?? 0, CultureInfo.InvariantCulture);
 
-        internal string Text
-        {
-            get { return Convert.ToString(Value ?? 0, CultureInfo.InvariantCulture); }
-        }
-
-        internal static ConditionalFormattingValue FromXl(XLCFContentType type, XLFormula value)
+        internal void Read(IXLConditionalFormat format, int key)
         {
             double number;
-            var text = value == null ? "0" : value.Value;
-            return new ConditionalFormattingValue
-            {
-                Type = type == XLCFContentType.Minimum ? FormatConditionValueType.Min : type == XLCFContentType.Maximum ? FormatConditionValueType.Max : (FormatConditionValueType)Enum.Parse(typeof(FormatConditionValueType), type.ToString()),
-                Value = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? (object)number : text,
-            };
+            XLFormula value;
+            var text = format.Values.TryGetValue(key, out value) ? value.Value : "0";
+            Type = (FormatConditionValueType)format.ContentTypes[key];
+            Value = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? (object)number : text;
+            IsGTE = !format.IconSetOperators.ContainsKey(key) || format.IconSetOperators[key] == XLCFIconSetOperator.EqualOrGreaterThan;
         }
     }
 
@@ -62,10 +54,8 @@ namespace Aspose.Cells
         public Color Color { get; set; } = Color.FromArgb(0x63, 0x8E, 0xC6);
     }
 
-    /// <summary>
-    /// Cfvos holds the thresholds of the second and later icons; the first icon takes the rest.
-    /// Changing the set's type resets them to equal percent steps.
-    /// </summary>
+    // Cfvos holds the thresholds of the second and later icons; the first icon takes the rest.
+    // Changing the set's type resets them to equal percent steps.
     public class IconSet
     {
         private IconSetType _type;
@@ -105,9 +95,7 @@ namespace Aspose.Cells
 
         public FormatConditionType Type { get; }
 
-        /// <summary>
-        /// Among rules of the same priority, the one whose priority was set last comes first.
-        /// </summary>
+        // Among rules of the same priority, the one whose priority was set last comes first.
         public int Priority
         {
             get { return _priority; }
@@ -123,10 +111,8 @@ namespace Aspose.Cells
         public OperatorType Operator { get; set; }
         public string Formula1 { get; set; }
 
-        /// <summary>
-        /// The font and fill (BackgroundColor) shown where a cell-value rule holds; parts left
-        /// unset are not written.
-        /// </summary>
+        // The font and fill (BackgroundColor) shown where a cell-value rule holds; parts left
+        // unset are not written.
         public Style Style { get; } = new Style();
         public ColorScale ColorScale { get; } = new ColorScale();
         public DataBar DataBar { get; } = new DataBar();
@@ -135,71 +121,52 @@ namespace Aspose.Cells
         internal void WriteTo(IXLConditionalFormat format)
         {
             format.SetStopIfTrue(StopIfTrue);
-            switch (Type)
+            if (Type == FormatConditionType.CellValue)
             {
-                case FormatConditionType.CellValue:
-                    var style = When(format, Operator, Formula1 ?? "0");
-                    style.Font.Bold = Style.Font.IsBold;
-                    style.Font.Italic = Style.Font.IsItalic;
-                    if (!Style.Font.Color.IsEmpty) style.Font.FontColor = XLColor.FromColor(Style.Font.Color);
-                    if (Style.Font.Name != null) style.Font.FontName = Style.Font.Name;
-                    if (Style.Font.DoubleSize > 0) style.Font.FontSize = Style.Font.DoubleSize;
-                    if (!Style.BackgroundColor.IsEmpty) style.Fill.BackgroundColor = XLColor.FromColor(Style.BackgroundColor);
-                    break;
-                case FormatConditionType.DataBar:
-                    format.DataBar(XLColor.FromColor(DataBar.Color), false).LowestValue().HighestValue();
-                    break;
-                case FormatConditionType.ColorScale:
-                    var min = ColorScale.MinCfvo;
-                    var max = ColorScale.MaxCfvo;
-                    format.ColorScale().Minimum(min.XlType, min.Text, XLColor.FromColor(ColorScale.MinColor)).Maximum(max.XlType, max.Text, XLColor.FromColor(ColorScale.MaxColor));
-                    break;
-                default:
-                    var set = format.IconSet((XLIconSetStyle)Enum.Parse(typeof(XLIconSetStyle), IconSet.Type.ToString()), false, !IconSet.ShowValue);
-                    set.AddValue(XLCFIconSetOperator.EqualOrGreaterThan, "0", XLCFContentType.Percent);
-                    foreach (var cfvo in IconSet.Cfvos)
-                    {
-                        set.AddValue(cfvo.IsGTE ? XLCFIconSetOperator.EqualOrGreaterThan : XLCFIconSetOperator.GreaterThan, cfvo.Text, cfvo.XlType);
-                    }
-                    break;
+                var formula = Formula1 ?? "0";
+                double number;
+                if (!double.TryParse(formula, NumberStyles.Float, CultureInfo.InvariantCulture, out number) && !formula.StartsWith("="))
+                {
+                    formula = "\"" + formula.Replace("\"", "\"\"") + "\"";
+                }
+                var when = new Func<string, IXLStyle>[] { format.WhenEquals, format.WhenNotEquals, format.WhenGreaterThan, format.WhenLessThan, format.WhenEqualOrGreaterThan, format.WhenEqualOrLessThan };
+                var style = when[(int)Operator](formula);
+                style.Font.Bold = Style.Font.IsBold;
+                style.Font.Italic = Style.Font.IsItalic;
+                if (!Style.Font.Color.IsEmpty) style.Font.FontColor = XLColor.FromColor(Style.Font.Color);
+                if (Style.Font.Name != null) style.Font.FontName = Style.Font.Name;
+                if (Style.Font.DoubleSize > 0) style.Font.FontSize = Style.Font.DoubleSize;
+                if (!Style.BackgroundColor.IsEmpty) style.Fill.BackgroundColor = XLColor.FromColor(Style.BackgroundColor);
+            }
+            else if (Type == FormatConditionType.DataBar)
+            {
+                format.DataBar(XLColor.FromColor(DataBar.Color), false).LowestValue().HighestValue();
+            }
+            else if (Type == FormatConditionType.ColorScale)
+            {
+                ConditionalFormattingValue min = ColorScale.MinCfvo, max = ColorScale.MaxCfvo;
+                format.ColorScale().Minimum((XLCFContentType)min.Type, min.Text, XLColor.FromColor(ColorScale.MinColor)).Maximum((XLCFContentType)max.Type, max.Text, XLColor.FromColor(ColorScale.MaxColor));
+            }
+            else
+            {
+                var set = format.IconSet((XLIconSetStyle)Enum.Parse(typeof(XLIconSetStyle), IconSet.Type.ToString()), false, !IconSet.ShowValue);
+                set.AddValue(XLCFIconSetOperator.EqualOrGreaterThan, "0", XLCFContentType.Percent);
+                foreach (var cfvo in IconSet.Cfvos)
+                {
+                    set.AddValue(cfvo.IsGTE ? XLCFIconSetOperator.EqualOrGreaterThan : XLCFIconSetOperator.GreaterThan, cfvo.Text, (XLCFContentType)cfvo.Type);
+                }
             }
         }
 
-        private static IXLStyle When(IXLConditionalFormat format, OperatorType type, string formula)
-        {
-            double number;
-            if (double.TryParse(formula, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
-            {
-                formula = number.ToString("R", CultureInfo.InvariantCulture);
-            }
-            else if (!formula.StartsWith("="))
-            {
-                formula = "\"" + formula.Replace("\"", "\"\"") + "\"";
-            }
-            switch (type)
-            {
-                case OperatorType.NotEqual: return format.WhenNotEquals(formula);
-                case OperatorType.GreaterThan: return format.WhenGreaterThan(formula);
-                case OperatorType.GreaterOrEqual: return format.WhenEqualOrGreaterThan(formula);
-                case OperatorType.LessThan: return format.WhenLessThan(formula);
-                case OperatorType.LessOrEqual: return format.WhenEqualOrLessThan(formula);
-                default: return format.WhenEquals(formula);
-            }
-        }
-
-        /// <summary>
-        /// Reads a rule ClosedXML loaded; kinds other than the four here give null.
-        /// </summary>
+        // Reads a rule ClosedXML loaded; kinds other than the four here give null.
         internal static FormatCondition FromXl(IXLConditionalFormat format, int priority)
         {
             FormatCondition condition;
+            IconSetType iconSet;
             switch (format.ConditionalFormatType)
             {
-                case XLConditionalFormatType.CellIs:
-                    condition = new FormatCondition(FormatConditionType.CellValue, priority);
-                    var op = format.Operator.ToString().Replace("EqualOr", "") + (format.Operator.ToString().StartsWith("EqualOr") ? "OrEqual" : "");
-                    OperatorType parsed;
-                    condition.Operator = Enum.TryParse(op, out parsed) ? parsed : OperatorType.Equal;
+                case XLConditionalFormatType.CellIs when format.Operator <= XLCFOperator.EqualOrLessThan:
+                    condition = new FormatCondition(FormatConditionType.CellValue, priority) { Operator = (OperatorType)format.Operator };
                     condition.Formula1 = format.Values[1].Value.Trim('"');
                     condition.Style.Font.IsBold = format.Style.Font.Bold;
                     condition.Style.Font.IsItalic = format.Style.Font.Italic;
@@ -213,26 +180,23 @@ namespace Aspose.Cells
                 case XLConditionalFormatType.ColorScale:
                     condition = new FormatCondition(FormatConditionType.ColorScale, priority);
                     int last = format.ContentTypes.Count;
-                    Copy(ConditionalFormattingValue.FromXl(format.ContentTypes[1], Get(format.Values, 1)), condition.ColorScale.MinCfvo);
-                    Copy(ConditionalFormattingValue.FromXl(format.ContentTypes[last], Get(format.Values, last)), condition.ColorScale.MaxCfvo);
+                    condition.ColorScale.MinCfvo.Read(format, 1);
+                    condition.ColorScale.MaxCfvo.Read(format, last);
                     condition.ColorScale.MinColor = Style.ToColor(format.Colors[1]);
                     condition.ColorScale.MaxColor = Style.ToColor(format.Colors[last]);
                     condition.ColorScale.Is3ColorScale = last == 3;
                     break;
                 case XLConditionalFormatType.IconSet:
-                    IconSetType type;
-                    if (!Enum.TryParse(format.IconSetStyle.ToString(), out type))
+                    if (!Enum.TryParse(format.IconSetStyle.ToString(), out iconSet))
                     {
                         return null;
                     }
                     condition = new FormatCondition(FormatConditionType.IconSet, priority);
-                    condition.IconSet.Type = type;
+                    condition.IconSet.Type = iconSet;
                     condition.IconSet.ShowValue = !format.ShowIconOnly;
                     for (int i = 0; i < condition.IconSet.Cfvos.Count && i + 2 <= format.ContentTypes.Count; i++)
                     {
-                        var cfvo = ConditionalFormattingValue.FromXl(format.ContentTypes[i + 2], Get(format.Values, i + 2));
-                        cfvo.IsGTE = format.IconSetOperators[i + 2] == XLCFIconSetOperator.EqualOrGreaterThan;
-                        condition.IconSet.Cfvos[i] = cfvo;
+                        condition.IconSet.Cfvos[i].Read(format, i + 2);
                     }
                     break;
                 default:
@@ -241,27 +205,12 @@ namespace Aspose.Cells
             condition.StopIfTrue = format.StopIfTrue;
             return condition;
         }
-
-        private static XLFormula Get(XLDictionary<XLFormula> values, int key)
-        {
-            XLFormula value;
-            return values.TryGetValue(key, out value) ? value : null;
-        }
-
-        private static void Copy(ConditionalFormattingValue from, ConditionalFormattingValue to)
-        {
-            to.Type = from.Type;
-            to.Value = from.Value;
-        }
     }
 
-    /// <summary>
-    /// One block of conditional formatting: the rules and the areas they cover.
-    /// </summary>
+    // One block of conditional formatting: the rules and the areas they cover.
     public class FormatConditionCollection
     {
         private readonly ConditionalFormattingCollection _owner;
-        private readonly List<FormatCondition> _conditions = new List<FormatCondition>();
 
         internal FormatConditionCollection(ConditionalFormattingCollection owner)
         {
@@ -270,20 +219,11 @@ namespace Aspose.Cells
 
         internal List<CellArea> Areas { get; } = new List<CellArea>();
 
-        internal List<FormatCondition> Conditions
-        {
-            get { return _conditions; }
-        }
+        internal List<FormatCondition> Conditions { get; } = new List<FormatCondition>();
 
-        public int Count
-        {
-            get { return _conditions.Count; }
-        }
+        public int Count => Conditions.Count;
 
-        public FormatCondition this[int index]
-        {
-            get { return _conditions[index]; }
-        }
+        public FormatCondition this[int index] => Conditions[index];
 
         public int AddArea(CellArea area)
         {
@@ -291,25 +231,18 @@ namespace Aspose.Cells
             return Areas.Count - 1;
         }
 
-        public CellArea GetCellArea(int index)
-        {
-            return Areas[index];
-        }
+        public CellArea GetCellArea(int index) => Areas[index];
 
-        /// <summary>
-        /// A new rule comes last in priority on its sheet; returns its index in this block.
-        /// </summary>
+        // A new rule comes last in priority on its sheet; returns its index in this block.
         public int AddCondition(FormatConditionType type)
         {
-            _conditions.Add(new FormatCondition(type, _owner.Blocks.Sum(b => b.Count) + 1));
-            return _conditions.Count - 1;
+            Conditions.Add(new FormatCondition(type, _owner.Blocks.Sum(b => b.Count) + 1));
+            return Conditions.Count - 1;
         }
     }
 
-    /// <summary>
-    /// The conditional formats of a sheet, kept here and written into ClosedXML's sheet as the
-    /// workbook is saved, in priority order.
-    /// </summary>
+    // The conditional formats of a sheet, kept here and written into ClosedXML's sheet as the
+    // workbook is saved, in priority order.
     public class ConditionalFormattingCollection : IEnumerable<FormatConditionCollection>
     {
         internal List<FormatConditionCollection> Blocks { get; } = new List<FormatConditionCollection>();
@@ -330,10 +263,7 @@ namespace Aspose.Cells
             }
         }
 
-        public FormatConditionCollection this[int index]
-        {
-            get { return Blocks[index]; }
-        }
+        public FormatConditionCollection this[int index] => Blocks[index];
 
         public int Add()
         {
@@ -341,9 +271,7 @@ namespace Aspose.Cells
             return Blocks.Count - 1;
         }
 
-        /// <summary>
-        /// Takes the area out of every block; a block left with no area goes.
-        /// </summary>
+        // Takes the area out of every block; a block left with no area goes.
         public void RemoveArea(int startRow, int startColumn, int totalRows, int totalColumns)
         {
             var cut = new CellArea { StartRow = startRow, StartColumn = startColumn, EndRow = startRow + totalRows - 1, EndColumn = startColumn + totalColumns - 1 };
@@ -372,10 +300,7 @@ namespace Aspose.Cells
             }
         }
 
-        public IEnumerator<FormatConditionCollection> GetEnumerator()
-        {
-            return Blocks.ToList().GetEnumerator();
-        }
+        public IEnumerator<FormatConditionCollection> GetEnumerator() => Blocks.ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator()
         {
@@ -383,9 +308,7 @@ namespace Aspose.Cells
         }
     }
 
-    /// <summary>
-    /// The data validation of a sheet, held by ClosedXML.
-    /// </summary>
+    // The data validation of a sheet, held by ClosedXML.
     public class ValidationCollection
     {
         private readonly Worksheet _sheet;
@@ -395,9 +318,7 @@ namespace Aspose.Cells
             _sheet = sheet;
         }
 
-        /// <summary>
-        /// Takes the area out of every validation; the parts of its ranges outside the area stay.
-        /// </summary>
+        // Takes the area out of every validation; the parts of its ranges outside the area stay.
         public void RemoveArea(CellArea area)
         {
             foreach (var validation in _sheet.Xl.DataValidations.ToList())

@@ -23,10 +23,8 @@ namespace Aspose.Cells.Drawing
         public SolidFill SolidFill { get; } = new SolidFill();
     }
 
-    /// <summary>
-    /// A picture placed at a cell. Left and Top are its offset in pixels from that cell's corner;
-    /// Width and Height its size in pixels.
-    /// </summary>
+    // A picture placed at a cell. Left and Top are its offset in pixels from that cell's corner;
+    // Width and Height its size in pixels.
     public class Picture
     {
         private readonly IXLPicture _picture;
@@ -36,15 +34,9 @@ namespace Aspose.Cells.Drawing
             _picture = picture;
         }
 
-        public int UpperLeftRow
-        {
-            get { return _picture.TopLeftCell.Address.RowNumber - 1; }
-        }
+        public int UpperLeftRow => _picture.TopLeftCell.Address.RowNumber - 1;
 
-        public int UpperLeftColumn
-        {
-            get { return _picture.TopLeftCell.Address.ColumnNumber - 1; }
-        }
+        public int UpperLeftColumn => _picture.TopLeftCell.Address.ColumnNumber - 1;
 
         public int Left
         {
@@ -70,15 +62,9 @@ namespace Aspose.Cells.Drawing
             set { _picture.Height = value; }
         }
 
-        public int OriginalWidth
-        {
-            get { return _picture.OriginalWidth; }
-        }
+        public int OriginalWidth => _picture.OriginalWidth;
 
-        public int OriginalHeight
-        {
-            get { return _picture.OriginalHeight; }
-        }
+        public int OriginalHeight => _picture.OriginalHeight;
     }
 
     public class PictureCollection : IEnumerable<Picture>
@@ -90,24 +76,16 @@ namespace Aspose.Cells.Drawing
             _sheet = sheet;
         }
 
-        public Picture this[int index]
-        {
-            get { return new Picture(_sheet.Xl.Pictures.ElementAt(index)); }
-        }
+        public Picture this[int index] => new Picture(_sheet.Xl.Pictures.ElementAt(index));
 
-        /// <summary>
-        /// Places the image at its own size at the cell (0-based); returns its index.
-        /// </summary>
+        // Places the image at its own size at the cell (0-based); returns its index.
         public int Add(int upperLeftRow, int upperLeftColumn, Stream stream)
         {
             _sheet.Xl.AddPicture(stream).MoveTo(_sheet.Xl.Cell(upperLeftRow + 1, upperLeftColumn + 1));
             return _sheet.Xl.Pictures.Count() - 1;
         }
 
-        public IEnumerator<Picture> GetEnumerator()
-        {
-            return _sheet.Xl.Pictures.Select(p => new Picture(p)).ToList().GetEnumerator();
-        }
+        public IEnumerator<Picture> GetEnumerator() => _sheet.Xl.Pictures.Select(p => new Picture(p)).ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator()
         {
@@ -115,10 +93,8 @@ namespace Aspose.Cells.Drawing
         }
     }
 
-    /// <summary>
-    /// A check box at a cell. ClosedXML keeps no form controls, so check boxes live on the sheet
-    /// object only and are not saved.
-    /// </summary>
+    // A check box at a cell. ClosedXML keeps no form controls, so check boxes live on the sheet
+    // object only and are not saved.
     public class CheckBox
     {
         public int UpperLeftRow { get; internal set; }
@@ -135,10 +111,7 @@ namespace Aspose.Cells.Drawing
     {
         private readonly List<CheckBox> _items = new List<CheckBox>();
 
-        public CheckBox this[int index]
-        {
-            get { return _items[index]; }
-        }
+        public CheckBox this[int index] => _items[index];
 
         public int Add(int upperLeftRow, int upperLeftColumn, int height, int width)
         {
@@ -146,10 +119,7 @@ namespace Aspose.Cells.Drawing
             return _items.Count - 1;
         }
 
-        public IEnumerator<CheckBox> GetEnumerator()
-        {
-            return _items.ToList().GetEnumerator();
-        }
+        public IEnumerator<CheckBox> GetEnumerator() => _items.ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator()
         {

@@ -7,9 +7,7 @@ using ClosedXML.Excel;
 
 namespace Aspose.Cells
 {
-    /// <summary>
-    /// A defined name; it reaches ClosedXML once it refers to something.
-    /// </summary>
+    // A defined name; it reaches ClosedXML once it refers to something.
     public class Name
     {
         private readonly Workbook _workbook;
@@ -24,9 +22,7 @@ namespace Aspose.Cells
 
         public string Text { get; }
 
-        /// <summary>
-        /// The reference with its "=", e.g. ='Sales Data'!$B$2:$D$10.
-        /// </summary>
+        // The reference with its "=", e.g. ='Sales Data'!$B$2:$D$10.
         public string RefersTo
         {
             get { return _refersTo; }
@@ -42,9 +38,7 @@ namespace Aspose.Cells
             }
         }
 
-        /// <summary>
-        /// The first range the name covers, or null when it covers none.
-        /// </summary>
+        // The first range the name covers, or null when it covers none.
         public Range GetRange()
         {
             IXLDefinedName name;
@@ -74,15 +68,9 @@ namespace Aspose.Cells
             _names = workbook.Xl.DefinedNames.Select(n => new Name(workbook, n.Name, "=" + n.RefersTo)).ToList();
         }
 
-        public int Count
-        {
-            get { return _names.Count; }
-        }
+        public int Count => _names.Count;
 
-        public Name this[int index]
-        {
-            get { return _names[index]; }
-        }
+        public Name this[int index] => _names[index];
 
         public int Add(string text)
         {
@@ -103,10 +91,7 @@ namespace Aspose.Cells
             }
         }
 
-        public IEnumerator<Name> GetEnumerator()
-        {
-            return _names.ToList().GetEnumerator();
-        }
+        public IEnumerator<Name> GetEnumerator() => _names.ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator()
         {

@@ -12,11 +12,9 @@ namespace Aspose.Cells
     {
         private const string CustomPropertyType = "application/vnd.openxmlformats-officedocument.spreadsheetml.customProperty";
 
-        /// <summary>
-        /// Puts the document properties back in the order they were added (the pieces of a long
-        /// value are joined in that order) and writes each sheet's custom properties, a part
-        /// holding the value in UTF-16 for each.
-        /// </summary>
+        // Puts the document properties back in the order they were added (the pieces of a long
+        // value are joined in that order) and writes each sheet's custom properties, a part
+        // holding the value in UTF-16 for each.
         internal static void Write(Stream xlsx, Workbook workbook)
         {
             using (var document = SpreadsheetDocument.Open(xlsx, true))

@@ -15,10 +15,8 @@ namespace Aspose.Cells
 
     public enum PdfOptimizationType { Standard }
 
-    /// <summary>
-    /// The sheet's page setup, written through to ClosedXML's so it is saved with the workbook.
-    /// Margins are in centimetres.
-    /// </summary>
+    // The sheet's page setup, written through to ClosedXML's so it is saved with the workbook.
+    // Margins are in centimetres.
     public class PageSetup
     {
         private const double CmPerInch = 2.54;
@@ -31,9 +29,6 @@ namespace Aspose.Cells
             { PaperSizeType.PaperA4, XLPaperSize.A4Paper },
             { PaperSizeType.PaperA5, XLPaperSize.A5Paper },
         };
-
-        private string _titleRows;
-        private string _titleColumns;
 
         internal IXLPageSetup Xl { get; }
 
@@ -68,32 +63,26 @@ namespace Aspose.Cells
 
         public double HeaderMargin
         {
-            get { return Xl.Margins.Header * CmPerInch; }
             set { Xl.Margins.Header = value / CmPerInch; }
         }
 
         public double FooterMargin
         {
-            get { return Xl.Margins.Footer * CmPerInch; }
             set { Xl.Margins.Footer = value / CmPerInch; }
         }
 
         public bool CenterHorizontally
         {
-            get { return Xl.CenterHorizontally; }
             set { Xl.CenterHorizontally = value; }
         }
 
         public bool CenterVertically
         {
-            get { return Xl.CenterVertically; }
             set { Xl.CenterVertically = value; }
         }
 
-        /// <summary>
-        /// While true, the page is scaled by ClosedXML's Scale percentage and the FitToPages
-        /// values are not used.
-        /// </summary>
+        // While true, the page is scaled by ClosedXML's Scale percentage and the FitToPages
+        // values are not used.
         public bool IsPercentScale { get; set; } = true;
 
         public int FitToPagesWide
@@ -110,7 +99,6 @@ namespace Aspose.Cells
 
         public PaperSizeType PaperSize
         {
-            get { return Papers.FirstOrDefault(p => p.Value == Xl.PaperSize).Key; }
             set { Xl.PaperSize = Papers[value]; }
         }
 
@@ -120,31 +108,23 @@ namespace Aspose.Cells
             set { Xl.PageOrientation = value == PageOrientationType.Landscape ? XLPageOrientation.Landscape : XLPageOrientation.Portrait; }
         }
 
-        /// <summary>
-        /// Rows repeated at the top of each printed page, as "$1:$2".
-        /// </summary>
+        // Rows repeated at the top of each printed page, as "$1:$2".
         public string PrintTitleRows
         {
-            get { return _titleRows; }
             set
             {
                 var rows = Split(value);
                 Xl.SetRowsToRepeatAtTop(int.Parse(rows[0]), int.Parse(rows[1]));
-                _titleRows = value;
             }
         }
 
-        /// <summary>
-        /// Columns repeated at the left of each printed page, as "$A:$B".
-        /// </summary>
+        // Columns repeated at the left of each printed page, as "$A:$B".
         public string PrintTitleColumns
         {
-            get { return _titleColumns; }
             set
             {
                 var columns = Split(value);
                 Xl.SetColumnsToRepeatAtLeft(XLHelper.GetColumnNumberFromLetter(columns[0]), XLHelper.GetColumnNumberFromLetter(columns[1]));
-                _titleColumns = value;
             }
         }
 
@@ -158,24 +138,13 @@ namespace Aspose.Cells
     public class PdfSaveOptions
     {
         public PrintingPageType PrintingPageType { get; set; }
-
         public PdfCompressionCore PdfCompression { get; set; } = PdfCompressionCore.Flate;
-
         public PdfOptimizationType OptimizationType { get; set; }
-
         public bool EmbedStandardWindowsFonts { get; set; }
 
-        /// <summary>
-        /// The plain renderer draws text only, so the resampling values are kept and not used.
-        /// </summary>
-        internal int ImageResolution { get; private set; }
-
-        internal int ImageQuality { get; private set; }
-
+        // The plain renderer draws no images, so there is nothing to resample.
         public void SetImageResample(int pixelsPerInch, int jpegQuality)
         {
-            ImageResolution = pixelsPerInch;
-            ImageQuality = jpegQuality;
         }
     }
 }

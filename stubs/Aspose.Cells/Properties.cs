@@ -19,10 +19,8 @@ namespace Aspose.Cells.Properties
         public object Value { get; }
     }
 
-    /// <summary>
-    /// Properties in the order they were added; ClosedXML holds them for the file, and the order
-    /// is put back into the package as it is saved.
-    /// </summary>
+    // Properties in the order they were added; ClosedXML holds them for the file, and the order
+    // is put back into the package as it is saved.
     public class DocumentPropertyCollection : IEnumerable<DocumentProperty>
     {
         internal XLWorkbook Workbook { get; }
@@ -41,10 +39,7 @@ namespace Aspose.Cells.Properties
             Workbook.CustomProperties.Delete(name);
         }
 
-        public IEnumerator<DocumentProperty> GetEnumerator()
-        {
-            return Items.ToList().GetEnumerator();
-        }
+        public IEnumerator<DocumentProperty> GetEnumerator() => Items.ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator()
         {
@@ -81,23 +76,15 @@ namespace Aspose.Cells.Properties
         public string Value { get; }
     }
 
-    /// <summary>
-    /// A worksheet's custom properties; ClosedXML does not keep them, so they are written into the
-    /// package as it is saved and read from it as it is loaded.
-    /// </summary>
+    // A worksheet's custom properties; ClosedXML does not keep them, so they are written into the
+    // package as it is saved and read from it as it is loaded.
     public class CustomPropertyCollection : IEnumerable<CustomProperty>
     {
         private readonly List<CustomProperty> _items = new List<CustomProperty>();
 
-        public CustomProperty this[int index]
-        {
-            get { return _items[index]; }
-        }
+        public CustomProperty this[int index] => _items[index];
 
-        public int Count
-        {
-            get { return _items.Count; }
-        }
+        public int Count => _items.Count;
 
         public int Add(string name, string value)
         {
@@ -105,20 +92,11 @@ namespace Aspose.Cells.Properties
             return _items.Count - 1;
         }
 
-        public void RemoveAt(int index)
-        {
-            _items.RemoveAt(index);
-        }
+        public void RemoveAt(int index) => _items.RemoveAt(index);
 
-        public int FindIndex(System.Predicate<CustomProperty> match)
-        {
-            return _items.FindIndex(match);
-        }
+        public int FindIndex(System.Predicate<CustomProperty> match) => _items.FindIndex(match);
 
-        public IEnumerator<CustomProperty> GetEnumerator()
-        {
-            return _items.ToList().GetEnumerator();
-        }
+        public IEnumerator<CustomProperty> GetEnumerator() => _items.ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator()
         {

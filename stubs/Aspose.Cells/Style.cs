@@ -12,14 +12,10 @@ namespace Aspose.Cells
 
     public enum BorderType { TopBorder, BottomBorder, LeftBorder, RightBorder }
 
-    /// <summary>
-    /// Named as ClosedXML's border styles, so each maps to the one of the same name.
-    /// </summary>
+    // Named as ClosedXML's border styles, so each maps to the one of the same name.
     public enum CellBorderType { None, Thin, Medium, Thick, Dashed, Dotted, Double, Hair, MediumDashed, DashDot, MediumDashDot, DashDotDot, MediumDashDotDot, SlantDashDot }
 
-    /// <summary>
-    /// Chooses which parts of a style ApplyStyle writes.
-    /// </summary>
+    // Chooses which parts of a style ApplyStyle writes.
     public class StyleFlag
     {
         internal static readonly StyleFlag All = new StyleFlag { Font = true, Locked = true, WrapText = true, HorizontalAlignment = true, VerticalAlignment = true, NumberFormat = true, CellShading = true };
@@ -98,10 +94,8 @@ namespace Aspose.Cells
         }
     }
 
-    /// <summary>
-    /// A style apart from any cell: changing it changes no cell until it is applied. A cell's
-    /// fill is ForegroundColor with a solid Pattern; a conditional format's fill is BackgroundColor.
-    /// </summary>
+    // A style apart from any cell: changing it changes no cell until it is applied. A cell's
+    // fill is ForegroundColor with a solid Pattern; a conditional format's fill is BackgroundColor.
     public class Style
     {
         public Font Font { get; } = new Font();
@@ -192,9 +186,7 @@ namespace Aspose.Cells
             }
         }
 
-        /// <summary>
-        /// Theme and automatic colours have no fixed RGB here and read as Color.Empty.
-        /// </summary>
+        // Theme and automatic colours have no fixed RGB here and read as Color.Empty.
         internal static Color ToColor(XLColor color)
         {
             if (color == null || color.ColorType == XLColorType.Theme || (color.ColorType == XLColorType.Indexed && color.Indexed >= 64))

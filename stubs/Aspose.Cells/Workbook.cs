@@ -17,9 +17,7 @@ namespace Aspose.Cells
 
     public enum SheetType { Worksheet }
 
-    /// <summary>
-    /// No licence is ever accepted: SetLicense takes no file and no key, and stores nothing.
-    /// </summary>
+    // No licence is ever accepted: SetLicense takes no file and no key, and stores nothing.
     public class License
     {
         public void SetLicense(string licenseName)
@@ -27,9 +25,7 @@ namespace Aspose.Cells
         }
     }
 
-    /// <summary>
-    /// What ClosedXML does not keep stays here, on the one settings object of the workbook.
-    /// </summary>
+    // What ClosedXML does not keep stays here, on the one settings object of the workbook.
     public class WorkbookSettings
     {
         public CultureInfo CultureInfo { get; set; } = CultureInfo.CurrentCulture;
@@ -45,14 +41,9 @@ namespace Aspose.Cells
 
         public WorkbookSettings Settings { get; } = new WorkbookSettings();
 
-        public bool IsLicensed
-        {
-            get { return false; }
-        }
+        public bool IsLicensed => false;
 
-        /// <summary>
-        /// A new workbook has one sheet, Sheet1.
-        /// </summary>
+        // A new workbook has one sheet, Sheet1.
         public Workbook()
         {
             Xl = new XLWorkbook();
@@ -84,15 +75,9 @@ namespace Aspose.Cells
             }
         }
 
-        public Style CreateBuiltinStyle(BuiltinStyleType type)
-        {
-            return Style.FromXl(Xl.Style);
-        }
+        public Style CreateBuiltinStyle(BuiltinStyleType type) => Style.FromXl(Xl.Style);
 
-        public Style CreateStyle()
-        {
-            return DefaultStyle;
-        }
+        public Style CreateStyle() => DefaultStyle;
 
         public void Save(string path)
         {
@@ -103,10 +88,8 @@ namespace Aspose.Cells
             }
         }
 
-        /// <summary>
-        /// What the stand-in keeps on its own objects (conditional formats, property order, sheet
-        /// properties) is written into the package as it is saved.
-        /// </summary>
+        // What the stand-in keeps on its own objects (conditional formats, property order, sheet
+        // properties) is written into the package as it is saved.
         public void Save(Stream stream, SaveFormat format)
         {
             foreach (Worksheet sheet in Worksheets)
@@ -122,21 +105,13 @@ namespace Aspose.Cells
             buffer.CopyTo(stream);
         }
 
-        public void Save(Stream stream, PdfSaveOptions options)
-        {
-            PdfRenderer.Render(this, stream, options);
-        }
+        public void Save(Stream stream, PdfSaveOptions options) => PdfRenderer.Render(this, stream, options);
 
-        public void Dispose()
-        {
-            Xl.Dispose();
-        }
+        public void Dispose() => Xl.Dispose();
     }
 
-    /// <summary>
-    /// Sheets in ClosedXML's order; each ClosedXML sheet has one wrapper for the workbook's life,
-    /// so what is kept on the wrapper (check boxes, conditional formats) is found again.
-    /// </summary>
+    // Sheets in ClosedXML's order; each ClosedXML sheet has one wrapper for the workbook's life,
+    // so what is kept on the wrapper (check boxes, conditional formats) is found again.
     public class WorksheetCollection : IEnumerable<Worksheet>
     {
         private readonly Dictionary<IXLWorksheet, Worksheet> _sheets = new Dictionary<IXLWorksheet, Worksheet>();
@@ -148,26 +123,15 @@ namespace Aspose.Cells
             Workbook = workbook;
         }
 
-        public NameCollection Names
-        {
-            get { return _names ?? (_names = new NameCollection(Workbook)); }
-        }
+        public NameCollection Names => _names ?? (_names = new NameCollection(Workbook));
 
         private NameCollection _names;
 
-        public int Count
-        {
-            get { return Workbook.Xl.Worksheets.Count; }
-        }
+        public int Count => Workbook.Xl.Worksheets.Count;
 
-        public Worksheet this[int index]
-        {
-            get { return Get(Workbook.Xl.Worksheet(index + 1)); }
-        }
+        public Worksheet this[int index] => Get(Workbook.Xl.Worksheet(index + 1));
 
-        /// <summary>
-        /// The name is matched without regard to case; an unknown name gives null.
-        /// </summary>
+        // The name is matched without regard to case; an unknown name gives null.
         public Worksheet this[string name]
         {
             get
@@ -177,15 +141,9 @@ namespace Aspose.Cells
             }
         }
 
-        public Worksheet Add(string name)
-        {
-            return Get(Workbook.Xl.AddWorksheet(name));
-        }
+        public Worksheet Add(string name) => Get(Workbook.Xl.AddWorksheet(name));
 
-        public int Add(SheetType type)
-        {
-            return Get(Workbook.Xl.AddWorksheet()).Index;
-        }
+        public int Add(SheetType type) => Get(Workbook.Xl.AddWorksheet()).Index;
 
         public void RemoveAt(int index)
         {
@@ -205,10 +163,7 @@ namespace Aspose.Cells
             return result;
         }
 
-        public IEnumerator<Worksheet> GetEnumerator()
-        {
-            return Workbook.Xl.Worksheets.ToList().Select(Get).GetEnumerator();
-        }
+        public IEnumerator<Worksheet> GetEnumerator() => Workbook.Xl.Worksheets.ToList().Select(Get).GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator()
         {
@@ -252,10 +207,7 @@ namespace Aspose.Cells
             Pictures = new PictureCollection(this);
         }
 
-        public int Index
-        {
-            get { return Xl.Position - 1; }
-        }
+        public int Index => Xl.Position - 1;
 
         public string Name
         {
@@ -263,22 +215,12 @@ namespace Aspose.Cells
             set { Xl.Name = value; }
         }
 
-        /// <summary>
-        /// Evaluates a formula ("=..." or without the sign) on this sheet.
-        /// </summary>
-        public object CalculateFormula(string formula)
-        {
-            return Cell.ToObject(Xl.Evaluate(formula.TrimStart('='), null));
-        }
+        // Evaluates a formula ("=..." or without the sign) on this sheet.
+        public object CalculateFormula(string formula) => Cell.ToObject(Xl.Evaluate(formula.TrimStart('='), null));
 
-        /// <summary>
-        /// row and column are the first cell below and right of the frozen panes, 0-based, so
-        /// they are also the counts of frozen rows and columns.
-        /// </summary>
-        public void FreezePanes(int row, int column, int freezedRows, int freezedColumns)
-        {
-            Xl.SheetView.Freeze(freezedRows, freezedColumns);
-        }
+        // row and column are the first cell below and right of the frozen panes, 0-based, so
+        // they are also the counts of frozen rows and columns.
+        public void FreezePanes(int row, int column, int freezedRows, int freezedColumns) => Xl.SheetView.Freeze(freezedRows, freezedColumns);
 
         public bool GetFreezedPanes(out int row, out int column, out int freezedRows, out int freezedColumns)
         {
@@ -287,30 +229,16 @@ namespace Aspose.Cells
             return row > 0 || column > 0;
         }
 
-        public void AutoFitColumns(int firstColumn, int lastColumn, AutoFitterOptions options)
-        {
-            Xl.Columns(firstColumn + 1, lastColumn + 1).AdjustToContents();
-        }
+        public void AutoFitColumns(int firstColumn, int lastColumn, AutoFitterOptions options) => Xl.Columns(firstColumn + 1, lastColumn + 1).AdjustToContents();
 
-        public void AutoFitRows(int firstRow, int lastRow, AutoFitterOptions options)
-        {
-            Xl.Rows(firstRow + 1, lastRow + 1).AdjustToContents();
-        }
+        public void AutoFitRows(int firstRow, int lastRow, AutoFitterOptions options) => Xl.Rows(firstRow + 1, lastRow + 1).AdjustToContents();
     }
 
     public static class CellsHelper
     {
-        /// <summary>
-        /// 0 gives A, 25 Z, 26 AA.
-        /// </summary>
-        public static string ColumnIndexToName(int column)
-        {
-            return XLHelper.GetColumnLetterFromNumber(column + 1);
-        }
+        // 0 gives A, 25 Z, 26 AA.
+        public static string ColumnIndexToName(int column) => XLHelper.GetColumnLetterFromNumber(column + 1);
 
-        public static string RowIndexToName(int row)
-        {
-            return (row + 1).ToString(CultureInfo.InvariantCulture);
-        }
+        public static string RowIndexToName(int row) => (row + 1).ToString(CultureInfo.InvariantCulture);
     }
 }

@@ -18,7 +18,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
     /// <summary>
     /// One test a job (W1..W10), through AsposeWorkbook as a caller uses it.
     /// </summary>
-    public class AsposeWorkbookTests : IDisposable
+    public partial class AsposeWorkbookTests : IDisposable
     {
         internal const int ErrorCode = -2146826246;
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "cells-" + Guid.NewGuid().ToString("N"));
