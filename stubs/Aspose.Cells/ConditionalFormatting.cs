@@ -302,10 +302,7 @@ namespace Aspose.Cells
 
         public IEnumerator<FormatConditionCollection> GetEnumerator() => Blocks.ToList().GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     // The data validation of a sheet, held by ClosedXML.

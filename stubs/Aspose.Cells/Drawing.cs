@@ -87,10 +87,7 @@ namespace Aspose.Cells.Drawing
 
         public IEnumerator<Picture> GetEnumerator() => _sheet.Xl.Pictures.Select(p => new Picture(p)).ToList().GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     // A check box at a cell. ClosedXML keeps no form controls, so check boxes live on the sheet
@@ -121,9 +118,6 @@ namespace Aspose.Cells.Drawing
 
         public IEnumerator<CheckBox> GetEnumerator() => _items.ToList().GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

@@ -93,9 +93,6 @@ namespace Aspose.Cells
 
         public IEnumerator<Name> GetEnumerator() => _names.ToList().GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

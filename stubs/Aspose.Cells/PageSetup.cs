@@ -37,76 +37,23 @@ namespace Aspose.Cells
             Xl = xl;
         }
 
-        public double TopMargin
-        {
-            get { return Xl.Margins.Top * CmPerInch; }
-            set { Xl.Margins.Top = value / CmPerInch; }
-        }
-
-        public double BottomMargin
-        {
-            get { return Xl.Margins.Bottom * CmPerInch; }
-            set { Xl.Margins.Bottom = value / CmPerInch; }
-        }
-
-        public double LeftMargin
-        {
-            get { return Xl.Margins.Left * CmPerInch; }
-            set { Xl.Margins.Left = value / CmPerInch; }
-        }
-
-        public double RightMargin
-        {
-            get { return Xl.Margins.Right * CmPerInch; }
-            set { Xl.Margins.Right = value / CmPerInch; }
-        }
-
-        public double HeaderMargin
-        {
-            set { Xl.Margins.Header = value / CmPerInch; }
-        }
-
-        public double FooterMargin
-        {
-            set { Xl.Margins.Footer = value / CmPerInch; }
-        }
-
-        public bool CenterHorizontally
-        {
-            set { Xl.CenterHorizontally = value; }
-        }
-
-        public bool CenterVertically
-        {
-            set { Xl.CenterVertically = value; }
-        }
+        public double TopMargin { set { Xl.Margins.Top = value / CmPerInch; } }
+        public double BottomMargin { set { Xl.Margins.Bottom = value / CmPerInch; } }
+        public double LeftMargin { set { Xl.Margins.Left = value / CmPerInch; } }
+        public double RightMargin { set { Xl.Margins.Right = value / CmPerInch; } }
+        public double HeaderMargin { set { Xl.Margins.Header = value / CmPerInch; } }
+        public double FooterMargin { set { Xl.Margins.Footer = value / CmPerInch; } }
+        public bool CenterHorizontally { set { Xl.CenterHorizontally = value; } }
+        public bool CenterVertically { set { Xl.CenterVertically = value; } }
 
         // While true, the page is scaled by ClosedXML's Scale percentage and the FitToPages
         // values are not used.
         public bool IsPercentScale { get; set; } = true;
 
-        public int FitToPagesWide
-        {
-            get { return Xl.PagesWide; }
-            set { Xl.PagesWide = value; }
-        }
-
-        public int FitToPagesTall
-        {
-            get { return Xl.PagesTall; }
-            set { Xl.PagesTall = value; }
-        }
-
-        public PaperSizeType PaperSize
-        {
-            set { Xl.PaperSize = Papers[value]; }
-        }
-
-        public PageOrientationType Orientation
-        {
-            get { return Xl.PageOrientation == XLPageOrientation.Landscape ? PageOrientationType.Landscape : PageOrientationType.Portrait; }
-            set { Xl.PageOrientation = value == PageOrientationType.Landscape ? XLPageOrientation.Landscape : XLPageOrientation.Portrait; }
-        }
+        public int FitToPagesWide { set { Xl.PagesWide = value; } }
+        public int FitToPagesTall { set { Xl.PagesTall = value; } }
+        public PaperSizeType PaperSize { set { Xl.PaperSize = Papers[value]; } }
+        public PageOrientationType Orientation { set { Xl.PageOrientation = value == PageOrientationType.Landscape ? XLPageOrientation.Landscape : XLPageOrientation.Portrait; } }
 
         // Rows repeated at the top of each printed page, as "$1:$2".
         public string PrintTitleRows

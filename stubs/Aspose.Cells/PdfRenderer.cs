@@ -17,8 +17,7 @@ namespace Aspose.Cells
     internal static class PdfRenderer
     {
         private const string FontFamily = "Liberation Sans";
-        private const double PointsPerCm = 72 / 2.54;
-
+        
         private static readonly Dictionary<XLPaperSize, XSize> Papers = new Dictionary<XLPaperSize, XSize>
         {
             { XLPaperSize.LetterPaper, new XSize(612, 792) },
@@ -54,13 +53,13 @@ namespace Aspose.Cells
             }
             var setup = sheet.PageSetup;
             var paper = Papers.ContainsKey(setup.Xl.PaperSize) ? Papers[setup.Xl.PaperSize] : Papers[XLPaperSize.A4Paper];
-            if (setup.Orientation == PageOrientationType.Landscape)
+            if (setup.Xl.PageOrientation == XLPageOrientation.Landscape)
             {
                 paper = new XSize(paper.Height, paper.Width);
             }
-            double left = setup.LeftMargin * PointsPerCm, top = setup.TopMargin * PointsPerCm;
-            double width = paper.Width - left - setup.RightMargin * PointsPerCm;
-            double height = paper.Height - top - setup.BottomMargin * PointsPerCm;
+            var margins = setup.Xl.Margins;
+            double left = margins.Left * 72, top = margins.Top * 72;
+            double width = paper.Width - left - margins.Right * 72, height = paper.Height - top - margins.Bottom * 72;
 
             var rows = Enumerable.Range(1, lastRow.RowNumber()).Where(r => !xl.Row(r).IsHidden).ToList();
             var columns = Enumerable.Range(1, lastColumn.ColumnNumber()).Where(c => !xl.Column(c).IsHidden).ToList();
@@ -73,13 +72,13 @@ namespace Aspose.Cells
             double titleHeight = titleRows.Sum(rowHeight), titleWidth = titleColumns.Sum(columnWidth);
 
             double scale = setup.IsPercentScale ? setup.Xl.Scale / 100.0 : 1;
-            if (!setup.IsPercentScale && setup.FitToPagesWide > 0)
+            if (!setup.IsPercentScale && setup.Xl.PagesWide > 0)
             {
-                scale = Math.Min(scale, setup.FitToPagesWide * width / (setup.FitToPagesWide * titleWidth + bodyColumns.Sum(columnWidth)));
+                scale = Math.Min(scale, setup.Xl.PagesWide * width / (setup.Xl.PagesWide * titleWidth + bodyColumns.Sum(columnWidth)));
             }
-            if (!setup.IsPercentScale && setup.FitToPagesTall > 0)
+            if (!setup.IsPercentScale && setup.Xl.PagesTall > 0)
             {
-                scale = Math.Min(scale, setup.FitToPagesTall * height / (setup.FitToPagesTall * titleHeight + bodyRows.Sum(rowHeight)));
+                scale = Math.Min(scale, setup.Xl.PagesTall * height / (setup.Xl.PagesTall * titleHeight + bodyRows.Sum(rowHeight)));
             }
 
             foreach (var columnBand in Bands(bodyColumns, columnWidth, width / scale - titleWidth))

@@ -41,10 +41,7 @@ namespace Aspose.Cells.Properties
 
         public IEnumerator<DocumentProperty> GetEnumerator() => Items.ToList().GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public class CustomDocumentPropertyCollection : DocumentPropertyCollection
@@ -98,9 +95,6 @@ namespace Aspose.Cells.Properties
 
         public IEnumerator<CustomProperty> GetEnumerator() => _items.ToList().GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

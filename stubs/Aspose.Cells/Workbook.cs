@@ -75,7 +75,7 @@ namespace Aspose.Cells
             }
         }
 
-        public Style CreateBuiltinStyle(BuiltinStyleType type) => Style.FromXl(Xl.Style);
+        public Style CreateBuiltinStyle(BuiltinStyleType type) => DefaultStyle;
 
         public Style CreateStyle() => DefaultStyle;
 
@@ -165,10 +165,7 @@ namespace Aspose.Cells
 
         public IEnumerator<Worksheet> GetEnumerator() => Workbook.Xl.Worksheets.ToList().Select(Get).GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public class AutoFitterOptions

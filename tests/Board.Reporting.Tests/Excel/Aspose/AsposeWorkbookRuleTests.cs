@@ -18,13 +18,13 @@ namespace Board.Reporting.Tests.Excel.Aspose
         public void Indexes_OneBasedCallsReachZeroBasedCells()
         {
             var path = PathOf("index.xlsx");
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                workbook.Worksheets.Add("Second").GetCell(2, 3).Value = 5;
-                var single = workbook.Worksheets[2].GetCell(2, 3).GetValue();
+                book.Worksheets.Add("Second").GetCell(2, 3).Value = 5;
+                var single = book.Worksheets[2].GetCell(2, 3).GetValue();
                 Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { single.GetLowerBound(0), single.GetUpperBound(0), single.GetLowerBound(1), single.GetUpperBound(1) });
                 Assert.Equal(5.0, single[1, 1]);
-                workbook.Save(path);
+                book.Save(path);
             }
             using (var saved = new XLWorkbook(path))
             {
@@ -39,9 +39,9 @@ namespace Board.Reporting.Tests.Excel.Aspose
         [InlineData(2.5, BorderWeight.Thick, BorderStyle.Continuous)]
         public void Borders_WeightDoubleGoesThroughTheTable(double width, BorderWeight weight, BorderStyle style)
         {
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                var range = Area(workbook.Worksheets[1], 2, 2, 3, 3);
+                var range = Area(book.Worksheets[1], 2, 2, 3, 3);
                 range.Borders.WeightDouble = width;
                 Assert.Equal(weight, range.Borders.Weight);
                 Assert.Equal(style, range.Borders[BorderIndex.Left].LineStyle);
@@ -57,14 +57,14 @@ namespace Board.Reporting.Tests.Excel.Aspose
                 source.AddWorksheet("Sheet1").Cell("A1").Style.Border.TopBorder = XLBorderStyleValues.Dashed;
                 source.SaveAs(path);
             }
-            using (var workbook = new AsposeWorkbook().Load(path))
+            using (var book = new AsposeWorkbook().Load(path))
             {
-                var dashed = Area(workbook.Worksheets[1], 1, 1, 1, 1).Borders[BorderIndex.Top];
+                var dashed = book.Worksheets[1].GetCell(1, 1).Borders[BorderIndex.Top];
                 Assert.Equal(BorderStyle.None, dashed.LineStyle);
                 dashed.LineStyle = BorderStyle.Continuous;
                 Assert.Equal(BorderWeight.Thin, dashed.Weight);
 
-                var range = Area(workbook.Worksheets[1], 3, 2, 4, 3);
+                var range = Area(book.Worksheets[1], 3, 2, 4, 3);
                 range.Borders.Weight = BorderWeight.Thick;
                 range.Borders.LineStyle = BorderStyle.Continuous;
                 Assert.Equal(BorderWeight.Thick, range.Borders.Weight);
@@ -79,11 +79,11 @@ namespace Board.Reporting.Tests.Excel.Aspose
         public void DocumentProperties_PiecesOf255_StalePiecesGo_EmptyStoresNothing()
         {
             var path = PathOf("pieces.xlsx");
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                var properties = workbook.CustomDocumentProperties;
+                var properties = book.CustomDocumentProperties;
                 properties.Set("Long", new string('a', 600), s => s);
-                workbook.Save(path);
+                book.Save(path);
                 using (var saved = new XLWorkbook(path))
                 {
                     Assert.Equal(new[] { "Long-1:255", "Long-2:255", "Long-3:90" }, saved.CustomProperties.Select(p => p.Name + ":" + ((string)p.Value).Length).OrderBy(n => n));
@@ -101,10 +101,10 @@ namespace Board.Reporting.Tests.Excel.Aspose
         [InlineData("Sales", "=Sales!$A$1:$B$2")]
         public void Names_SheetNamesWithSpacesAreQuoted(string sheet, string value)
         {
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                workbook.Worksheets[1].Name = sheet;
-                Assert.Equal(value, workbook.Names.Add("Area", Area(workbook.Worksheets[1], 1, 1, 2, 2)).Value);
+                book.Worksheets[1].Name = sheet;
+                Assert.Equal(value, book.Names.Add("Area", Area(book.Worksheets[1], 1, 1, 2, 2)).Value);
             }
         }
 
@@ -112,22 +112,24 @@ namespace Board.Reporting.Tests.Excel.Aspose
         [InlineData(PdfWorkbookFitMode.None, false, false)]
         [InlineData(PdfWorkbookFitMode.FitToPage, true, true)]
         [InlineData(PdfWorkbookFitMode.FitColsToPage, false, true)]
-        public void SaveToPdf_FitModesAndPrintTitles(PdfWorkbookFitMode mode, bool onePage, bool allColumnsOnEachPage)
+        public void W9_SaveToPdf_SectionFitModesAndPrintTitles(PdfWorkbookFitMode mode, bool onePage, bool allColumnsOnEachPage)
         {
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                var sheet = workbook.Worksheets[1];
+                var sheet = book.Worksheets[1];
                 Area(sheet, 1, 1, 150, 30).Value = "c";
                 sheet.GetCell(1, 1).Value = "Corner";
                 sheet.GetCell(1, 30).Value = "Last";
                 sheet.FreezePanes(1, 1);
-                var settings = new PaperReportSectionSettings { Margin = new ReportMargin { Left = 1, Top = 1, Right = 1, Bottom = 1 } };
-                using (var stream = workbook.SaveToPdf(settings, mode))
+                var settings = new PaperReportSectionSettings { PageSize = ReportPageSize.A5, Landscape = true, Margin = new ReportMargin { Left = 2, Top = 2, Right = 2, Bottom = 2 } };
+                using (var stream = book.SaveToPdf(settings, mode))
                 using (var pdf = PdfDocument.Open(stream))
                 {
                     var pages = pdf.GetPages().ToList();
                     Assert.Equal(onePage, pages.Count == 1);
                     Assert.All(pages, page => Assert.Contains("Corner", page.Text));
+                    Assert.All(pages, page => Assert.Equal(new[] { 595, 420 }, new[] { (int)page.Width, (int)page.Height }));
+                    Assert.All(pages, page => Assert.True(page.Letters.Min(l => l.GlyphRectangle.Left) >= 2 * 72 / 2.54));
                     Assert.Equal(allColumnsOnEachPage, pages.All(page => page.Text.Contains("Last")));
                 }
             }

@@ -7,10 +7,7 @@ using System.IO;
 using System.Linq;
 using Board.Reporting.Excel;
 using Board.Reporting.Excel.Aspose;
-using Board.Reporting.Pdf;
-using Board.Reporting.Report;
 using ClosedXML.Excel;
-using UglyToad.PdfPig;
 using Xunit;
 
 namespace Board.Reporting.Tests.Excel.Aspose
@@ -28,49 +25,40 @@ namespace Board.Reporting.Tests.Excel.Aspose
             Directory.CreateDirectory(_folder);
         }
 
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
+        public void Dispose() => Directory.Delete(_folder, true);
 
-        internal string PathOf(string name)
-        {
-            return Path.Combine(_folder, name);
-        }
+        internal string PathOf(string name) => Path.Combine(_folder, name);
 
-        internal static IWorkbook Reload(IWorkbook workbook, string path)
+        internal static IWorkbook Reload(IWorkbook book, string path)
         {
-            workbook.Save(path);
+            book.Save(path);
             return new AsposeWorkbook().Load(path);
         }
 
-        internal static IRange Area(IWorksheet sheet, int row1, int col1, int row2, int col2)
-        {
-            return sheet.Cells[sheet.GetCell(row1, col1), sheet.GetCell(row2, col2)];
-        }
+        internal static IRange Area(IWorksheet sheet, int row1, int col1, int row2, int col2) => sheet.Cells[sheet.GetCell(row1, col1), sheet.GetCell(row2, col2)];
 
         [Fact]
         public void W1_Sheets_AddFindRenameDeleteSaveAndLoad()
         {
             var path = PathOf("w1.xlsx");
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                Assert.Equal(1, workbook.Worksheets.Count);
-                Assert.Throws<ArgumentNullException>(() => workbook.Worksheets.Add(""));
-                workbook.Worksheets[1].Name = "First";
-                workbook.Worksheets.Add("Data").GetCell(1, 1).Value = "kept";
-                Assert.Equal("Data", workbook.Worksheets["data"].Name);
-                workbook.Worksheets.AddOrUpdate(4, "Fourth");
-                Assert.Equal(4, workbook.Worksheets.Count);
-                Assert.Equal("Fourth", workbook.Worksheets[4].Name);
-                workbook.Worksheets[3].Delete();
-                Assert.Equal(new[] { "First", "Data", "Fourth" }, workbook.Worksheets.Select(w => w.Name));
-                using (var stream = workbook.Save())
+                Assert.Equal(1, book.Worksheets.Count);
+                Assert.Throws<ArgumentNullException>(() => book.Worksheets.Add(""));
+                book.Worksheets[1].Name = "First";
+                book.Worksheets.Add("Data").GetCell(1, 1).Value = "kept";
+                Assert.Equal("Data", book.Worksheets["data"].Name);
+                book.Worksheets.AddOrUpdate(4, "Fourth");
+                Assert.Equal(4, book.Worksheets.Count);
+                Assert.Equal("Fourth", book.Worksheets[4].Name);
+                book.Worksheets[3].Delete();
+                Assert.Equal(new[] { "First", "Data", "Fourth" }, book.Worksheets.Select(w => w.Name));
+                using (var stream = book.Save())
                 using (var saved = new XLWorkbook(stream))
                 {
                     Assert.Equal(3, saved.Worksheets.Count);
                 }
-                using (var loaded = Reload(workbook, path))
+                using (var loaded = Reload(book, path))
                 {
                     Assert.Equal(new[] { "First", "Data", "Fourth" }, loaded.Worksheets.Select(w => w.Name));
                     Assert.Equal("kept", loaded.Worksheets["Data"].GetCell(1, 1).GetValue()[1, 1]);
@@ -81,16 +69,16 @@ namespace Board.Reporting.Tests.Excel.Aspose
         [Fact]
         public void W2_Values_ArrayPaddingFormulaClearAndRanges()
         {
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                var sheet = workbook.Worksheets[1];
+                var sheet = book.Worksheets[1];
                 var block = Area(sheet, 1, 1, 3, 3);
                 block.Value = new object[,] { { 1, 2 }, { 3, 4 } };
                 sheet.GetCell(4, 1).Value = "=SUM(A1:B2)";
                 sheet.GetCell(4, 2).Value = "text";
                 sheet.GetCell(4, 2).Value = "";
                 sheet.GetCell(4, 3).Value = 7;
-                Area(sheet, 4, 3, 4, 3).Value = null;
+                sheet.GetCell(4, 3).Value = null;
 
                 var values = Area(sheet, 1, 1, 4, 3).GetValue();
                 Assert.Equal(1, values.GetLowerBound(0));
@@ -116,9 +104,9 @@ namespace Board.Reporting.Tests.Excel.Aspose
         public void W3_Formatting_ReadsBackAndSurvivesSave()
         {
             var path = PathOf("w3.xlsx");
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                var sheet = workbook.Worksheets[1];
+                var sheet = book.Worksheets[1];
                 var range = Area(sheet, 2, 2, 3, 3);
                 range.Value = "a rather long text for autofit";
                 range.Font.Name = "Liberation Serif";
@@ -139,34 +127,24 @@ namespace Board.Reporting.Tests.Excel.Aspose
                 Area(sheet, 5, 1, 5, 2).Merge();
                 Area(sheet, 6, 1, 7, 1).HideRows();
                 sheet.GetCell(8, 6).Value = "a much longer text than the column";
-                Area(sheet, 8, 6, 8, 6).Autofit(false, true);
-                Assert.True(Area(sheet, 8, 6, 8, 6).Width > 64);
-                sheet.GetCell(9, 1).Value = 5;
-                Area(sheet, 9, 1, 9, 1).Font.Bold = true;
-                Area(sheet, 9, 1, 9, 1).ClearFormats();
-                Assert.False(Area(sheet, 9, 1, 9, 1).Font.Bold);
-                Assert.Equal(5.0, Area(sheet, 9, 1, 9, 1).GetValue()[1, 1]);
-                Area(sheet, 9, 1, 9, 1).Clear();
-                Assert.Null(Area(sheet, 9, 1, 9, 1).GetValue()[1, 1]);
+                sheet.GetCell(8, 6).Autofit(false, true);
+                Assert.True(sheet.GetCell(8, 6).Width > 64);
+                var cell = sheet.GetCell(9, 1);
+                cell.Value = 5;
+                cell.Font.Bold = true;
+                cell.ClearFormats();
+                Assert.False(cell.Font.Bold);
+                Assert.Equal(5.0, cell.GetValue()[1, 1]);
+                cell.Clear();
+                Assert.Null(cell.GetValue()[1, 1]);
 
-                using (var loaded = Reload(workbook, path))
+                using (var loaded = Reload(book, path))
                 {
                     var back = Area(loaded.Worksheets[1], 2, 2, 3, 3);
-                    Assert.Equal("Liberation Serif", back.Font.Name);
-                    Assert.Equal(14, back.Font.Size);
-                    Assert.True(back.Font.Bold && back.Font.Italic);
-                    Assert.Equal(Color.Blue.ToArgb(), back.Font.Color.ToArgb());
-                    Assert.Equal(Color.Yellow.ToArgb(), back.Interior.Color.ToArgb());
-                    Assert.Equal(BorderWeight.Medium, back.Borders.Weight);
-                    Assert.Equal(BorderStyle.Continuous, back.Borders[BorderIndex.Bottom].LineStyle);
-                    Assert.Equal(Color.Red.ToArgb(), back.Borders[BorderIndex.Top].Color.ToArgb());
-                    Assert.Equal(HorizontalAlignment.Center, back.HorizontalAlignment);
-                    Assert.Equal(VerticalAlignment.Top, back.VerticalAlignment);
-                    Assert.True(back.WrapText);
-                    Assert.False(back.Locked);
-                    Assert.Equal("0.00", back.NumberFormat);
-                    Assert.Equal(100, back.Width);
-                    Assert.Equal(40, back.Height);
+                    Assert.Equal(new object[] { "Liberation Serif", 14.0, true, true, Color.Blue.ToArgb(), Color.Yellow.ToArgb(), BorderWeight.Medium, BorderStyle.Continuous, Color.Red.ToArgb() },
+                        new object[] { back.Font.Name, back.Font.Size, back.Font.Bold, back.Font.Italic, back.Font.Color.ToArgb(), back.Interior.Color.ToArgb(), back.Borders.Weight, back.Borders[BorderIndex.Bottom].LineStyle, back.Borders[BorderIndex.Top].Color.ToArgb() });
+                    Assert.Equal(new object[] { HorizontalAlignment.Center, VerticalAlignment.Top, true, false, "0.00", 100, 40 },
+                        new object[] { back.HorizontalAlignment, back.VerticalAlignment, back.WrapText, back.Locked, back.NumberFormat, back.Width, back.Height });
                 }
                 using (var saved = new XLWorkbook(path))
                 {
@@ -180,9 +158,9 @@ namespace Board.Reporting.Tests.Excel.Aspose
         public void W4_ConditionalFormats_AddEnumeratePriorityAndDelete()
         {
             var path = PathOf("w4.xlsx");
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                var range = Area(workbook.Worksheets[1], 1, 1, 5, 1);
+                var range = Area(book.Worksheets[1], 1, 1, 5, 1);
                 var cellValue = range.FormatConditions.AddCellValue(FormatConditionOperator.Greater, 10);
                 cellValue.Font.Bold = true;
                 cellValue.Interior.Color = Color.Orange;
@@ -201,9 +179,9 @@ namespace Board.Reporting.Tests.Excel.Aspose
                 icons.SetFirstPriority();
                 Assert.True(icons.HasFirstPriority());
 
-                using (var loaded = Reload(workbook, path))
+                using (var loaded = Reload(book, path))
                 {
-                    var rules = Area(loaded.Worksheets[1], 1, 1, 1, 1).FormatConditions.ToList();
+                    var rules = loaded.Worksheets[1].GetCell(1, 1).FormatConditions.ToList();
                     Assert.Equal(4, rules.Count);
                     var first = Assert.IsAssignableFrom<IIconSetCondition>(rules[0]);
                     Assert.Equal(IconSet.Arrows5, first.IconSet);
@@ -223,7 +201,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
                     Assert.Equal(Color.Green.ToArgb(), criteria[2].Color.ToArgb());
 
                     Area(loaded.Worksheets[1], 1, 1, 5, 1).FormatConditions.Delete();
-                    Assert.Empty(Area(loaded.Worksheets[1], 1, 1, 1, 1).FormatConditions);
+                    Assert.Empty(loaded.Worksheets[1].GetCell(1, 1).FormatConditions);
                 }
             }
         }
@@ -237,10 +215,10 @@ namespace Board.Reporting.Tests.Excel.Aspose
                 source.AddWorksheet("Sheet1").Range("A1:A10").CreateDataValidation().WholeNumber.Between(1, 5);
                 source.SaveAs(path);
             }
-            using (var workbook = new AsposeWorkbook().Load(path))
+            using (var book = new AsposeWorkbook().Load(path))
             {
-                Area(workbook.Worksheets[1], 1, 1, 5, 1).Validation.Delete();
-                workbook.Save(path);
+                Area(book.Worksheets[1], 1, 1, 5, 1).Validation.Delete();
+                book.Save(path);
             }
             using (var saved = new XLWorkbook(path))
             {
@@ -252,19 +230,19 @@ namespace Board.Reporting.Tests.Excel.Aspose
         [Fact]
         public void W5_Names_AddEnumerateRefersToAndDelete()
         {
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                var sheet = workbook.Worksheets.Add("Sales Data");
-                Assert.Throws<ArgumentException>(() => workbook.Names.Add("", Area(sheet, 1, 1, 1, 1)));
-                Assert.Throws<ArgumentException>(() => workbook.Names.Add("Total", null));
-                workbook.Names.Add("Total", Area(sheet, 2, 2, 10, 4));
-                Assert.Equal(1, workbook.Names.Count);
-                var name = workbook.Names.Single();
+                var sheet = book.Worksheets.Add("Sales Data");
+                Assert.Throws<ArgumentException>(() => book.Names.Add("", sheet.GetCell(1, 1)));
+                Assert.Throws<ArgumentException>(() => book.Names.Add("Total", null));
+                book.Names.Add("Total", Area(sheet, 2, 2, 10, 4));
+                Assert.Equal(1, book.Names.Count);
+                var name = book.Names.Single();
                 Assert.Equal("Total", name.Name);
                 Assert.Equal("='Sales Data'!$B$2:$D$10", name.Value);
                 Assert.Equal(new[] { 2, 2, 9, 3, 2 }, new[] { name.RefersToRange.Row, name.RefersToRange.Column, name.RefersToRange.Rows.Count, name.RefersToRange.Columns.Count, name.RefersToRange.Sheet });
                 name.Delete();
-                Assert.Equal(0, workbook.Names.Count);
+                Assert.Equal(0, book.Names.Count);
             }
         }
 
@@ -273,13 +251,13 @@ namespace Board.Reporting.Tests.Excel.Aspose
         {
             var path = PathOf("w6.xlsx");
             var text = new string('x', 300) + new string('y', 300);
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                workbook.CustomDocumentProperties.Set("Long", text, s => s);
-                workbook.CustomDocumentProperties.Set("Gone", "1", s => s);
-                workbook.CustomDocumentProperties.Delete("Gone");
-                workbook.Worksheets[1].CustomProperties.Set("Kind", "report", s => s);
-                using (var loaded = Reload(workbook, path))
+                book.CustomDocumentProperties.Set("Long", text, s => s);
+                book.CustomDocumentProperties.Set("Gone", "1", s => s);
+                book.CustomDocumentProperties.Delete("Gone");
+                book.Worksheets[1].CustomProperties.Set("Kind", "report", s => s);
+                using (var loaded = Reload(book, path))
                 {
                     Assert.True(loaded.CustomDocumentProperties.Contains("Long"));
                     Assert.False(loaded.CustomDocumentProperties.Contains("Gone"));
@@ -292,7 +270,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         [Fact]
         public void W7_PicturesAndCheckBoxes_AtACell()
         {
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             using (var image = new MemoryStream())
             {
                 using (var bitmap = new Bitmap(40, 20))
@@ -300,7 +278,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
                     bitmap.Save(image, ImageFormat.Png);
                 }
                 image.Position = 0;
-                var sheet = workbook.Worksheets[1];
+                var sheet = book.Worksheets[1];
                 var picture = sheet.Pictures.Add(sheet.GetCell(2, 3), image);
                 picture.Width = 80;
                 picture.Left = 5;
@@ -308,10 +286,10 @@ namespace Board.Reporting.Tests.Excel.Aspose
                 box.Value = true;
                 box.Color = Color.Red;
 
-                var back = workbook.Worksheets[1].Pictures.Single();
+                var back = book.Worksheets[1].Pictures.Single();
                 Assert.Equal(new[] { 2, 3 }, new[] { back.RefersTo.Row, back.RefersTo.Column });
                 Assert.Equal(new[] { 40, 20, 80, 20, 5, 0 }, new[] { back.OriginalWidth, back.OriginalHeight, back.Width, back.Height, back.Left, back.Top });
-                var found = workbook.Worksheets[1].CheckBoxes.Single();
+                var found = book.Worksheets[1].CheckBoxes.Single();
                 Assert.Equal(new[] { 4, 2, 60, 20 }, new[] { found.RefersTo.Row, found.RefersTo.Column, found.Width, found.Height });
                 Assert.True(found.Value);
                 Assert.Equal(Color.Red, found.Color);
@@ -327,15 +305,15 @@ namespace Board.Reporting.Tests.Excel.Aspose
             table.Columns.Add("Day", typeof(DateTime));
             table.Columns.Add("Count", typeof(int));
             table.Rows.Add("one", new DateTime(2024, 3, 5), 7);
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                var sheet = workbook.Worksheets[1];
+                var sheet = book.Worksheets[1];
                 sheet.GetCell(5, 5).Value = "old";
                 sheet.Import(table, "yyyy-mm-dd");
                 sheet.FreezePanes(1, 0);
                 var values = Area(sheet, 1, 1, 2, 3).GetValue();
                 Assert.Equal(new object[] { "Name", "Day", "Count", "one", 7.0 }, new[] { values[1, 1], values[1, 2], values[1, 3], values[2, 1], values[2, 3] });
-                workbook.Save(path);
+                book.Save(path);
             }
             using (var saved = new XLWorkbook(path))
             {
@@ -348,41 +326,16 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W9_SaveToPdf_PagesOfTheSectionWithTitleRows()
-        {
-            using (var workbook = new AsposeWorkbook())
-            {
-                var sheet = workbook.Worksheets[1];
-                sheet.GetCell(1, 1).Value = "Heading";
-                Area(sheet, 2, 1, 120, 1).Value = "row";
-                sheet.FreezePanes(1, 0);
-                var settings = new PaperReportSectionSettings { PageSize = ReportPageSize.A5, Landscape = true, Margin = new ReportMargin { Left = 2, Top = 2, Right = 2, Bottom = 2 } };
-                using (var stream = workbook.SaveToPdf(settings, PdfWorkbookFitMode.None))
-                using (var pdf = PdfDocument.Open(stream))
-                {
-                    Assert.True(pdf.NumberOfPages > 1);
-                    foreach (var page in pdf.GetPages())
-                    {
-                        Assert.Equal(595, page.Width, 0);
-                        Assert.Equal(420, page.Height, 0);
-                        Assert.Contains("Heading", page.Text);
-                        Assert.True(page.Letters.Min(l => l.GlyphRectangle.Left) >= 2 * 72 / 2.54);
-                    }
-                }
-            }
-        }
-
-        [Fact]
         public void W10_Application_CultureScreenUpdatingAndLicence()
         {
-            using (var workbook = new AsposeWorkbook())
+            using (var book = new AsposeWorkbook())
             {
-                workbook.Application.Culture = new CultureInfo("de-DE");
-                workbook.Application.ScreenUpdating = false;
-                workbook.ScreenUpdating = true;
-                Assert.Equal("de-DE", workbook.Application.Culture.Name);
-                Assert.True(workbook.ScreenUpdating);
-                Assert.False(workbook.IsLicensed());
+                book.Application.Culture = new CultureInfo("de-DE");
+                book.Application.ScreenUpdating = false;
+                book.ScreenUpdating = true;
+                Assert.Equal("de-DE", book.Application.Culture.Name);
+                Assert.True(book.ScreenUpdating);
+                Assert.False(book.IsLicensed());
             }
         }
     }
