@@ -253,6 +253,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
             var text = new string('x', 300) + new string('y', 300);
             using (var book = new AsposeWorkbook())
             {
+                book.CustomDocumentProperties.Set("Long", new string('z', 600), s => s);
                 book.CustomDocumentProperties.Set("Long", text, s => s);
                 book.CustomDocumentProperties.Set("Gone", "1", s => s);
                 book.CustomDocumentProperties.Delete("Gone");
