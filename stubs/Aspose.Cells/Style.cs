@@ -1,6 +1,5 @@
 // Stand-in for Aspose.Cells written from the calls in src/: a detached cell style, read from and applied to ClosedXML's.
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using ClosedXML.Excel;
 
@@ -78,20 +77,9 @@ namespace Aspose.Cells
 
     public class BorderCollection
     {
-        private readonly Dictionary<BorderType, Border> _borders = new Dictionary<BorderType, Border>();
+        private readonly Border[] _borders = { new Border(), new Border(), new Border(), new Border() };
 
-        public Border this[BorderType type]
-        {
-            get
-            {
-                Border border;
-                if (!_borders.TryGetValue(type, out border))
-                {
-                    _borders[type] = border = new Border();
-                }
-                return border;
-            }
-        }
+        public Border this[BorderType type] => _borders[(int)type];
     }
 
     // A style apart from any cell: changing it changes no cell until it is applied. A cell's
