@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Board.Reporting.Excel.Interop.InteropConverters;
 using Microsoft.Office.Interop.Excel;
 
 namespace Board.Reporting.Excel.Interop
@@ -32,7 +31,7 @@ namespace Board.Reporting.Excel.Interop
                 // The raw operator value is cast to the interop enum before being mapped to the
                 // library-neutral operator.
                 var @operator = (XlFormatConditionOperator)Data.Operator;
-                return @operator.ToGeneric();
+                return InteropConverters.FormatConditionOperator.ToGeneric(@operator);
             }
         }
 

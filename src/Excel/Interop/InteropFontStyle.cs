@@ -1,5 +1,6 @@
 using System.Drawing;
 using Microsoft.Office.Interop.Excel;
+using Font = Microsoft.Office.Interop.Excel.Font;
 
 namespace Board.Reporting.Excel.Interop
 {

@@ -1,0 +1,81 @@
+// A stand-in for Excel's automation interface, written from the calls in src/.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using ClosedXML.Excel;
+
+namespace Microsoft.Office.Core
+{
+    public enum MsoDocProperties
+    {
+        msoPropertyTypeString = 4
+    }
+
+    /// <summary>
+    /// A workbook's custom document properties, reached by src/ through dynamic. They are kept in the
+    /// order they were added, as Excel keeps them, and written to the ClosedXML workbook on save.
+    /// </summary>
+    public class DocumentProperties : IEnumerable
+    {
+        private readonly XLWorkbook _xl;
+        private readonly List<DocumentProperty> _items;
+
+        internal DocumentProperties(XLWorkbook xl)
+        {
+            _xl = xl;
+            _items = xl.CustomProperties.Select(p => new DocumentProperty(this, p.Name, p.Value)).ToList();
+        }
+
+        public DocumentProperty Add(string Name, bool LinkToContent, MsoDocProperties Type, object Value, object LinkSource)
+        {
+            var property = new DocumentProperty(this, Name, Value == null ? null : Value.ToString());
+            _items.Add(property);
+            return property;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _items.ToList().GetEnumerator();
+        }
+
+        internal void Remove(DocumentProperty property)
+        {
+            _items.Remove(property);
+        }
+
+        internal void Store()
+        {
+            // ClosedXML keeps the properties in a dictionary, which refills freed slots last-freed
+            // first: removing them last to first and adding them in order writes them in order.
+            foreach (var old in _xl.CustomProperties.Reverse().ToList())
+            {
+                _xl.CustomProperties.Delete(old.Name);
+            }
+            foreach (var property in _items)
+            {
+                _xl.CustomProperties.Add(property.Name, property.Value);
+            }
+        }
+    }
+
+    public class DocumentProperty
+    {
+        private readonly DocumentProperties _owner;
+
+        public string Name { get; private set; }
+
+        public object Value { get; private set; }
+
+        internal DocumentProperty(DocumentProperties owner, string name, object value)
+        {
+            _owner = owner;
+            Name = name;
+            Value = value;
+        }
+
+        public void Delete()
+        {
+            _owner.Remove(this);
+        }
+    }
+}

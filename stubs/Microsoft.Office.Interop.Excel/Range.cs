@@ -1,0 +1,468 @@
+// A stand-in for Excel's automation interface, written from the calls in src/.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Runtime.InteropServices;
+using ClosedXML.Excel;
+
+namespace Microsoft.Office.Interop.Excel
+{
+    /// <summary>
+    /// A rectangle of cells on one sheet, seen as cells, as rows (Rows, enumerated row by row) or as
+    /// columns. Reads of a property that differs between the cells give null, as in Excel.
+    /// </summary>
+    public class Range : IEnumerable
+    {
+        private enum Kind
+        {
+            Cells,
+            Rows,
+            Columns
+        }
+
+        // Excel answers a read over a very large range (such as a whole sheet) from its first cell.
+        private const int ReadLimit = 100000;
+        private readonly Kind _kind;
+        internal readonly int R1, C1, R2, C2;
+
+        internal Range(Worksheet sheet, int r1, int c1, int r2, int c2)
+            : this(sheet, r1, c1, r2, c2, Kind.Cells)
+        {
+        }
+
+        private Range(Worksheet sheet, int r1, int c1, int r2, int c2, Kind kind)
+        {
+            if (r1 < 1 || c1 < 1 || r2 > XLHelper.MaxRowNumber || c2 > XLHelper.MaxColumnNumber)
+            {
+                // The error Excel gives for a cell outside the sheet.
+                throw new COMException("Exception from HRESULT: 0x800A03EC", unchecked((int)0x800A03EC));
+            }
+            Worksheet = sheet;
+            R1 = r1;
+            C1 = c1;
+            R2 = r2;
+            C2 = c2;
+            _kind = kind;
+        }
+
+        internal IXLRange Xl
+        {
+            get { return Worksheet.Xl.Range(R1, C1, R2, C2); }
+        }
+
+        public Worksheet Worksheet { get; private set; }
+
+        public Application Application
+        {
+            get { return Worksheet.Application; }
+        }
+
+        public int Row
+        {
+            get { return R1; }
+        }
+
+        public int Column
+        {
+            get { return C1; }
+        }
+
+        public Range Rows
+        {
+            get { return new Range(Worksheet, R1, C1, R2, C2, Kind.Rows); }
+        }
+
+        public Range Columns
+        {
+            get { return new Range(Worksheet, R1, C1, R2, C2, Kind.Columns); }
+        }
+
+        public Range Cells
+        {
+            get { return new Range(Worksheet, R1, C1, R2, C2); }
+        }
+
+        public Range EntireColumn
+        {
+            get { return new Range(Worksheet, 1, C1, XLHelper.MaxRowNumber, C2, Kind.Columns); }
+        }
+
+        /// <summary>
+        /// Cells, rows or columns, by how the range is seen; too many cells overflow, as in Excel.
+        /// </summary>
+        public int Count
+        {
+            get
+            {
+                long rows = R2 - R1 + 1, columns = C2 - C1 + 1;
+                return checked((int)(_kind == Kind.Rows ? rows : _kind == Kind.Columns ? columns : rows * columns));
+            }
+        }
+
+        /// <summary>
+        /// The cell at a 1-based row and column from the range's top left cell.
+        /// </summary>
+        public dynamic this[object RowIndex, object ColumnIndex]
+        {
+            get
+            {
+                int row = R1 + Convert.ToInt32(RowIndex) - 1, column = C1 + Convert.ToInt32(ColumnIndex) - 1;
+                return new Range(Worksheet, row, column, row, column);
+            }
+        }
+
+        /// <summary>
+        /// The rectangle that spans both ranges on this range's sheet.
+        /// </summary>
+        public Range get_Range(object Cell1, object Cell2)
+        {
+            var a = (Range)Cell1;
+            var b = Cell2 as Range ?? a;
+            return new Range(Worksheet, Math.Min(a.R1, b.R1), Math.Min(a.C1, b.C1), Math.Max(a.R2, b.R2), Math.Max(a.C2, b.C2));
+        }
+
+        /// <summary>
+        /// Column width in characters; null when the columns differ.
+        /// </summary>
+        public dynamic ColumnWidth
+        {
+            get { return Same(Enumerable.Range(C1, C2 - C1 + 1).Select(c => (object)Worksheet.Xl.Column(c).Width)); }
+            set { Worksheet.Xl.Columns(C1, C2).Width = Convert.ToDouble(value); }
+        }
+
+        /// <summary>
+        /// Row height in points; null when the rows differ. Rows past the used ones all have the
+        /// sheet's default height, so one of them stands for the rest.
+        /// </summary>
+        public dynamic RowHeight
+        {
+            get
+            {
+                var used = Worksheet.Xl.LastRowUsed(XLCellsUsedOptions.All);
+                var last = Math.Min(R2, Math.Max(R1, (used == null ? 0 : used.RowNumber()) + 1));
+                return Same(Enumerable.Range(R1, last - R1 + 1).Select(r => (object)Worksheet.Xl.Row(r).Height));
+            }
+            set { Worksheet.Xl.Rows(R1, R2).Height = Convert.ToDouble(value); }
+        }
+
+        public Font Font
+        {
+            get { return new Font(StylesRead, Xl.Style, Worksheet.Workbook.Xl); }
+        }
+
+        public Interior Interior
+        {
+            get { return new Interior(StylesRead, Xl.Style, Worksheet.Workbook.Xl); }
+        }
+
+        public Borders Borders
+        {
+            get { return new Borders(this); }
+        }
+
+        public object Locked
+        {
+            get { return Same(StylesRead().Select(s => (object)s.Protection.Locked)); }
+            set { Xl.Style.Protection.Locked = Convert.ToBoolean(value); }
+        }
+
+        public object WrapText
+        {
+            get { return Same(StylesRead().Select(s => (object)s.Alignment.WrapText)); }
+            set { Xl.Style.Alignment.WrapText = Convert.ToBoolean(value); }
+        }
+
+        public object HorizontalAlignment
+        {
+            get { return Same(StylesRead().Select(s => (object)Horizontal[s.Alignment.Horizontal])); }
+            set { Xl.Style.Alignment.Horizontal = Horizontal.First(p => p.Value == Convert.ToInt32(value)).Key; }
+        }
+
+        public object VerticalAlignment
+        {
+            get { return Same(StylesRead().Select(s => (object)Vertical[s.Alignment.Vertical])); }
+            set { Xl.Style.Alignment.Vertical = Vertical.First(p => p.Value == Convert.ToInt32(value)).Key; }
+        }
+
+        public FormatConditions FormatConditions
+        {
+            get { return new FormatConditions(this); }
+        }
+
+        public Validation Validation
+        {
+            get { return new Validation(this); }
+        }
+
+        public object NumberFormat
+        {
+            set { Xl.Style.NumberFormat.Format = (string)value; }
+        }
+
+        /// <summary>
+        /// The number format as written in this Excel's own (English) locale; General when none.
+        /// </summary>
+        public object NumberFormatLocal
+        {
+            get
+            {
+                return Same(StylesRead().Select(s => (object)(s.NumberFormat.NumberFormatId == 0 && string.IsNullOrEmpty(s.NumberFormat.Format)
+                    ? "General"
+                    : s.NumberFormat.Format)));
+            }
+        }
+
+        /// <summary>
+        /// Sets a value, a formula (text starting with '='), or clears with null or empty text. A
+        /// 2-D array fills the range from its first element, cells past its end get #N/A; one value
+        /// fills every cell, a formula adjusted to each cell as Excel does.
+        /// </summary>
+        public object Value2
+        {
+            set
+            {
+                var array = value as Array;
+                var sheet = Worksheet.Xl;
+                string formula = null;
+                for (var r = R1; r <= R2; r++)
+                {
+                    for (var c = C1; c <= C2; c++)
+                    {
+                        var cell = sheet.Cell(r, c);
+                        if (array != null)
+                        {
+                            // A 1-D array is a row, written to every row of the range.
+                            int i = array.GetLowerBound(0) + r - R1, j = array.GetLowerBound(array.Rank - 1) + c - C1;
+                            var inside = array.Rank == 1 ? j <= array.GetUpperBound(0) : i <= array.GetUpperBound(0) && j <= array.GetUpperBound(1);
+                            Put(cell, !inside ? XLError.NoValueAvailable : array.Rank == 1 ? array.GetValue(j) : array.GetValue(i, j));
+                        }
+                        else if (formula != null)
+                        {
+                            cell.FormulaR1C1 = formula;
+                        }
+                        else
+                        {
+                            Put(cell, value);
+                            formula = cell.HasFormula ? cell.FormulaR1C1 : null;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// One cell gives its value, several a 1-based object[,]. Formulas give their results, dates
+        /// come as DateTime and errors as Excel's error numbers (#N/A is -2146826246).
+        /// </summary>
+        public object Value
+        {
+            get
+            {
+                if (R1 == R2 && C1 == C2)
+                {
+                    return Read(Worksheet.Xl.Cell(R1, C1));
+                }
+                var result = (object[,])Array.CreateInstance(typeof(object), new[] { R2 - R1 + 1, C2 - C1 + 1 }, new[] { 1, 1 });
+                for (var r = R1; r <= R2; r++)
+                {
+                    for (var c = C1; c <= C2; c++)
+                    {
+                        result[r - R1 + 1, c - C1 + 1] = Read(Worksheet.Xl.Cell(r, c));
+                    }
+                }
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// Hides the rows of the range, or its columns when it is seen as columns.
+        /// </summary>
+        public object Hidden
+        {
+            set
+            {
+                var hidden = Convert.ToBoolean(value);
+                if (_kind == Kind.Columns)
+                {
+                    var columns = Worksheet.Xl.Columns(C1, C2);
+                    if (hidden)
+                        columns.Hide();
+                    else
+                        columns.Unhide();
+                }
+                else
+                {
+                    var rows = Worksheet.Xl.Rows(R1, R2);
+                    if (hidden)
+                        rows.Hide();
+                    else
+                        rows.Unhide();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Fits the width of the columns (or the height of the rows, for rows) to their contents.
+        /// </summary>
+        public void AutoFit()
+        {
+            if (_kind == Kind.Rows)
+            {
+                Worksheet.Xl.Rows(R1, R2).AdjustToContents();
+            }
+            else
+            {
+                Worksheet.Xl.Columns(C1, C2).AdjustToContents();
+            }
+        }
+
+        public void Merge()
+        {
+            Xl.Merge();
+        }
+
+        public void ClearFormats()
+        {
+            Xl.Clear(XLClearOptions.AllFormats);
+        }
+
+        public void Clear()
+        {
+            Xl.Clear();
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            for (var r = R1; r <= (_kind == Kind.Columns ? R1 : R2); r++)
+            {
+                for (var c = C1; c <= (_kind == Kind.Rows ? C1 : C2); c++)
+                {
+                    yield return _kind == Kind.Rows ? new Range(Worksheet, r, C1, r, C2, Kind.Rows)
+                        : _kind == Kind.Columns ? new Range(Worksheet, R1, c, R2, c, Kind.Columns)
+                        : new Range(Worksheet, r, c, r, c);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The styles of the cells to read from: all of them, or the first for a very large range.
+        /// </summary>
+        internal IEnumerable<IXLStyle> StylesRead()
+        {
+            var cells = (long)(R2 - R1 + 1) * (C2 - C1 + 1) <= ReadLimit ? Xl.Cells() : (IEnumerable<IXLCell>)new[] { Xl.FirstCell() };
+            return cells.Select(c => c.Style);
+        }
+
+        /// <summary>
+        /// The value that every item has, or null when they differ (or there are none).
+        /// </summary>
+        internal static object Same(IEnumerable<object> values)
+        {
+            object first = null;
+            var any = false;
+            foreach (var value in values)
+            {
+                if (!any)
+                {
+                    first = value;
+                    any = true;
+                }
+                else if (!Equals(first, value))
+                {
+                    return null;
+                }
+            }
+            return first;
+        }
+
+        private static readonly Dictionary<XLAlignmentHorizontalValues, int> Horizontal = new Dictionary<XLAlignmentHorizontalValues, int>
+        {
+            { XLAlignmentHorizontalValues.General, 1 },
+            { XLAlignmentHorizontalValues.Left, (int)Constants.xlLeft },
+            { XLAlignmentHorizontalValues.Center, (int)Constants.xlCenter },
+            { XLAlignmentHorizontalValues.Right, (int)Constants.xlRight },
+            { XLAlignmentHorizontalValues.Fill, 5 },
+            { XLAlignmentHorizontalValues.Justify, -4130 },
+            { XLAlignmentHorizontalValues.CenterContinuous, 7 },
+            { XLAlignmentHorizontalValues.Distributed, -4117 }
+        };
+
+        private static readonly Dictionary<XLAlignmentVerticalValues, int> Vertical = new Dictionary<XLAlignmentVerticalValues, int>
+        {
+            { XLAlignmentVerticalValues.Top, (int)Constants.xlTop },
+            { XLAlignmentVerticalValues.Center, (int)Constants.xlCenter },
+            { XLAlignmentVerticalValues.Bottom, (int)Constants.xlBottom },
+            { XLAlignmentVerticalValues.Justify, -4130 },
+            { XLAlignmentVerticalValues.Distributed, -4117 }
+        };
+
+        private static void Put(IXLCell cell, object value)
+        {
+            var text = value as string;
+            if (text != null && text.Length > 1 && text[0] == '=')
+            {
+                cell.FormulaA1 = text.Substring(1);
+            }
+            else if (value is XLError)
+            {
+                cell.Value = (XLError)value;
+            }
+            else
+            {
+                cell.Value = value == null || text == string.Empty ? Blank.Value : XLCellValue.FromObject(value, CultureInfo.InvariantCulture);
+            }
+        }
+
+        private static object Read(IXLCell cell)
+        {
+            var value = cell.Value;
+            switch (value.Type)
+            {
+                case XLDataType.Blank:
+                    return null;
+                case XLDataType.Boolean:
+                    return value.GetBoolean();
+                case XLDataType.Text:
+                    return value.GetText();
+                case XLDataType.DateTime:
+                    return value.GetDateTime();
+                case XLDataType.Error:
+                    // Excel gives an error as the number 0x800A0000 plus its code: #N/A is 2042.
+                    return unchecked((int)0x800A0000) + ErrorCodes[value.GetError()];
+                default:
+                    return value.GetUnifiedNumber();
+            }
+        }
+
+        private static readonly Dictionary<XLError, int> ErrorCodes = new Dictionary<XLError, int>
+        {
+            { XLError.NullValue, 2000 },
+            { XLError.DivisionByZero, 2007 },
+            { XLError.IncompatibleValue, 2015 },
+            { XLError.CellReference, 2023 },
+            { XLError.NameNotRecognized, 2029 },
+            { XLError.NumberInvalid, 2036 },
+            { XLError.NoValueAvailable, 2042 }
+        };
+    }
+
+    public class Validation
+    {
+        private readonly Range _range;
+
+        internal Validation(Range range)
+        {
+            _range = range;
+        }
+
+        /// <summary>
+        /// Removes data validation from the range's cells.
+        /// </summary>
+        public void Delete()
+        {
+            _range.Xl.Clear(XLClearOptions.DataValidation);
+        }
+    }
+}
