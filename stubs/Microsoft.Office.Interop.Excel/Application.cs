@@ -12,10 +12,8 @@ namespace Microsoft.Office.Interop.Excel
         Sheets Sheets { get; }
     }
 
-    /// <summary>
-    /// The Excel host: a caller creates it and hands it to InteropWorkbook.Create. Workbooks,
-    /// sheets and cells live in ClosedXML workbooks; there is no window or screen.
-    /// </summary>
+    // The Excel host: a caller creates it and hands it to InteropWorkbook.Create. Workbooks,
+    // sheets and cells live in ClosedXML workbooks; there is no window or screen.
     public class Application : _Application
     {
         public Application()
@@ -29,31 +27,15 @@ namespace Microsoft.Office.Interop.Excel
 
         public Workbook ActiveWorkbook { get; internal set; }
 
-        /// <summary>
-        /// The sheets of the active workbook, as in Excel.
-        /// </summary>
-        public Sheets Worksheets
-        {
-            get { return ActiveWorkbook.Worksheets; }
-        }
+        // The sheets of the active workbook, as in Excel.
+        public Sheets Worksheets { get { return ActiveWorkbook.Worksheets; } }
 
-        public Sheets Sheets
-        {
-            get { return ActiveWorkbook.Worksheets; }
-        }
+        public Sheets Sheets { get { return ActiveWorkbook.Worksheets; } }
 
-        /// <summary>
-        /// The window of the active workbook, showing its active sheet; null with no workbook open.
-        /// </summary>
-        public Window ActiveWindow
-        {
-            get { return ActiveWorkbook == null ? null : new Window(ActiveWorkbook.ActiveSheet); }
-        }
+        // The window of the active workbook, showing its active sheet; null with no workbook open.
+        public Window ActiveWindow { get { return ActiveWorkbook == null ? null : new Window(ActiveWorkbook.ActiveSheet); } }
 
-        public RangeIndexer Range
-        {
-            get { return new RangeIndexer(); }
-        }
+        public RangeIndexer Range { get { return new RangeIndexer(); } }
 
         public bool ScreenUpdating { get; set; }
 
@@ -72,16 +54,11 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// Stands for Excel's Application.Range[Cell1, Cell2], an indexed property that C# cannot declare:
-    /// the rectangle between two cells of one sheet.
-    /// </summary>
+    // Stands for Excel's Application.Range[Cell1, Cell2], an indexed property that C# cannot declare:
+    // the rectangle between two cells of one sheet.
     public class RangeIndexer
     {
-        public Range this[object Cell1, object Cell2]
-        {
-            get { return ((Range)Cell1).get_Range(Cell1, Cell2); }
-        }
+        public Range this[object Cell1, object Cell2] { get { return ((Range)Cell1).get_Range(Cell1, Cell2); } }
     }
 
     public class Workbooks
@@ -94,9 +71,7 @@ namespace Microsoft.Office.Interop.Excel
             _application = application;
         }
 
-        /// <summary>
-        /// A new workbook with one sheet, Sheet1; it becomes the active workbook.
-        /// </summary>
+        // A new workbook with one sheet, Sheet1; it becomes the active workbook.
         public Workbook Add(object Template)
         {
             var xl = new XLWorkbook();
@@ -104,9 +79,7 @@ namespace Microsoft.Office.Interop.Excel
             return Activate(new Workbook(_application, xl));
         }
 
-        /// <summary>
-        /// Reads an .xlsx file; the optional arguments that src/ passes as Missing are not used.
-        /// </summary>
+        // Reads an .xlsx file; the optional arguments that src/ passes as Missing are not used.
         public Workbook Open(string Filename, object UpdateLinks, object ReadOnly, object Format, object Password,
             object WriteResPassword, object IgnoreReadOnlyRecommended, object Origin, object Delimiter, object Editable,
             object Notify, object Converter, object AddToMru, object Local, object CorruptLoad)
@@ -131,9 +104,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// A workbook window: its split applies to the sheet it shows and is saved as frozen panes.
-    /// </summary>
+    // A workbook window: its split applies to the sheet it shows and is saved as frozen panes.
     public class Window
     {
         private readonly Worksheet _sheet;
@@ -143,11 +114,7 @@ namespace Microsoft.Office.Interop.Excel
             _sheet = sheet;
         }
 
-        public int SplitRow
-        {
-            get { return _sheet.Xl.SheetView.SplitRow; }
-            set { _sheet.Xl.SheetView.SplitRow = value; }
-        }
+        public int SplitRow { get { return _sheet.Xl.SheetView.SplitRow; } set { _sheet.Xl.SheetView.SplitRow = value; } }
 
         public int SplitColumn
         {

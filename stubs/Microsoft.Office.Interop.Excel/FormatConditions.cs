@@ -1,16 +1,15 @@
 // A stand-in for Excel's automation interface, written from the calls in src/.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    /// <summary>
-    /// The conditional formats that touch a range, kept in the sheet's ClosedXML conditional formats.
-    /// Their order there is their priority: the first one is evaluated first.
-    /// </summary>
+    // The conditional formats that touch a range, kept in the sheet's ClosedXML conditional formats.
+    // Their order there is their priority: the first one is evaluated first.
     public class FormatConditions : IEnumerable
     {
         private readonly Range _range;
@@ -20,46 +19,31 @@ namespace Microsoft.Office.Interop.Excel
             _range = range;
         }
 
-        /// <summary>
-        /// A cell-value rule comparing each cell with Formula1 (a number, or a formula as text).
-        /// </summary>
+        private static readonly Dictionary<XlFormatConditionOperator, Func<IXLConditionalFormat, string, IXLStyle>> Comparisons =
+            new Dictionary<XlFormatConditionOperator, Func<IXLConditionalFormat, string, IXLStyle>>
+            {
+                { XlFormatConditionOperator.xlEqual, (c, f) => c.WhenEquals(f) },
+                { XlFormatConditionOperator.xlGreater, (c, f) => c.WhenGreaterThan(f) },
+                { XlFormatConditionOperator.xlGreaterEqual, (c, f) => c.WhenEqualOrGreaterThan(f) },
+                { XlFormatConditionOperator.xlLess, (c, f) => c.WhenLessThan(f) },
+                { XlFormatConditionOperator.xlLessEqual, (c, f) => c.WhenEqualOrLessThan(f) }
+            };
+
+        // A cell-value rule comparing each cell with Formula1: a number, or a formula as text (its '=' optional).
         public FormatCondition Add(XlFormatConditionType Type, object Operator, object Formula1, object Formula2,
             object String, object TextOperator, object DateOperator, object ScopeType)
         {
-            if (Type != XlFormatConditionType.xlCellValue)
-            {
-                throw new ArgumentException("Only cell-value conditions can be added.");
-            }
             Func<IXLConditionalFormat, string, IXLStyle> when;
-            switch ((XlFormatConditionOperator)Convert.ToInt32(Operator))
+            if (Type != XlFormatConditionType.xlCellValue || !Comparisons.TryGetValue((XlFormatConditionOperator)Convert.ToInt32(Operator), out when))
             {
-                case XlFormatConditionOperator.xlEqual:
-                    when = (c, f) => c.WhenEquals(f);
-                    break;
-                case XlFormatConditionOperator.xlGreater:
-                    when = (c, f) => c.WhenGreaterThan(f);
-                    break;
-                case XlFormatConditionOperator.xlGreaterEqual:
-                    when = (c, f) => c.WhenEqualOrGreaterThan(f);
-                    break;
-                case XlFormatConditionOperator.xlLess:
-                    when = (c, f) => c.WhenLessThan(f);
-                    break;
-                case XlFormatConditionOperator.xlLessEqual:
-                    when = (c, f) => c.WhenEqualOrLessThan(f);
-                    break;
-                default:
-                    throw new ArgumentException("Unknown operator " + Operator);
+                throw new ArgumentException("Only cell-value conditions with =, >, >=, < or <= can be added.");
             }
             var condition = _range.Xl.AddConditionalFormat();
-            var formula = Formula1 as string ?? Convert.ToString(Formula1, CultureInfo.InvariantCulture);
-            when(condition, formula.TrimStart('='));
+            when(condition, "=" + (Formula1 as string ?? Convert.ToString(Formula1, CultureInfo.InvariantCulture)).TrimStart('='));
             return new FormatCondition(_range.Worksheet, condition);
         }
 
-        /// <summary>
-        /// A data bar from the lowest to the highest value, in Excel's blue.
-        /// </summary>
+        // A data bar from the lowest to the highest value, in Excel's blue.
         public Databar AddDatabar()
         {
             var condition = _range.Xl.AddConditionalFormat();
@@ -67,27 +51,19 @@ namespace Microsoft.Office.Interop.Excel
             return new Databar(_range.Worksheet, condition);
         }
 
-        /// <summary>
-        /// A two- or three-colour scale from the lowest value (red) to the highest (green).
-        /// </summary>
+        // A two-colour scale (the only kind src/ asks for) from the lowest value, red, to the highest, green.
         public ColorScale AddColorScale(int ColorScaleType)
         {
+            if (ColorScaleType != 2)
+            {
+                throw new ArgumentOutOfRangeException("ColorScaleType");
+            }
             var condition = _range.Xl.AddConditionalFormat();
-            var lowest = condition.ColorScale().LowestValue(XLColor.FromArgb(248, 105, 107));
-            if (ColorScaleType == 3)
-            {
-                lowest.Midpoint(XLCFContentType.Percentile, 50, XLColor.FromArgb(255, 235, 132)).HighestValue(XLColor.FromArgb(99, 190, 123));
-            }
-            else
-            {
-                lowest.HighestValue(XLColor.FromArgb(99, 190, 123));
-            }
+            condition.ColorScale().LowestValue(XLColor.FromArgb(248, 105, 107)).HighestValue(XLColor.FromArgb(99, 190, 123));
             return new ColorScale(_range.Worksheet, condition);
         }
 
-        /// <summary>
-        /// Three traffic lights, at 0, 33 and 67 percent.
-        /// </summary>
+        // Three traffic lights, at 0, 33 and 67 percent.
         public IconSetCondition AddIconSetCondition()
         {
             var condition = _range.Xl.AddConditionalFormat();
@@ -95,9 +71,7 @@ namespace Microsoft.Office.Interop.Excel
             return new IconSetCondition(_range.Worksheet, condition);
         }
 
-        /// <summary>
-        /// Removes conditional formatting from the range's cells.
-        /// </summary>
+        // Removes conditional formatting from the range's cells.
         public void Delete()
         {
             _range.Xl.Clear(XLClearOptions.ConditionalFormats);
@@ -129,9 +103,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// What every kind of conditional format has: its range, type and priority.
-    /// </summary>
+    // What every kind of conditional format has: its range, type and priority.
     public abstract class ConditionBase
     {
         // Excel's XlFormatConditionType numbers for ClosedXML's types, in ClosedXML's order:
@@ -149,32 +121,19 @@ namespace Microsoft.Office.Interop.Excel
             Xl = xl;
         }
 
-        public Range AppliesTo
-        {
-            get { return Sheet.Workbook.RangeOf(Xl.Range); }
-        }
+        public Range AppliesTo { get { return Sheet.Workbook.RangeOf(Xl.Range); } }
 
-        public int Type
-        {
-            get { return Types[(int)Xl.ConditionalFormatType]; }
-        }
+        public int Type { get { return Types[(int)Xl.ConditionalFormatType]; } }
 
-        /// <summary>
-        /// 1 for the rule evaluated first among the sheet's conditional formats.
-        /// </summary>
-        public int Priority
-        {
-            get { return Sheet.Xl.ConditionalFormats.ToList().IndexOf(Xl) + 1; }
-        }
+        // 1 for the rule evaluated first among the sheet's conditional formats.
+        public int Priority { get { return Sheet.Xl.ConditionalFormats.ToList().IndexOf(Xl) + 1; } }
 
         public void SetFirstPriority()
         {
             Place(Xl, true);
         }
 
-        /// <summary>
-        /// Puts a rule in this one's place (or first) among the sheet's conditional formats.
-        /// </summary>
+        // Puts a rule in this one's place (or first) among the sheet's conditional formats.
         internal void Place(IXLConditionalFormat replacement, bool first)
         {
             var formats = Sheet.Xl.ConditionalFormats;
@@ -187,9 +146,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// A rule that formats cells by a comparison or a formula, with its own font and fill.
-    /// </summary>
+    // A rule that formats cells by a comparison or a formula, with its own font and fill.
     public class FormatCondition : ConditionBase
     {
         // Excel's XlFormatConditionOperator numbers for ClosedXML's operators, in ClosedXML's order.
@@ -200,10 +157,8 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        /// <summary>
-        /// The first formula with its '='; a number is written in the current culture, as Excel
-        /// shows it to its user ("=1,5" in German).
-        /// </summary>
+        // The first formula with its '='; a number is written in the current culture, as Excel
+        // shows it to its user ("=1,5" in German).
         public string Formula1
         {
             get
@@ -217,20 +172,11 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public int Operator
-        {
-            get { return Operators[(int)Xl.Operator]; }
-        }
+        public int Operator { get { return Operators[(int)Xl.Operator]; } }
 
-        public Font Font
-        {
-            get { return new Font(() => new[] { Xl.Style }, Xl.Style, Sheet.Workbook.Xl); }
-        }
+        public Font Font { get { return new Font(() => new[] { Xl.Style }, Xl.Style, Sheet.Workbook.Xl); } }
 
-        public Interior Interior
-        {
-            get { return new Interior(() => new[] { Xl.Style }, Xl.Style, Sheet.Workbook.Xl); }
-        }
+        public Interior Interior { get { return new Interior(() => new[] { Xl.Style }, Xl.Style, Sheet.Workbook.Xl); } }
     }
 
     public class Databar : ConditionBase
@@ -240,10 +186,7 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        public FormatColor BarColor
-        {
-            get { return new FormatColor(this, 1); }
-        }
+        public FormatColor BarColor { get { return new FormatColor(this, 1); } }
     }
 
     public class ColorScale : ConditionBase
@@ -253,15 +196,10 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        public ColorScaleCriteria ColorScaleCriteria
-        {
-            get { return new ColorScaleCriteria(this); }
-        }
+        public ColorScaleCriteria ColorScaleCriteria { get { return new ColorScaleCriteria(this); } }
     }
 
-    /// <summary>
-    /// The points of a colour scale, 1-based from the lowest.
-    /// </summary>
+    // The points of a colour scale, 1-based from the lowest.
     public class ColorScaleCriteria
     {
         private readonly ColorScale _scale;
@@ -271,15 +209,10 @@ namespace Microsoft.Office.Interop.Excel
             _scale = scale;
         }
 
-        public ColorScaleCriterion this[int Index]
-        {
-            get { return new ColorScaleCriterion(_scale, Index); }
-        }
+        public ColorScaleCriterion this[int Index] { get { return new ColorScaleCriterion(_scale, Index); } }
     }
 
-    /// <summary>
-    /// One point of a colour scale or threshold of an icon set: how its value is read, and the value.
-    /// </summary>
+    // One point of a colour scale or threshold of an icon set: how its value is read, and the value.
     public abstract class Criterion
     {
         // Excel's XlConditionValueTypes numbers for ClosedXML's content types, in ClosedXML's order:
@@ -301,9 +234,7 @@ namespace Microsoft.Office.Interop.Excel
             set { Owner.Xl.ContentTypes[Index] = (XLCFContentType)Array.IndexOf(Types, (int)value); }
         }
 
-        /// <summary>
-        /// The number; 0 for the lowest or highest value, which have none.
-        /// </summary>
+        // The number; 0 for the lowest or highest value, which have none.
         public double Value
         {
             get
@@ -324,10 +255,7 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        public FormatColor FormatColor
-        {
-            get { return new FormatColor(Owner, Index); }
-        }
+        public FormatColor FormatColor { get { return new FormatColor(Owner, Index); } }
     }
 
     public class FormatColor
@@ -352,10 +280,8 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// An icon set rule. ClosedXML fixes an icon set's style and icon-only flag when it is made, so
-    /// changing either makes the rule anew in the same place.
-    /// </summary>
+    // An icon set rule. ClosedXML fixes an icon set's style and icon-only flag when it is made, so
+    // changing either makes the rule anew in the same place.
     public class IconSetCondition : ConditionBase
     {
         internal IconSetCondition(Worksheet sheet, IXLConditionalFormat xl)
@@ -363,25 +289,16 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        public bool ShowIconOnly
-        {
-            get { return Xl.ShowIconOnly; }
-            set { Remake(Xl.IconSetStyle, value, true); }
-        }
+        public bool ShowIconOnly { get { return Xl.ShowIconOnly; } set { Remake(Xl.IconSetStyle, value, true); } }
 
-        /// <summary>
-        /// Setting another set resets the thresholds to even percents for its number of icons.
-        /// </summary>
+        // Setting another set resets the thresholds to even percents for its number of icons.
         public IconSet IconSet
         {
             get { return new IconSet((int)Xl.IconSetStyle + 1); }
             set { Remake((XLIconSetStyle)(value.Id - 1), Xl.ShowIconOnly, false); }
         }
 
-        public IconCriteria IconCriteria
-        {
-            get { return new IconCriteria(this); }
-        }
+        public IconCriteria IconCriteria { get { return new IconCriteria(this); } }
 
         internal static void Thresholds(IXLCFIconSet set, int count)
         {
@@ -419,10 +336,7 @@ namespace Microsoft.Office.Interop.Excel
             _condition = condition;
         }
 
-        public IconCriterion this[int Index]
-        {
-            get { return new IconCriterion(_condition, Index); }
-        }
+        public IconCriterion this[int Index] { get { return new IconCriterion(_condition, Index); } }
     }
 
     public class IconCriterion : Criterion
@@ -432,9 +346,7 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        /// <summary>
-        /// xlGreaterEqual or xlGreater, the two comparisons an icon threshold can make.
-        /// </summary>
+        // xlGreaterEqual or xlGreater, the two comparisons an icon threshold can make.
         public int Operator
         {
             get { return (int)(Owner.Xl.IconSetOperators[Index] == XLCFIconSetOperator.GreaterThan ? XlFormatConditionOperator.xlGreater : XlFormatConditionOperator.xlGreaterEqual); }

@@ -9,10 +9,8 @@ using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    /// <summary>
-    /// A rectangle of cells on one sheet, seen as cells, as rows (Rows, enumerated row by row) or as
-    /// columns. Reads of a property that differs between the cells give null, as in Excel.
-    /// </summary>
+    // A rectangle of cells on one sheet, seen as cells, as rows (Rows, enumerated row by row) or as
+    // columns. Reads of a property that differs between the cells give null, as in Excel.
     public class Range : IEnumerable
     {
         private enum Kind
@@ -22,7 +20,7 @@ namespace Microsoft.Office.Interop.Excel
             Columns
         }
 
-        // Excel answers a read over a very large range (such as a whole sheet) from its first cell.
+        // A read over a very large range (such as a whole sheet) looks at its first cells only.
         private const int ReadLimit = 100000;
         private readonly Kind _kind;
         internal readonly int R1, C1, R2, C2;
@@ -47,51 +45,25 @@ namespace Microsoft.Office.Interop.Excel
             _kind = kind;
         }
 
-        internal IXLRange Xl
-        {
-            get { return Worksheet.Xl.Range(R1, C1, R2, C2); }
-        }
+        internal IXLRange Xl { get { return Worksheet.Xl.Range(R1, C1, R2, C2); } }
 
         public Worksheet Worksheet { get; private set; }
 
-        public Application Application
-        {
-            get { return Worksheet.Application; }
-        }
+        public Application Application { get { return Worksheet.Application; } }
 
-        public int Row
-        {
-            get { return R1; }
-        }
+        public int Row { get { return R1; } }
 
-        public int Column
-        {
-            get { return C1; }
-        }
+        public int Column { get { return C1; } }
 
-        public Range Rows
-        {
-            get { return new Range(Worksheet, R1, C1, R2, C2, Kind.Rows); }
-        }
+        public Range Rows { get { return new Range(Worksheet, R1, C1, R2, C2, Kind.Rows); } }
 
-        public Range Columns
-        {
-            get { return new Range(Worksheet, R1, C1, R2, C2, Kind.Columns); }
-        }
+        public Range Columns { get { return new Range(Worksheet, R1, C1, R2, C2, Kind.Columns); } }
 
-        public Range Cells
-        {
-            get { return new Range(Worksheet, R1, C1, R2, C2); }
-        }
+        public Range Cells { get { return new Range(Worksheet, R1, C1, R2, C2); } }
 
-        public Range EntireColumn
-        {
-            get { return new Range(Worksheet, 1, C1, XLHelper.MaxRowNumber, C2, Kind.Columns); }
-        }
+        public Range EntireColumn { get { return new Range(Worksheet, 1, C1, XLHelper.MaxRowNumber, C2, Kind.Columns); } }
 
-        /// <summary>
-        /// Cells, rows or columns, by how the range is seen; too many cells overflow, as in Excel.
-        /// </summary>
+        // Cells, rows or columns, by how the range is seen; too many cells overflow, as in Excel.
         public int Count
         {
             get
@@ -101,9 +73,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>
-        /// The cell at a 1-based row and column from the range's top left cell.
-        /// </summary>
+        // The cell at a 1-based row and column from the range's top left cell.
         public dynamic this[object RowIndex, object ColumnIndex]
         {
             get
@@ -113,9 +83,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>
-        /// The rectangle that spans both ranges on this range's sheet.
-        /// </summary>
+        // The rectangle that spans both ranges on this range's sheet.
         public Range get_Range(object Cell1, object Cell2)
         {
             var a = (Range)Cell1;
@@ -123,44 +91,25 @@ namespace Microsoft.Office.Interop.Excel
             return new Range(Worksheet, Math.Min(a.R1, b.R1), Math.Min(a.C1, b.C1), Math.Max(a.R2, b.R2), Math.Max(a.C2, b.C2));
         }
 
-        /// <summary>
-        /// Column width in characters; null when the columns differ.
-        /// </summary>
+        // Column width in characters; null when the columns differ.
         public dynamic ColumnWidth
         {
             get { return Same(Enumerable.Range(C1, C2 - C1 + 1).Select(c => (object)Worksheet.Xl.Column(c).Width)); }
             set { Worksheet.Xl.Columns(C1, C2).Width = Convert.ToDouble(value); }
         }
 
-        /// <summary>
-        /// Row height in points; null when the rows differ. Rows past the used ones all have the
-        /// sheet's default height, so one of them stands for the rest.
-        /// </summary>
+        // Row height in points; null when the rows differ.
         public dynamic RowHeight
         {
-            get
-            {
-                var used = Worksheet.Xl.LastRowUsed(XLCellsUsedOptions.All);
-                var last = Math.Min(R2, Math.Max(R1, (used == null ? 0 : used.RowNumber()) + 1));
-                return Same(Enumerable.Range(R1, last - R1 + 1).Select(r => (object)Worksheet.Xl.Row(r).Height));
-            }
+            get { return Same(Enumerable.Range(R1, Math.Min(R2 - R1 + 1, ReadLimit)).Select(r => (object)Worksheet.Xl.Row(r).Height)); }
             set { Worksheet.Xl.Rows(R1, R2).Height = Convert.ToDouble(value); }
         }
 
-        public Font Font
-        {
-            get { return new Font(StylesRead, Xl.Style, Worksheet.Workbook.Xl); }
-        }
+        public Font Font { get { return new Font(StylesRead, Xl.Style, Worksheet.Workbook.Xl); } }
 
-        public Interior Interior
-        {
-            get { return new Interior(StylesRead, Xl.Style, Worksheet.Workbook.Xl); }
-        }
+        public Interior Interior { get { return new Interior(StylesRead, Xl.Style, Worksheet.Workbook.Xl); } }
 
-        public Borders Borders
-        {
-            get { return new Borders(this); }
-        }
+        public Borders Borders { get { return new Borders(this); } }
 
         public object Locked
         {
@@ -186,24 +135,13 @@ namespace Microsoft.Office.Interop.Excel
             set { Xl.Style.Alignment.Vertical = Vertical.First(p => p.Value == Convert.ToInt32(value)).Key; }
         }
 
-        public FormatConditions FormatConditions
-        {
-            get { return new FormatConditions(this); }
-        }
+        public FormatConditions FormatConditions { get { return new FormatConditions(this); } }
 
-        public Validation Validation
-        {
-            get { return new Validation(this); }
-        }
+        public Validation Validation { get { return new Validation(this); } }
 
-        public object NumberFormat
-        {
-            set { Xl.Style.NumberFormat.Format = (string)value; }
-        }
+        public object NumberFormat { set { Xl.Style.NumberFormat.Format = (string)value; } }
 
-        /// <summary>
-        /// The number format as written in this Excel's own (English) locale; General when none.
-        /// </summary>
+        // The number format as written in this Excel's own (English) locale; General when none.
         public object NumberFormatLocal
         {
             get
@@ -214,11 +152,10 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>
-        /// Sets a value, a formula (text starting with '='), or clears with null or empty text. A
-        /// 2-D array fills the range from its first element, cells past its end get #N/A; one value
-        /// fills every cell, a formula adjusted to each cell as Excel does.
-        /// </summary>
+        // Sets a value, a formula (text starting with '='), or clears with null or empty text. A
+        // 2-D array fills the range from its first element, cells past its end get #N/A; one value
+
+        // fills every cell, a formula adjusted to each cell as Excel does.
         public object Value2
         {
             set
@@ -252,10 +189,8 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>
-        /// One cell gives its value, several a 1-based object[,]. Formulas give their results, dates
-        /// come as DateTime and errors as Excel's error numbers (#N/A is -2146826246).
-        /// </summary>
+        // One cell gives its value, several a 1-based object[,]. Formulas give their results, dates
+        // come as DateTime and errors as Excel's error numbers (#N/A is -2146826246).
         public object Value
         {
             get
@@ -276,9 +211,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>
-        /// Hides the rows of the range, or its columns when it is seen as columns.
-        /// </summary>
+        // Hides the rows of the range, or its columns when it is seen as columns.
         public object Hidden
         {
             set
@@ -303,9 +236,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>
-        /// Fits the width of the columns (or the height of the rows, for rows) to their contents.
-        /// </summary>
+        // Fits the width of the columns (or the height of the rows, for rows) to their contents.
         public void AutoFit()
         {
             if (_kind == Kind.Rows)
@@ -346,18 +277,14 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>
-        /// The styles of the cells to read from: all of them, or the first for a very large range.
-        /// </summary>
+        // The styles of the cells to read from: all of them, or the first for a very large range.
         internal IEnumerable<IXLStyle> StylesRead()
         {
             var cells = (long)(R2 - R1 + 1) * (C2 - C1 + 1) <= ReadLimit ? Xl.Cells() : (IEnumerable<IXLCell>)new[] { Xl.FirstCell() };
             return cells.Select(c => c.Style);
         }
 
-        /// <summary>
-        /// The value that every item has, or null when they differ (or there are none).
-        /// </summary>
+        // The value that every item has, or null when they differ (or there are none).
         internal static object Same(IEnumerable<object> values)
         {
             object first = null;
@@ -457,9 +384,7 @@ namespace Microsoft.Office.Interop.Excel
             _range = range;
         }
 
-        /// <summary>
-        /// Removes data validation from the range's cells.
-        /// </summary>
+        // Removes data validation from the range's cells.
         public void Delete()
         {
             _range.Xl.Clear(XLClearOptions.DataValidation);

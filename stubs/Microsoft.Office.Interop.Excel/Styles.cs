@@ -6,9 +6,7 @@ using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    /// <summary>
-    /// Colours as Excel gives them: OLE numbers (red + green * 256 + blue * 65536) held in a double.
-    /// </summary>
+    // Colours as Excel gives them: OLE numbers (red + green * 256 + blue * 65536) held in a double.
     internal static class Colors
     {
         internal static object ToOle(XLColor color, XLWorkbook workbook, double none)
@@ -28,9 +26,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// The font of a range (read from its cells, null where they differ) or of a conditional format.
-    /// </summary>
+    // The font of a range (read from its cells, null where they differ) or of a conditional format.
     public class Font
     {
         private readonly Func<IEnumerable<IXLStyle>> _read;
@@ -44,33 +40,15 @@ namespace Microsoft.Office.Interop.Excel
             _workbook = workbook;
         }
 
-        public dynamic Name
-        {
-            get { return Get(s => s.Font.FontName); }
-            set { _write.Font.FontName = (string)value; }
-        }
+        public dynamic Name { get { return Get(s => s.Font.FontName); } set { _write.Font.FontName = (string)value; } }
 
-        public dynamic Size
-        {
-            get { return Get(s => s.Font.FontSize); }
-            set { _write.Font.FontSize = Convert.ToDouble(value); }
-        }
+        public dynamic Size { get { return Get(s => s.Font.FontSize); } set { _write.Font.FontSize = Convert.ToDouble(value); } }
 
-        public dynamic Bold
-        {
-            get { return Get(s => s.Font.Bold); }
-            set { _write.Font.Bold = Convert.ToBoolean(value); }
-        }
+        public dynamic Bold { get { return Get(s => s.Font.Bold); } set { _write.Font.Bold = Convert.ToBoolean(value); } }
 
-        public dynamic Italic
-        {
-            get { return Get(s => s.Font.Italic); }
-            set { _write.Font.Italic = Convert.ToBoolean(value); }
-        }
+        public dynamic Italic { get { return Get(s => s.Font.Italic); } set { _write.Font.Italic = Convert.ToBoolean(value); } }
 
-        /// <summary>
-        /// An automatic (unset) font colour reads as black.
-        /// </summary>
+        // An automatic (unset) font colour reads as black.
         public dynamic Color
         {
             get { return Get(s => Colors.ToOle(s.Font.FontColor, _workbook, 0)); }
@@ -83,9 +61,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// The fill of a range or of a conditional format; no fill reads as white, as in Excel.
-    /// </summary>
+    // The fill of a range or of a conditional format; no fill reads as white, as in Excel.
     public class Interior
     {
         private readonly Func<IEnumerable<IXLStyle>> _read;
@@ -111,10 +87,8 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// The borders of a range. Read as a whole, the four outer edges give their common value; for
-    /// differing edges the colour reads 0 and the line style and weight null, as in Excel.
-    /// </summary>
+    // The borders of a range. Read as a whole, the four outer edges give their common value; for
+    // differing edges the colour reads 0 and the line style and weight null, as in Excel.
     public class Borders
     {
         private static readonly XlBordersIndex[] Edges =
@@ -129,31 +103,17 @@ namespace Microsoft.Office.Interop.Excel
             _range = range;
         }
 
-        public Border this[XlBordersIndex Index]
-        {
-            get { return new Border(_range, Index); }
-        }
+        public Border this[XlBordersIndex Index] { get { return new Border(_range, Index); } }
 
-        public dynamic Color
-        {
-            get { return Range.Same(Edges.Select(e => (object)this[e].Color)) ?? 0.0; }
-        }
+        public dynamic Color { get { return Range.Same(Edges.Select(e => (object)this[e].Color)) ?? 0.0; } }
 
-        public dynamic LineStyle
-        {
-            get { return Range.Same(Edges.Select(e => (object)this[e].LineStyle)); }
-        }
+        public dynamic LineStyle { get { return Range.Same(Edges.Select(e => (object)this[e].LineStyle)); } }
 
-        public dynamic Weight
-        {
-            get { return Range.Same(Edges.Select(e => (object)this[e].Weight)); }
-        }
+        public dynamic Weight { get { return Range.Same(Edges.Select(e => (object)this[e].Weight)); } }
     }
 
-    /// <summary>
-    /// One edge of a range: the left side of its first column, the bottom of its last row and so on.
-    /// Excel's line style and weight together make one ClosedXML border style.
-    /// </summary>
+    // One edge of a range: the left side of its first column, the bottom of its last row and so on.
+    // Excel's line style and weight together make one ClosedXML border style.
     public class Border
     {
         private const int None = (int)XlLineStyle.xlLineStyleNone, Continuous = (int)XlLineStyle.xlContinuous;
@@ -196,9 +156,7 @@ namespace Microsoft.Office.Interop.Excel
             set { Set(null, Colors.FromOle(value)); }
         }
 
-        /// <summary>
-        /// A line style without a border reads as xlLineStyleNone; setting one keeps the weight.
-        /// </summary>
+        // A line style without a border reads as xlLineStyleNone; setting one keeps the weight.
         public dynamic LineStyle
         {
             get { return Range.Same(_edge.StylesRead().Select(s => (object)Find(Side(s.Border).Item1, t => t.Item2, None))); }
@@ -209,10 +167,8 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>
-        /// An edge without a border weighs xlThin; setting a weight draws a continuous line when
-        /// there was none.
-        /// </summary>
+        // An edge without a border weighs xlThin; setting a weight draws a continuous line when
+        // there was none.
         public dynamic Weight
         {
             get { return Range.Same(_edge.StylesRead().Select(s => (object)Find(Side(s.Border).Item1, t => t.Item3, (int)XlBorderWeight.xlThin))); }
@@ -223,22 +179,15 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>
-        /// Lightens (0 to 1) or darkens (-1 to 0) the edge's colour.
-        /// </summary>
+        // Colours here carry no tint, so only 0, the one value src/ sets, can be kept.
         public dynamic TintAndShade
         {
             set
             {
-                double tint = Convert.ToDouble(value);
-                object color = Color;
-                if (tint == 0 || color == null)
+                if (Convert.ToDouble(value) != 0)
                 {
-                    return;
+                    throw new ArgumentOutOfRangeException("value");
                 }
-                Func<int, int> shade = x => (int)Math.Round(tint > 0 ? x + (255 - x) * tint : x * (1 + tint));
-                var ole = Convert.ToInt32(color);
-                Color = (double)(shade(ole & 255) + shade((ole >> 8) & 255) * 256 + shade((ole >> 16) & 255) * 65536);
             }
         }
 

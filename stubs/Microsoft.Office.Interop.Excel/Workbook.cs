@@ -15,10 +15,8 @@ namespace Microsoft.Office.Interop.Excel
         object CustomDocumentProperties { get; }
     }
 
-    /// <summary>
-    /// A workbook over a ClosedXML workbook. Each ClosedXML sheet has one Worksheet object, so the
-    /// same sheet reached twice is the same object, as with Excel's COM objects.
-    /// </summary>
+    // A workbook over a ClosedXML workbook. Each ClosedXML sheet has one Worksheet object, so the
+    // same sheet reached twice is the same object, as with Excel's COM objects.
     public class Workbook : _Workbook
     {
         private readonly Dictionary<IXLWorksheet, Worksheet> _sheets = new Dictionary<IXLWorksheet, Worksheet>();
@@ -36,44 +34,30 @@ namespace Microsoft.Office.Interop.Excel
 
         public Application Application { get; private set; }
 
-        public Sheets Worksheets
-        {
-            get { return new Sheets(this); }
-        }
+        public Sheets Worksheets { get { return new Sheets(this); } }
 
-        public Names Names
-        {
-            get { return new Names(this); }
-        }
+        public Names Names { get { return new Names(this); } }
 
-        public object CustomDocumentProperties
-        {
-            get { return _properties; }
-        }
+        public object CustomDocumentProperties { get { return _properties; } }
 
-        public IconSets IconSets
-        {
-            get { return new IconSets(); }
-        }
+        public IconSets IconSets { get { return new IconSets(); } }
 
-        /// <summary>
-        /// Writes the workbook as .xlsx (the only format src/ asks for) to the given path, whatever
-        /// its extension; the other arguments are not used.
-        /// </summary>
+        // Writes the workbook as .xlsx (the only format src/ asks for) to the given path, whatever
+        // its extension; the other arguments are not used.
         public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword,
             object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution,
             object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
         {
             _properties.Store();
-            using (var stream = File.Create((string)Filename))
+            // ClosedXML reads a loaded workbook's own file while saving, so that file may be the target.
+            using (var stream = new MemoryStream())
             {
                 Xl.SaveAs(stream);
+                File.WriteAllBytes((string)Filename, stream.ToArray());
             }
         }
 
-        /// <summary>
-        /// Closes without saving, as src/ asks; the workbook leaves the application's workbooks.
-        /// </summary>
+        // Closes without saving, as src/ asks; the workbook leaves the application's workbooks.
         public void Close(object SaveChanges)
         {
             Application.Workbooks.Remove(this);
@@ -99,9 +83,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// The sheets of a workbook in their order; indexes are 1-based and names match ignoring case.
-    /// </summary>
+    // The sheets of a workbook in their order; indexes are 1-based and names match ignoring case.
     public class Sheets : IEnumerable
     {
         private readonly Workbook _workbook;
@@ -111,10 +93,7 @@ namespace Microsoft.Office.Interop.Excel
             _workbook = workbook;
         }
 
-        public int Count
-        {
-            get { return _workbook.Xl.Worksheets.Count; }
-        }
+        public int Count { get { return _workbook.Xl.Worksheets.Count; } }
 
         public dynamic this[object Index]
         {
@@ -138,11 +117,10 @@ namespace Microsoft.Office.Interop.Excel
             get { return _workbook.Xl.Worksheets.OrderBy(s => s.Position).Select(_workbook.Wrap); }
         }
 
-        /// <summary>
-        /// Adds Count new sheets (one when missing) after After, else before Before, else before the
-        /// active sheet; they are named SheetN and the last one becomes the active sheet. Only
-        /// worksheets are made, whatever Type says.
-        /// </summary>
+        // Adds Count new sheets (one when missing) after After, else before Before, else before the
+        // active sheet; they are named SheetN and the last one becomes the active sheet. Only
+
+        // worksheets are made, whatever Type says.
         public dynamic Add(object Before, object After, object Count, object Type)
         {
             var after = After as Worksheet;
@@ -178,19 +156,11 @@ namespace Microsoft.Office.Interop.Excel
             _workbook = workbook;
         }
 
-        public Application Application
-        {
-            get { return _workbook.Application; }
-        }
+        public Application Application { get { return _workbook.Application; } }
 
-        public int Count
-        {
-            get { return _workbook.Xl.DefinedNames.Count(); }
-        }
+        public int Count { get { return _workbook.Xl.DefinedNames.Count(); } }
 
-        /// <summary>
-        /// A workbook name for a range, or for a formula given as text.
-        /// </summary>
+        // A workbook name for a range, or for a formula given as text.
         public Name Add(string Name, object RefersTo)
         {
             var range = RefersTo as Range;
@@ -217,9 +187,7 @@ namespace Microsoft.Office.Interop.Excel
         void Delete();
     }
 
-    /// <summary>
-    /// An interface, as in Excel, since a class cannot have a member named as itself.
-    /// </summary>
+    // An interface, as in Excel, since a class cannot have a member named as itself.
     public interface Name : _Name
     {
     }
@@ -235,23 +203,12 @@ namespace Microsoft.Office.Interop.Excel
             _xl = xl;
         }
 
-        public string Name
-        {
-            get { return _xl.Name; }
-        }
+        public string Name { get { return _xl.Name; } }
 
-        /// <summary>
-        /// The formula the name stands for, such as ='My Sheet'!$A$1:$B$2.
-        /// </summary>
-        public string Value
-        {
-            get { return "=" + _xl.RefersTo; }
-        }
+        // The formula the name stands for, such as ='My Sheet'!$A$1:$B$2.
+        public string Value { get { return "=" + _xl.RefersTo; } }
 
-        public Range RefersToRange
-        {
-            get { return _workbook.RangeOf(_xl.Ranges.First()); }
-        }
+        public Range RefersToRange { get { return _workbook.RangeOf(_xl.Ranges.First()); } }
 
         public void Delete()
         {
@@ -265,15 +222,10 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        public IconSet this[object Index]
-        {
-            get { return new IconSet(Convert.ToInt32(Index)); }
-        }
+        public IconSet this[object Index] { get { return new IconSet(Convert.ToInt32(Index)); } }
     }
 
-    /// <summary>
-    /// An icon set; its Id is the XlIconSet number.
-    /// </summary>
+    // An icon set; its Id is the XlIconSet number.
     public class IconSet
     {
         internal IconSet(int id)

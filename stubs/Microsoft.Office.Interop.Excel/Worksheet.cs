@@ -32,37 +32,17 @@ namespace Microsoft.Office.Interop.Excel
             Xl = xl;
         }
 
-        public string Name
-        {
-            get { return Xl.Name; }
-            set { Xl.Name = value; }
-        }
+        public string Name { get { return Xl.Name; } set { Xl.Name = value; } }
 
-        /// <summary>
-        /// The 1-based position of the sheet in its workbook.
-        /// </summary>
-        public int Index
-        {
-            get { return Xl.Position; }
-        }
+        // The 1-based position of the sheet in its workbook.
+        public int Index { get { return Xl.Position; } }
 
-        public Application Application
-        {
-            get { return Workbook.Application; }
-        }
+        public Application Application { get { return Workbook.Application; } }
 
-        /// <summary>
-        /// Every cell of the sheet.
-        /// </summary>
-        public Range Cells
-        {
-            get { return new Range(this, 1, 1, XLHelper.MaxRowNumber, XLHelper.MaxColumnNumber); }
-        }
+        // Every cell of the sheet.
+        public Range Cells { get { return new Range(this, 1, 1, XLHelper.MaxRowNumber, XLHelper.MaxColumnNumber); } }
 
-        public CustomProperties CustomProperties
-        {
-            get { return new CustomProperties(this); }
-        }
+        public CustomProperties CustomProperties { get { return new CustomProperties(this); } }
 
         public void Activate()
         {
@@ -70,10 +50,8 @@ namespace Microsoft.Office.Interop.Excel
             Xl.SetTabActive();
         }
 
-        /// <summary>
-        /// Removes the sheet; like Excel, refuses to remove the only one. When the active sheet goes,
-        /// the first sheet becomes active.
-        /// </summary>
+        // Removes the sheet; like Excel, refuses to remove the only one. When the active sheet goes,
+        // the first sheet becomes active.
         public void Delete()
         {
             if (Workbook.Xl.Worksheets.Count == 1)
@@ -88,10 +66,8 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>
-    /// A sheet's custom properties, in the order they were added. They live with the sheet while the
-    /// workbook is open; ClosedXML does not write sheet properties to the file.
-    /// </summary>
+    // A sheet's custom properties, in the order they were added. They live with the sheet while the
+    // workbook is open; ClosedXML does not write sheet properties to the file.
     public class CustomProperties : IEnumerable
     {
         private readonly Worksheet _sheet;

@@ -11,10 +11,9 @@ namespace Microsoft.Office.Core
         msoPropertyTypeString = 4
     }
 
-    /// <summary>
-    /// A workbook's custom document properties, reached by src/ through dynamic. They are kept in the
-    /// order they were added, as Excel keeps them, and written to the ClosedXML workbook on save.
-    /// </summary>
+    // A workbook's custom document properties, reached by src/ through dynamic. They are kept in the
+
+    // order they were added, as Excel keeps them, and written to the ClosedXML workbook on save.
     public class DocumentProperties : IEnumerable
     {
         private readonly XLWorkbook _xl;

@@ -238,6 +238,10 @@ namespace Board.Reporting.Tests.Excel.Interop
             var loaded = InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application()).Load(PathOf("names.xlsx"));
             Assert.True(loaded.CustomDocumentProperties.Contains("Notes"));
             Assert.Equal(text, loaded.CustomDocumentProperties.Get<string>("Notes", s => s));
+            loaded.CustomDocumentProperties.Set("Notes", "z" + text, v => v);
+            loaded.Save(PathOf("names.xlsx"));
+            loaded = InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application()).Load(PathOf("names.xlsx"));
+            Assert.Equal("z" + text, loaded.CustomDocumentProperties.Get<string>("Notes", s => s));
             loaded.CustomDocumentProperties.Delete("Notes");
             Assert.False(loaded.CustomDocumentProperties.Contains("Notes"));
             loaded.Names.Single().Delete();
