@@ -27,7 +27,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public Workbook ActiveWorkbook { get; internal set; }
 
-        // The sheets of the active workbook, as in Excel.
         public Sheets Worksheets { get { return ActiveWorkbook.Worksheets; } }
 
         public Sheets Sheets { get { return ActiveWorkbook.Worksheets; } }
@@ -84,7 +83,9 @@ namespace Microsoft.Office.Interop.Excel
             object WriteResPassword, object IgnoreReadOnlyRecommended, object Origin, object Delimiter, object Editable,
             object Notify, object Converter, object AddToMru, object Local, object CorruptLoad)
         {
-            return Activate(new Workbook(_application, new XLWorkbook(Filename)));
+            var workbook = new Workbook(_application, new XLWorkbook(Filename));
+            SheetProperties.Read(Filename, workbook);
+            return Activate(workbook);
         }
 
         internal void Remove(Workbook workbook)
@@ -114,12 +115,8 @@ namespace Microsoft.Office.Interop.Excel
             _sheet = sheet;
         }
 
-        public int SplitRow { get { return _sheet.Xl.SheetView.SplitRow; } set { _sheet.Xl.SheetView.SplitRow = value; } }
+        public int SplitRow { set { _sheet.Xl.SheetView.SplitRow = value; } }
 
-        public int SplitColumn
-        {
-            get { return _sheet.Xl.SheetView.SplitColumn; }
-            set { _sheet.Xl.SheetView.SplitColumn = value; }
-        }
+        public int SplitColumn { set { _sheet.Xl.SheetView.SplitColumn = value; } }
     }
 }

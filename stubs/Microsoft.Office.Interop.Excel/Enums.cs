@@ -40,10 +40,7 @@ namespace Microsoft.Office.Interop.Excel
         xlLessEqual = 8
     }
 
-    public enum XlConditionValueTypes
-    {
-        xlConditionValueNumber = 0
-    }
+    public enum XlConditionValueTypes { xlConditionValueNumber = 0 }
 
     public enum Constants
     {
@@ -70,31 +67,16 @@ namespace Microsoft.Office.Interop.Excel
         xl5Quarters = 17
     }
 
-    public enum XlSheetType
-    {
-        xlWorksheet = -4167
-    }
+    public enum XlSheetType { xlWorksheet = -4167 }
 
-    public enum XlFileFormat
-    {
-        xlOpenXMLWorkbook = 51
-    }
+    public enum XlFileFormat { xlOpenXMLWorkbook = 51 }
 
-    public enum XlSaveAsAccessMode
-    {
-        xlNoChange = 1
-    }
+    public enum XlSaveAsAccessMode { xlNoChange = 1 }
 
     // Named only by using aliases in src/; none of their values is used.
-    public enum XlPageOrientation
-    {
-    }
+    public enum XlPageOrientation { }
 
-    public enum XlPaperSize
-    {
-    }
+    public enum XlPaperSize { }
 
-    public enum XlUnderlineStyle
-    {
-    }
+    public enum XlUnderlineStyle { }
 }

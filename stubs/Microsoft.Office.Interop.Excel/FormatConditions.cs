@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using ClosedXML.Excel;
+using Comparison = System.Func<ClosedXML.Excel.IXLConditionalFormat, string, ClosedXML.Excel.IXLStyle>;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -19,8 +20,8 @@ namespace Microsoft.Office.Interop.Excel
             _range = range;
         }
 
-        private static readonly Dictionary<XlFormatConditionOperator, Func<IXLConditionalFormat, string, IXLStyle>> Comparisons =
-            new Dictionary<XlFormatConditionOperator, Func<IXLConditionalFormat, string, IXLStyle>>
+        private static readonly Dictionary<XlFormatConditionOperator, Comparison> Comparisons =
+            new Dictionary<XlFormatConditionOperator, Comparison>
             {
                 { XlFormatConditionOperator.xlEqual, (c, f) => c.WhenEquals(f) },
                 { XlFormatConditionOperator.xlGreater, (c, f) => c.WhenGreaterThan(f) },
@@ -33,7 +34,7 @@ namespace Microsoft.Office.Interop.Excel
         public FormatCondition Add(XlFormatConditionType Type, object Operator, object Formula1, object Formula2,
             object String, object TextOperator, object DateOperator, object ScopeType)
         {
-            Func<IXLConditionalFormat, string, IXLStyle> when;
+            Comparison when;
             if (Type != XlFormatConditionType.xlCellValue || !Comparisons.TryGetValue((XlFormatConditionOperator)Convert.ToInt32(Operator), out when))
             {
                 throw new ArgumentException("Only cell-value conditions with =, >, >=, < or <= can be added.");
@@ -106,10 +107,7 @@ namespace Microsoft.Office.Interop.Excel
     // What every kind of conditional format has: its range, type and priority.
     public abstract class ConditionBase
     {
-        // Excel's XlFormatConditionType numbers for ClosedXML's types, in ClosedXML's order:
-        // Expression, CellIs, ColorScale, DataBar, IconSet, Top10, IsUnique, IsDuplicate,
-        // ContainsText, NotContainsText, StartsWith, EndsWith, IsBlank, NotBlank, IsError, NotError,
-        // TimePeriod, AboveAverage.
+        // Excel's XlFormatConditionType numbers for ClosedXML's types, in ClosedXML's order.
         private static readonly int[] Types = { 2, 1, 3, 4, 6, 5, 8, 8, 9, 9, 9, 9, 10, 13, 16, 17, 11, 12 };
 
         internal readonly Worksheet Sheet;
@@ -196,27 +194,26 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        public ColorScaleCriteria ColorScaleCriteria { get { return new ColorScaleCriteria(this); } }
+        public Criteria<ColorScaleCriterion> ColorScaleCriteria { get { return new Criteria<ColorScaleCriterion>(i => new ColorScaleCriterion(this, i)); } }
     }
 
-    // The points of a colour scale, 1-based from the lowest.
-    public class ColorScaleCriteria
+    // The points of a colour scale or the thresholds of an icon set, 1-based from the lowest.
+    public class Criteria<T>
     {
-        private readonly ColorScale _scale;
+        private readonly Func<int, T> _make;
 
-        internal ColorScaleCriteria(ColorScale scale)
+        internal Criteria(Func<int, T> make)
         {
-            _scale = scale;
+            _make = make;
         }
 
-        public ColorScaleCriterion this[int Index] { get { return new ColorScaleCriterion(_scale, Index); } }
+        public T this[int Index] { get { return _make(Index); } }
     }
 
     // One point of a colour scale or threshold of an icon set: how its value is read, and the value.
     public abstract class Criterion
     {
-        // Excel's XlConditionValueTypes numbers for ClosedXML's content types, in ClosedXML's order:
-        // Number, Percent, Formula, Percentile, Minimum (lowest value), Maximum (highest value).
+        // Excel's XlConditionValueTypes numbers for ClosedXML's content types, in ClosedXML's order.
         private static readonly int[] Types = { 0, 3, 4, 5, 1, 2 };
 
         internal readonly ConditionBase Owner;
@@ -298,7 +295,7 @@ namespace Microsoft.Office.Interop.Excel
             set { Remake((XLIconSetStyle)(value.Id - 1), Xl.ShowIconOnly, false); }
         }
 
-        public IconCriteria IconCriteria { get { return new IconCriteria(this); } }
+        public Criteria<IconCriterion> IconCriteria { get { return new Criteria<IconCriterion>(i => new IconCriterion(this, i)); } }
 
         internal static void Thresholds(IXLCFIconSet set, int count)
         {
@@ -325,18 +322,6 @@ namespace Microsoft.Office.Interop.Excel
             }
             Place(made, false);
         }
-    }
-
-    public class IconCriteria
-    {
-        private readonly IconSetCondition _condition;
-
-        internal IconCriteria(IconSetCondition condition)
-        {
-            _condition = condition;
-        }
-
-        public IconCriterion this[int Index] { get { return new IconCriterion(_condition, Index); } }
     }
 
     public class IconCriterion : Criterion

@@ -6,6 +6,8 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
 using ClosedXML.Excel;
+using H = ClosedXML.Excel.XLAlignmentHorizontalValues;
+using V = ClosedXML.Excel.XLAlignmentVerticalValues;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -154,13 +156,12 @@ namespace Microsoft.Office.Interop.Excel
 
         // Sets a value, a formula (text starting with '='), or clears with null or empty text. A
         // 2-D array fills the range from its first element, cells past its end get #N/A; one value
-
         // fills every cell, a formula adjusted to each cell as Excel does.
         public object Value2
         {
             set
             {
-                var array = value as Array;
+                var array = value as object[,];
                 var sheet = Worksheet.Xl;
                 string formula = null;
                 for (var r = R1; r <= R2; r++)
@@ -170,10 +171,8 @@ namespace Microsoft.Office.Interop.Excel
                         var cell = sheet.Cell(r, c);
                         if (array != null)
                         {
-                            // A 1-D array is a row, written to every row of the range.
-                            int i = array.GetLowerBound(0) + r - R1, j = array.GetLowerBound(array.Rank - 1) + c - C1;
-                            var inside = array.Rank == 1 ? j <= array.GetUpperBound(0) : i <= array.GetUpperBound(0) && j <= array.GetUpperBound(1);
-                            Put(cell, !inside ? XLError.NoValueAvailable : array.Rank == 1 ? array.GetValue(j) : array.GetValue(i, j));
+                            int i = array.GetLowerBound(0) + r - R1, j = array.GetLowerBound(1) + c - C1;
+                            Put(cell, i <= array.GetUpperBound(0) && j <= array.GetUpperBound(1) ? array.GetValue(i, j) : XLError.NoValueAvailable);
                         }
                         else if (formula != null)
                         {
@@ -211,42 +210,27 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // Hides the rows of the range, or its columns when it is seen as columns.
+        // Hides (or shows) the range's rows; src/ hides the rows of a range one at a time.
         public object Hidden
         {
             set
             {
-                var hidden = Convert.ToBoolean(value);
-                if (_kind == Kind.Columns)
+                var rows = Worksheet.Xl.Rows(R1, R2);
+                if (Convert.ToBoolean(value))
                 {
-                    var columns = Worksheet.Xl.Columns(C1, C2);
-                    if (hidden)
-                        columns.Hide();
-                    else
-                        columns.Unhide();
+                    rows.Hide();
                 }
                 else
                 {
-                    var rows = Worksheet.Xl.Rows(R1, R2);
-                    if (hidden)
-                        rows.Hide();
-                    else
-                        rows.Unhide();
+                    rows.Unhide();
                 }
             }
         }
 
-        // Fits the width of the columns (or the height of the rows, for rows) to their contents.
+        // Fits the width of the columns to their contents (src/ fits whole columns).
         public void AutoFit()
         {
-            if (_kind == Kind.Rows)
-            {
-                Worksheet.Xl.Rows(R1, R2).AdjustToContents();
-            }
-            else
-            {
-                Worksheet.Xl.Columns(C1, C2).AdjustToContents();
-            }
+            Worksheet.Xl.Columns(C1, C2).AdjustToContents();
         }
 
         public void Merge()
@@ -287,42 +271,29 @@ namespace Microsoft.Office.Interop.Excel
         // The value that every item has, or null when they differ (or there are none).
         internal static object Same(IEnumerable<object> values)
         {
-            object first = null;
-            var any = false;
-            foreach (var value in values)
-            {
-                if (!any)
-                {
-                    first = value;
-                    any = true;
-                }
-                else if (!Equals(first, value))
-                {
-                    return null;
-                }
-            }
-            return first;
+            var distinct = values.Distinct().Take(2).ToList();
+            return distinct.Count == 1 ? distinct[0] : null;
         }
 
-        private static readonly Dictionary<XLAlignmentHorizontalValues, int> Horizontal = new Dictionary<XLAlignmentHorizontalValues, int>
+        private static readonly Dictionary<H, int> Horizontal = new Dictionary<H, int>
         {
-            { XLAlignmentHorizontalValues.General, 1 },
-            { XLAlignmentHorizontalValues.Left, (int)Constants.xlLeft },
-            { XLAlignmentHorizontalValues.Center, (int)Constants.xlCenter },
-            { XLAlignmentHorizontalValues.Right, (int)Constants.xlRight },
-            { XLAlignmentHorizontalValues.Fill, 5 },
-            { XLAlignmentHorizontalValues.Justify, -4130 },
-            { XLAlignmentHorizontalValues.CenterContinuous, 7 },
-            { XLAlignmentHorizontalValues.Distributed, -4117 }
+            { H.General, 1 },
+            { H.Left, (int)Constants.xlLeft },
+            { H.Center, (int)Constants.xlCenter },
+            { H.Right, (int)Constants.xlRight },
+            { H.Fill, 5 },
+            { H.Justify, -4130 },
+            { H.CenterContinuous, 7 },
+            { H.Distributed, -4117 }
         };
 
-        private static readonly Dictionary<XLAlignmentVerticalValues, int> Vertical = new Dictionary<XLAlignmentVerticalValues, int>
+        private static readonly Dictionary<V, int> Vertical = new Dictionary<V, int>
         {
-            { XLAlignmentVerticalValues.Top, (int)Constants.xlTop },
-            { XLAlignmentVerticalValues.Center, (int)Constants.xlCenter },
-            { XLAlignmentVerticalValues.Bottom, (int)Constants.xlBottom },
-            { XLAlignmentVerticalValues.Justify, -4130 },
-            { XLAlignmentVerticalValues.Distributed, -4117 }
+            { V.Top, (int)Constants.xlTop },
+            { V.Center, (int)Constants.xlCenter },
+            { V.Bottom, (int)Constants.xlBottom },
+            { V.Justify, -4130 },
+            { V.Distributed, -4117 }
         };
 
         private static void Put(IXLCell cell, object value)

@@ -26,64 +26,61 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // The font of a range (read from its cells, null where they differ) or of a conditional format.
-    public class Font
+    // The style of a range (read from its cells, null where they differ) or of a conditional format.
+    public abstract class StyleView
     {
         private readonly Func<IEnumerable<IXLStyle>> _read;
-        private readonly IXLStyle _write;
-        private readonly XLWorkbook _workbook;
+        internal readonly IXLStyle Write;
+        internal readonly XLWorkbook Workbook;
 
-        internal Font(Func<IEnumerable<IXLStyle>> read, IXLStyle write, XLWorkbook workbook)
+        internal StyleView(Func<IEnumerable<IXLStyle>> read, IXLStyle write, XLWorkbook workbook)
         {
             _read = read;
-            _write = write;
-            _workbook = workbook;
+            Write = write;
+            Workbook = workbook;
         }
 
-        public dynamic Name { get { return Get(s => s.Font.FontName); } set { _write.Font.FontName = (string)value; } }
-
-        public dynamic Size { get { return Get(s => s.Font.FontSize); } set { _write.Font.FontSize = Convert.ToDouble(value); } }
-
-        public dynamic Bold { get { return Get(s => s.Font.Bold); } set { _write.Font.Bold = Convert.ToBoolean(value); } }
-
-        public dynamic Italic { get { return Get(s => s.Font.Italic); } set { _write.Font.Italic = Convert.ToBoolean(value); } }
-
-        // An automatic (unset) font colour reads as black.
-        public dynamic Color
-        {
-            get { return Get(s => Colors.ToOle(s.Font.FontColor, _workbook, 0)); }
-            set { _write.Font.FontColor = Colors.FromOle(value); }
-        }
-
-        private object Get(Func<IXLStyle, object> pick)
+        internal object Get(Func<IXLStyle, object> pick)
         {
             return Range.Same(_read().Select(pick));
         }
     }
 
-    // The fill of a range or of a conditional format; no fill reads as white, as in Excel.
-    public class Interior
+    public class Font : StyleView
     {
-        private readonly Func<IEnumerable<IXLStyle>> _read;
-        private readonly IXLStyle _write;
-        private readonly XLWorkbook _workbook;
-
-        internal Interior(Func<IEnumerable<IXLStyle>> read, IXLStyle write, XLWorkbook workbook)
+        internal Font(Func<IEnumerable<IXLStyle>> read, IXLStyle write, XLWorkbook workbook)
+            : base(read, write, workbook)
         {
-            _read = read;
-            _write = write;
-            _workbook = workbook;
+        }
+
+        public dynamic Name { get { return Get(s => s.Font.FontName); } set { Write.Font.FontName = (string)value; } }
+
+        public dynamic Size { get { return Get(s => s.Font.FontSize); } set { Write.Font.FontSize = Convert.ToDouble(value); } }
+
+        public dynamic Bold { get { return Get(s => s.Font.Bold); } set { Write.Font.Bold = Convert.ToBoolean(value); } }
+
+        public dynamic Italic { get { return Get(s => s.Font.Italic); } set { Write.Font.Italic = Convert.ToBoolean(value); } }
+
+        // An automatic (unset) font colour reads as black.
+        public dynamic Color
+        {
+            get { return Get(s => Colors.ToOle(s.Font.FontColor, Workbook, 0)); }
+            set { Write.Font.FontColor = Colors.FromOle(value); }
+        }
+    }
+
+    // No fill reads as white, as in Excel.
+    public class Interior : StyleView
+    {
+        internal Interior(Func<IEnumerable<IXLStyle>> read, IXLStyle write, XLWorkbook workbook)
+            : base(read, write, workbook)
+        {
         }
 
         public object Color
         {
-            get
-            {
-                return Range.Same(_read().Select(s => s.Fill.PatternType == XLFillPatternValues.None
-                    ? 16777215.0
-                    : Colors.ToOle(s.Fill.BackgroundColor, _workbook, 16777215)));
-            }
-            set { _write.Fill.BackgroundColor = Colors.FromOle(value); }
+            get { return Get(s => s.Fill.PatternType == XLFillPatternValues.None ? 16777215.0 : Colors.ToOle(s.Fill.BackgroundColor, Workbook, 16777215)); }
+            set { Write.Fill.BackgroundColor = Colors.FromOle(value); }
         }
     }
 
@@ -116,25 +113,26 @@ namespace Microsoft.Office.Interop.Excel
     // Excel's line style and weight together make one ClosedXML border style.
     public class Border
     {
-        private const int None = (int)XlLineStyle.xlLineStyleNone, Continuous = (int)XlLineStyle.xlContinuous;
+        private const int None = (int)XlLineStyle.xlLineStyleNone, Continuous = (int)XlLineStyle.xlContinuous,
+            Thin = (int)XlBorderWeight.xlThin, Medium = (int)XlBorderWeight.xlMedium, Thick = (int)XlBorderWeight.xlThick;
 
         // ClosedXML style, Excel line style (xlDash -4115, xlDot -4118, xlDouble -4119, xlDashDot 4,
         // xlDashDotDot 5, xlSlantDashDot 13) and Excel weight (xlHairline 1).
         private static readonly Tuple<XLBorderStyleValues, int, int>[] Styles =
         {
-            Tuple.Create(XLBorderStyleValues.Thin, Continuous, (int)XlBorderWeight.xlThin),
-            Tuple.Create(XLBorderStyleValues.Medium, Continuous, (int)XlBorderWeight.xlMedium),
-            Tuple.Create(XLBorderStyleValues.Thick, Continuous, (int)XlBorderWeight.xlThick),
+            Tuple.Create(XLBorderStyleValues.Thin, Continuous, Thin),
+            Tuple.Create(XLBorderStyleValues.Medium, Continuous, Medium),
+            Tuple.Create(XLBorderStyleValues.Thick, Continuous, Thick),
             Tuple.Create(XLBorderStyleValues.Hair, Continuous, 1),
-            Tuple.Create(XLBorderStyleValues.Dashed, -4115, (int)XlBorderWeight.xlThin),
-            Tuple.Create(XLBorderStyleValues.MediumDashed, -4115, (int)XlBorderWeight.xlMedium),
-            Tuple.Create(XLBorderStyleValues.Dotted, -4118, (int)XlBorderWeight.xlThin),
-            Tuple.Create(XLBorderStyleValues.Double, -4119, (int)XlBorderWeight.xlThick),
-            Tuple.Create(XLBorderStyleValues.DashDot, 4, (int)XlBorderWeight.xlThin),
-            Tuple.Create(XLBorderStyleValues.MediumDashDot, 4, (int)XlBorderWeight.xlMedium),
-            Tuple.Create(XLBorderStyleValues.DashDotDot, 5, (int)XlBorderWeight.xlThin),
-            Tuple.Create(XLBorderStyleValues.MediumDashDotDot, 5, (int)XlBorderWeight.xlMedium),
-            Tuple.Create(XLBorderStyleValues.SlantDashDot, 13, (int)XlBorderWeight.xlMedium)
+            Tuple.Create(XLBorderStyleValues.Dashed, -4115, Thin),
+            Tuple.Create(XLBorderStyleValues.MediumDashed, -4115, Medium),
+            Tuple.Create(XLBorderStyleValues.Dotted, -4118, Thin),
+            Tuple.Create(XLBorderStyleValues.Double, -4119, Thick),
+            Tuple.Create(XLBorderStyleValues.DashDot, 4, Thin),
+            Tuple.Create(XLBorderStyleValues.MediumDashDot, 4, Medium),
+            Tuple.Create(XLBorderStyleValues.DashDotDot, 5, Thin),
+            Tuple.Create(XLBorderStyleValues.MediumDashDotDot, 5, Medium),
+            Tuple.Create(XLBorderStyleValues.SlantDashDot, 13, Medium)
         };
 
         private readonly Range _edge;
@@ -152,18 +150,18 @@ namespace Microsoft.Office.Interop.Excel
 
         public dynamic Color
         {
-            get { return Range.Same(_edge.StylesRead().Select(s => Colors.ToOle(Side(s.Border).Item2, _edge.Worksheet.Workbook.Xl, 0))); }
-            set { Set(null, Colors.FromOle(value)); }
+            get { return Range.Same(_edge.StylesRead().Select(s => Colors.ToOle(Sides[_index](s.Border).Item2, _edge.Worksheet.Workbook.Xl, 0))); }
+            set { Setters[_index](_edge.Xl.Style.Border, null, Colors.FromOle(value)); }
         }
 
         // A line style without a border reads as xlLineStyleNone; setting one keeps the weight.
         public dynamic LineStyle
         {
-            get { return Range.Same(_edge.StylesRead().Select(s => (object)Find(Side(s.Border).Item1, t => t.Item2, None))); }
+            get { return Range.Same(_edge.StylesRead().Select(s => (object)Find(Sides[_index](s.Border).Item1, t => t.Item2, None))); }
             set
             {
-                int lineStyle = Convert.ToInt32(value), weight = Convert.ToInt32(Weight ?? (int)XlBorderWeight.xlThin);
-                Set(lineStyle == None ? XLBorderStyleValues.None : Match(lineStyle, weight), null);
+                int lineStyle = Convert.ToInt32(value), weight = Convert.ToInt32(Weight ?? Thin);
+                Setters[_index](_edge.Xl.Style.Border, lineStyle == None ? XLBorderStyleValues.None : Match(lineStyle, weight), null);
             }
         }
 
@@ -171,11 +169,11 @@ namespace Microsoft.Office.Interop.Excel
         // there was none.
         public dynamic Weight
         {
-            get { return Range.Same(_edge.StylesRead().Select(s => (object)Find(Side(s.Border).Item1, t => t.Item3, (int)XlBorderWeight.xlThin))); }
+            get { return Range.Same(_edge.StylesRead().Select(s => (object)Find(Sides[_index](s.Border).Item1, t => t.Item3, Thin))); }
             set
             {
                 int weight = Convert.ToInt32(value), lineStyle = Convert.ToInt32(LineStyle ?? None);
-                Set(Match(lineStyle == None ? Continuous : lineStyle, weight), null);
+                Setters[_index](_edge.Xl.Style.Border, Match(lineStyle == None ? Continuous : lineStyle, weight), null);
             }
         }
 
@@ -207,47 +205,23 @@ namespace Microsoft.Office.Interop.Excel
             return found.Item1;
         }
 
-        private Tuple<XLBorderStyleValues, XLColor> Side(IXLBorder border)
-        {
-            switch (_index)
+        private static readonly Dictionary<XlBordersIndex, Func<IXLBorder, Tuple<XLBorderStyleValues, XLColor>>> Sides =
+            new Dictionary<XlBordersIndex, Func<IXLBorder, Tuple<XLBorderStyleValues, XLColor>>>
             {
-                case XlBordersIndex.xlEdgeLeft:
-                    return Tuple.Create(border.LeftBorder, border.LeftBorderColor);
-                case XlBordersIndex.xlEdgeRight:
-                    return Tuple.Create(border.RightBorder, border.RightBorderColor);
-                case XlBordersIndex.xlEdgeTop:
-                    return Tuple.Create(border.TopBorder, border.TopBorderColor);
-                default:
-                    return Tuple.Create(border.BottomBorder, border.BottomBorderColor);
-            }
-        }
+                { XlBordersIndex.xlEdgeLeft, b => Tuple.Create(b.LeftBorder, b.LeftBorderColor) },
+                { XlBordersIndex.xlEdgeRight, b => Tuple.Create(b.RightBorder, b.RightBorderColor) },
+                { XlBordersIndex.xlEdgeTop, b => Tuple.Create(b.TopBorder, b.TopBorderColor) },
+                { XlBordersIndex.xlEdgeBottom, b => Tuple.Create(b.BottomBorder, b.BottomBorderColor) }
+            };
 
-        private void Set(XLBorderStyleValues? style, XLColor color)
-        {
-            var border = _edge.Xl.Style.Border;
-            if (style.HasValue)
+        // Each sets what it is given (a style, a colour or both) on one side of the edge's cells.
+        private static readonly Dictionary<XlBordersIndex, Action<IXLBorder, XLBorderStyleValues?, XLColor>> Setters =
+            new Dictionary<XlBordersIndex, Action<IXLBorder, XLBorderStyleValues?, XLColor>>
             {
-                var value = style.Value;
-                if (_index == XlBordersIndex.xlEdgeLeft)
-                    border.LeftBorder = value;
-                else if (_index == XlBordersIndex.xlEdgeRight)
-                    border.RightBorder = value;
-                else if (_index == XlBordersIndex.xlEdgeTop)
-                    border.TopBorder = value;
-                else
-                    border.BottomBorder = value;
-            }
-            if (color != null)
-            {
-                if (_index == XlBordersIndex.xlEdgeLeft)
-                    border.LeftBorderColor = color;
-                else if (_index == XlBordersIndex.xlEdgeRight)
-                    border.RightBorderColor = color;
-                else if (_index == XlBordersIndex.xlEdgeTop)
-                    border.TopBorderColor = color;
-                else
-                    border.BottomBorderColor = color;
-            }
-        }
+                { XlBordersIndex.xlEdgeLeft, (b, s, c) => { if (s.HasValue) b.LeftBorder = s.Value; if (c != null) b.LeftBorderColor = c; } },
+                { XlBordersIndex.xlEdgeRight, (b, s, c) => { if (s.HasValue) b.RightBorder = s.Value; if (c != null) b.RightBorderColor = c; } },
+                { XlBordersIndex.xlEdgeTop, (b, s, c) => { if (s.HasValue) b.TopBorder = s.Value; if (c != null) b.TopBorderColor = c; } },
+                { XlBordersIndex.xlEdgeBottom, (b, s, c) => { if (s.HasValue) b.BottomBorder = s.Value; if (c != null) b.BottomBorderColor = c; } }
+            };
     }
 }

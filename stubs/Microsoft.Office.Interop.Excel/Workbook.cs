@@ -53,6 +53,7 @@ namespace Microsoft.Office.Interop.Excel
             using (var stream = new MemoryStream())
             {
                 Xl.SaveAs(stream);
+                SheetProperties.Write(stream, this);
                 File.WriteAllBytes((string)Filename, stream.ToArray());
             }
         }
@@ -117,26 +118,15 @@ namespace Microsoft.Office.Interop.Excel
             get { return _workbook.Xl.Worksheets.OrderBy(s => s.Position).Select(_workbook.Wrap); }
         }
 
-        // Adds Count new sheets (one when missing) after After, else before Before, else before the
-        // active sheet; they are named SheetN and the last one becomes the active sheet. Only
-
-        // worksheets are made, whatever Type says.
+        // Adds one worksheet, named SheetN, after After, as src/ asks; it becomes the active sheet.
         public dynamic Add(object Before, object After, object Count, object Type)
         {
-            var after = After as Worksheet;
-            var before = Before as Worksheet;
-            var position = after != null ? after.Index + 1 : (before ?? _workbook.ActiveSheet).Index;
-            var count = Count == null || Count is System.Reflection.Missing ? 1 : Convert.ToInt32(Count);
-            Worksheet sheet = null;
-            for (var i = 0; i < count; i++)
+            var number = this.Count + 1;
+            while (_workbook.Xl.Worksheets.Contains("Sheet" + number))
             {
-                var number = this.Count + 1;
-                while (_workbook.Xl.Worksheets.Contains("Sheet" + number))
-                {
-                    number++;
-                }
-                sheet = _workbook.Wrap(_workbook.Xl.Worksheets.Add("Sheet" + number, position + i));
+                number++;
             }
+            var sheet = _workbook.Wrap(_workbook.Xl.Worksheets.Add("Sheet" + number, ((Worksheet)After).Index + 1));
             sheet.Activate();
             return sheet;
         }
@@ -160,14 +150,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public int Count { get { return _workbook.Xl.DefinedNames.Count(); } }
 
-        // A workbook name for a range, or for a formula given as text.
         public Name Add(string Name, object RefersTo)
         {
-            var range = RefersTo as Range;
-            var xl = range != null
-                ? _workbook.Xl.DefinedNames.Add(Name, range.Xl)
-                : _workbook.Xl.DefinedNames.Add(Name, Convert.ToString(RefersTo).TrimStart('='));
-            return new DefinedName(_workbook, xl);
+            return new DefinedName(_workbook, _workbook.Xl.DefinedNames.Add(Name, ((Range)RefersTo).Xl));
         }
 
         public IEnumerator GetEnumerator()
@@ -205,7 +190,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name { get { return _xl.Name; } }
 
-        // The formula the name stands for, such as ='My Sheet'!$A$1:$B$2.
         public string Value { get { return "=" + _xl.RefersTo; } }
 
         public Range RefersToRange { get { return _workbook.RangeOf(_xl.Ranges.First()); } }

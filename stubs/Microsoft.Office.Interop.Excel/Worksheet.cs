@@ -34,12 +34,10 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name { get { return Xl.Name; } set { Xl.Name = value; } }
 
-        // The 1-based position of the sheet in its workbook.
         public int Index { get { return Xl.Position; } }
 
         public Application Application { get { return Workbook.Application; } }
 
-        // Every cell of the sheet.
         public Range Cells { get { return new Range(this, 1, 1, XLHelper.MaxRowNumber, XLHelper.MaxColumnNumber); } }
 
         public CustomProperties CustomProperties { get { return new CustomProperties(this); } }
@@ -66,8 +64,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // A sheet's custom properties, in the order they were added. They live with the sheet while the
-    // workbook is open; ClosedXML does not write sheet properties to the file.
+    // A sheet's custom properties, in the order they were added; saved with the workbook.
     public class CustomProperties : IEnumerable
     {
         private readonly Worksheet _sheet;

@@ -12,7 +12,6 @@ namespace Microsoft.Office.Core
     }
 
     // A workbook's custom document properties, reached by src/ through dynamic. They are kept in the
-
     // order they were added, as Excel keeps them, and written to the ClosedXML workbook on save.
     public class DocumentProperties : IEnumerable
     {

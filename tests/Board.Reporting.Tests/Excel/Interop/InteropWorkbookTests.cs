@@ -242,6 +242,7 @@ namespace Board.Reporting.Tests.Excel.Interop
             loaded.Save(PathOf("names.xlsx"));
             loaded = InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application()).Load(PathOf("names.xlsx"));
             Assert.Equal("z" + text, loaded.CustomDocumentProperties.Get<string>("Notes", s => s));
+            Assert.Equal(5, loaded.Worksheets["My Data"].CustomProperties.Get<int>("Count", s => int.Parse(s)));
             loaded.CustomDocumentProperties.Delete("Notes");
             Assert.False(loaded.CustomDocumentProperties.Contains("Notes"));
             loaded.Names.Single().Delete();
