@@ -10,10 +10,8 @@ using Xunit;
 
 namespace Board.Reporting.Tests.Excel.Interop
 {
-    /// <summary>
-    /// The rules the interop jobs rest on: converter tables and defaults, mixed widths and heights,
-    /// conditions by type, the corners of a named range, formulas read in a comma culture.
-    /// </summary>
+    // The rules the interop jobs rest on: converter tables and defaults, mixed widths and heights,
+    // conditions by type, the corners of a named range, formulas read in a comma culture.
     public class InteropRuleTests
     {
         private static InteropWorkbook NewWorkbook()
@@ -23,19 +21,19 @@ namespace Board.Reporting.Tests.Excel.Interop
 
         private static IWorkbook Load(Action<IXLWorksheet> build)
         {
-            var path = Path.Combine(Path.GetTempPath(), "interop-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "interop-" + Guid.NewGuid().ToString("N"))).FullName;
             try
             {
                 using (var source = new XLWorkbook())
                 {
                     build(source.AddWorksheet("Sheet1"));
-                    source.SaveAs(path);
+                    source.SaveAs(Path.Combine(folder, "source.xlsx"));
                 }
-                return NewWorkbook().Load(path);
+                return NewWorkbook().Load(Path.Combine(folder, "source.xlsx"));
             }
             finally
             {
-                File.Delete(path);
+                Directory.Delete(folder, true);
             }
         }
 

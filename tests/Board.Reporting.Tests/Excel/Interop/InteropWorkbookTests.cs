@@ -15,9 +15,7 @@ using VerticalAlignment = Board.Reporting.Excel.VerticalAlignment;
 
 namespace Board.Reporting.Tests.Excel.Interop
 {
-    /// <summary>
-    /// One test a job (X1-X5), each through InteropWorkbook over the Excel stand-in handed in.
-    /// </summary>
+    // One test a job (X1-X5), each through InteropWorkbook over the Excel stand-in handed in.
     public class InteropWorkbookTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "interop-" + Guid.NewGuid().ToString("N"));
