@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using Board.Reporting.PowerPoint;
@@ -14,20 +13,8 @@ using P = DocumentFormat.OpenXml.Presentation;
 
 namespace Board.Reporting.Tests.PowerPoint
 {
-    public class AsposePowerPointTests : IDisposable
+    public class AsposePowerPointTests : TempFolderTests
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-
-        public AsposePowerPointTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
-
         [Fact]
         public void S1_Deck_SavesImageTextAndSectionSlidesToFileAndStream()
         {
@@ -40,7 +27,7 @@ namespace Board.Reporting.Tests.PowerPoint
                 SubTitle = "Board", SubTitleFont = new ReportFont { Foreground = Color.Yellow }
             });
             document.SlideSize = PowerPointSlideSize.WideScreen;
-            var path = Path.Combine(_folder, "deck.pptx");
+            var path = PathOf("deck.pptx");
             document.Save(path);
             Assert.False(document.IsLicensed());
 
@@ -158,17 +145,7 @@ namespace Board.Reporting.Tests.PowerPoint
 
         private static PowerPointStreamSource Image(int width, int height, Color color, string name = "Chart", string annotation = null)
         {
-            var stream = new MemoryStream();
-            using (var bitmap = new Bitmap(width, height))
-            {
-                using (var graphics = Graphics.FromImage(bitmap))
-                {
-                    graphics.Clear(color);
-                }
-                bitmap.Save(stream, ImageFormat.Png);
-            }
-            stream.Position = 0;
-            return new PowerPointStreamSource { Name = name, Annotation = annotation, OriginWidth = width, OriginHeight = height, Stream = stream };
+            return new PowerPointStreamSource { Name = name, Annotation = annotation, OriginWidth = width, OriginHeight = height, Stream = Png(width, height, color) };
         }
 
         private string Save(string name, params IPowerPointSource[] sources)
@@ -178,7 +155,7 @@ namespace Board.Reporting.Tests.PowerPoint
             {
                 document.Add(source);
             }
-            var path = Path.Combine(_folder, name + ".pptx");
+            var path = PathOf(name + ".pptx");
             document.Save(path);
             return path;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using Board.Reporting.Report;
 using Board.Reporting.Word.Aspose;
@@ -6,20 +7,8 @@ using Xunit;
 
 namespace Board.Reporting.Tests.Word
 {
-    public class WordComparisonTests : IDisposable
+    public class WordComparisonTests : TempFolderTests
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-
-        public WordComparisonTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
-
         private string Report(string name, string text, bool bold)
         {
             var settings = new PaperReportSectionSettings { Header = new PaperReportHeader() };
@@ -27,8 +16,8 @@ namespace Board.Reporting.Tests.Word
             var document = new AsposeWordDocument(settings);
             document.Add(new ReportTextSource { Text = "Report", BreakAfter = true });
             document.Add(new ReportHtmlTextSource { Html = "<p>Total <b>" + text + "</b></p>", Font = new ReportFont { Bold = bold } });
-            document.Add(new ReportImageSource { Stream = WordDocumentTests.Png(8, 8) });
-            var path = Path.Combine(_folder, name);
+            document.Add(new ReportImageSource { Stream = Png(8, 8, Color.SteelBlue) });
+            var path = PathOf(name);
             document.Save(path);
             return path;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using Aspose.Words;
@@ -13,29 +12,8 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace Board.Reporting.Tests.Word
 {
-    public class WordDocumentTests : IDisposable
+    public class WordDocumentTests : TempFolderTests
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-
-        public WordDocumentTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
-
-        internal static MemoryStream Png(int width, int height)
-        {
-            var stream = new MemoryStream();
-            using (var bitmap = new Bitmap(width, height))
-                bitmap.Save(stream, ImageFormat.Png);
-            stream.Position = 0;
-            return stream;
-        }
-
         private static W.Body Body(WordprocessingDocument package) => package.MainDocumentPart.Document.Body;
 
         private static string Text(W.Paragraph paragraph) => string.Concat(paragraph.Elements<W.Run>().Select(r => r.InnerText));
@@ -54,10 +32,10 @@ namespace Board.Reporting.Tests.Word
             var document = new AsposeWordDocument(settings);
             document.Add(new ReportTextSource { Text = "Hello", Font = new ReportFont { Family = "Liberation Serif", Size = 14, Bold = true } });
             document.Add(new ReportHtmlTextSource { Html = "<p>One <b>bold</b><br/>two</p><p><i>three</i></p>" });
-            document.Add(new ReportImageSource { Stream = Png(40, 20) });
+            document.Add(new ReportImageSource { Stream = Png(40, 20, Color.SteelBlue) });
             document.Add(new ReportFullPageSource { Title = "Title", SubTitle = "Sub", Background = Color.Navy });
             document.Add(new ReportTextSource { Text = "After" });
-            var path = Path.Combine(_folder, "report.docx");
+            var path = PathOf("report.docx");
             document.Save(path);
             Assert.False(document.IsLicensed());
 

@@ -53,7 +53,7 @@ namespace Board.Reporting.Tests.Word
                 value.WrapText = false;
                 value.Width = 120;
                 value.Height = 30;
-                var picture = sheet.Pictures.Add(sheet.GetCell(4, 1), WordDocumentTests.Png(64, 48));
+                var picture = sheet.Pictures.Add(sheet.GetCell(4, 1), TempFolderTests.Png(64, 48, Color.SteelBlue));
                 picture.Width = 32;
                 picture.Height = 24;
                 Assert.Equal(new[] { 64, 48 }, new[] { picture.OriginalWidth, picture.OriginalHeight });

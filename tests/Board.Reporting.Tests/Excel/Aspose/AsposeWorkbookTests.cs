@@ -15,19 +15,9 @@ namespace Board.Reporting.Tests.Excel.Aspose
     /// <summary>
     /// One test a job (W1..W10), through AsposeWorkbook as a caller uses it.
     /// </summary>
-    public partial class AsposeWorkbookTests : IDisposable
+    public partial class AsposeWorkbookTests : TempFolderTests
     {
         internal const int ErrorCode = -2146826246;
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "cells-" + Guid.NewGuid().ToString("N"));
-
-        public AsposeWorkbookTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose() => Directory.Delete(_folder, true);
-
-        internal string PathOf(string name) => Path.Combine(_folder, name);
 
         internal static IWorkbook Reload(IWorkbook book, string path)
         {

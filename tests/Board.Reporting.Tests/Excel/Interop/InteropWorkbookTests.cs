@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Board.Reporting.Excel;
@@ -16,25 +15,8 @@ using VerticalAlignment = Board.Reporting.Excel.VerticalAlignment;
 namespace Board.Reporting.Tests.Excel.Interop
 {
     // One test a job (X1-X5), each through InteropWorkbook over the Excel stand-in handed in.
-    public class InteropWorkbookTests : IDisposable
+    public class InteropWorkbookTests : TempFolderTests
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "interop-" + Guid.NewGuid().ToString("N"));
-
-        public InteropWorkbookTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
-
-        private string PathOf(string name)
-        {
-            return Path.Combine(_folder, name);
-        }
-
         [Fact]
         public void X1_Sheets_SaveAndLoad()
         {
