@@ -154,7 +154,8 @@ namespace Aspose.Pdf
         }
 
         /// <summary>
-        /// Lays every page out onto sheets, then draws each sheet on a PDF page with $p and $P filled in.
+        /// Lays every page out onto sheets, then draws each sheet on a PDF page with $p and $P filled in where
+        /// page numbers belong: headers, footers and the floating boxes of imported pages.
         /// </summary>
         internal static void Render(IEnumerable<Page> pages, PdfDocument pdf)
         {
@@ -199,6 +200,7 @@ namespace Aspose.Pdf
             var footer = HeaderFooter(page.Footer, info.ShownWidth, bottom);
             Sheet sheet = null;
             var y = top;
+            Func<string, string> asWritten = t => t;
 
             void NewSheet()
             {
@@ -214,8 +216,9 @@ namespace Aspose.Pdf
                 var box = paragraph as FloatingBox;
                 if (box != null)
                 {
+                    // src/ puts floating boxes on an imported page only as its header and footer.
                     var content = box.Layout(width, HorizontalAlignment.Left);
-                    sheet.Draws.Add((g, s) => Draw(content, g, left + box.Left, top + box.Top, s));
+                    sheet.Draws.Add((g, s) => Draw(content, g, left + box.Left, top + box.Top, page.Imported != null ? s : asWritten));
                     continue;
                 }
 
@@ -224,7 +227,7 @@ namespace Aspose.Pdf
                     if (piece.Draw != null && y + piece.Height > bottom + 0.01 && y > top)
                         NewSheet();
                     var at = y;
-                    sheet.Draws.Add((g, s) => piece.Draw?.Invoke(g, left, at, s));
+                    sheet.Draws.Add((g, s) => piece.Draw?.Invoke(g, left, at, asWritten));
                     y += piece.Height;
                 }
             }

@@ -26,7 +26,8 @@ namespace Aspose.Pdf.Text
     }
 
     /// <summary>
-    /// Text in one text state, wrapped at word boundaries; $p and $P become the page number and page count.
+    /// Text in one text state, wrapped at word boundaries; in a header or footer, $p and $P become the page
+    /// number and page count.
     /// </summary>
     public class TextFragment : BaseParagraph
     {
