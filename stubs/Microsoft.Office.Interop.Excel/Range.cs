@@ -359,6 +359,8 @@ namespace Microsoft.Office.Interop.Excel
         public void Delete()
         {
             _range.Xl.Clear(XLClearOptions.DataValidation);
+            // ClosedXML keeps a validation left with no cells, and would write it with an empty sqref.
+            _range.Worksheet.Xl.DataValidations.Delete(v => !v.Ranges.Any());
         }
     }
 }

@@ -23,6 +23,7 @@ namespace Microsoft.Office.Interop.Excel
         private readonly DocumentProperties _properties;
         internal readonly XLWorkbook Xl;
         internal Worksheet ActiveSheet;
+        private MemoryStream _saved;
 
         internal Workbook(Application application, XLWorkbook xl)
         {
@@ -50,12 +51,12 @@ namespace Microsoft.Office.Interop.Excel
         {
             _properties.Store();
             // ClosedXML reads a loaded workbook's own file while saving, so that file may be the target.
-            using (var stream = new MemoryStream())
-            {
-                Xl.SaveAs(stream);
-                SheetProperties.Write(stream, this);
-                File.WriteAllBytes((string)Filename, stream.ToArray());
-            }
+            // It also reads the stream it last saved to on the next save, so that stream stays open.
+            _saved = new MemoryStream();
+            Xl.SaveAs(_saved);
+            SheetProperties.Write(_saved, this);
+            _properties.Write(_saved);
+            File.WriteAllBytes((string)Filename, _saved.ToArray());
         }
 
         // Closes without saving, as src/ asks; the workbook leaves the application's workbooks.

@@ -1,8 +1,12 @@
 // A stand-in for Excel's automation interface, written from the calls in src/.
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
+using DocumentFormat.OpenXml.CustomProperties;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.VariantTypes;
 
 namespace Microsoft.Office.Core
 {
@@ -52,6 +56,29 @@ namespace Microsoft.Office.Core
             foreach (var property in _items)
             {
                 _xl.CustomProperties.Add(property.Name, property.Value);
+            }
+        }
+
+        // ClosedXML writes text that reads as a number as a number (vt:r8); text added is written
+        // back into the saved package as text.
+        internal void Write(Stream package)
+        {
+            using (var document = SpreadsheetDocument.Open(package, true))
+            {
+                var part = document.CustomFilePropertiesPart;
+                if (part == null)
+                {
+                    return;
+                }
+                foreach (var saved in part.Properties.Elements<CustomDocumentProperty>())
+                {
+                    var text = _items.First(p => p.Name == saved.Name.Value).Value as string;
+                    if (text != null)
+                    {
+                        saved.RemoveAllChildren();
+                        saved.AppendChild(new VTLPWSTR(text));
+                    }
+                }
             }
         }
     }

@@ -6,6 +6,7 @@ using System.Threading;
 using Board.Reporting.Excel;
 using Board.Reporting.Excel.Interop;
 using ClosedXML.Excel;
+using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Interop.Excel;
 using Xunit;
 using HorizontalAlignment = Board.Reporting.Excel.HorizontalAlignment;
@@ -35,6 +36,7 @@ namespace Board.Reporting.Tests.Excel.Interop
             sheets["Sheet3"].Delete();
             sheets[2].GetCell(1, 1).Value = "kept";
             Assert.Equal(3, sheets.Count);
+            workbook.Save(PathOf("first.xlsx"));
             workbook.Save(PathOf("sheets.xlsx"));
 
             using (var saved = new XLWorkbook(PathOf("sheets.xlsx")))
@@ -44,6 +46,12 @@ namespace Board.Reporting.Tests.Excel.Interop
             var loaded = InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application()).Load(PathOf("sheets.xlsx"));
             Assert.Equal(3, loaded.Worksheets.Count);
             Assert.Equal("kept", loaded.Worksheets["Data"].GetCell(1, 1).GetValue()[1, 1]);
+            loaded.Save(PathOf("first.xlsx"));
+            loaded.Save(PathOf("second.xlsx"));
+            using (var saved = new XLWorkbook(PathOf("second.xlsx")))
+            {
+                Assert.Equal("kept", saved.Worksheet("Data").Cell(1, 1).GetString());
+            }
         }
 
         [Fact]
@@ -176,12 +184,15 @@ namespace Board.Reporting.Tests.Excel.Interop
             using (var saved = new XLWorkbook(PathOf("conditions.xlsx")))
             {
                 var ws = saved.Worksheet(1);
-                Assert.DoesNotContain(ws.DataValidations, v => v.Ranges.Any());
                 var iconSet = ws.ConditionalFormats.Single(c => c.ConditionalFormatType == XLConditionalFormatType.IconSet);
                 Assert.Equal(new object[] { XLIconSetStyle.FiveArrows, true, 5 }, new object[] { iconSet.IconSetStyle, iconSet.ShowIconOnly, iconSet.Values.Count });
                 Assert.Equal(new object[] { XLCFIconSetOperator.GreaterThan, "4", XLCFContentType.Number },
                     new object[] { iconSet.IconSetOperators[2], iconSet.Values[2].Value, iconSet.ContentTypes[2] });
                 Assert.Equal(4, ws.ConditionalFormats.Count());
+            }
+            using (var saved = SpreadsheetDocument.Open(PathOf("conditions.xlsx"), false))
+            {
+                Assert.Empty(saved.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.DataValidation>());
             }
             range.FormatConditions.Delete();
             Assert.Empty(range.FormatConditions);
@@ -194,7 +205,7 @@ namespace Board.Reporting.Tests.Excel.Interop
             var sheet = workbook.Worksheets.Add("My Data");
             var name = workbook.Names.Add("Block", sheet.Range[sheet.GetCell(3, 2), sheet.GetCell(6, 4)]);
             workbook.Names.Add("Gone", sheet.GetCell(1, 1)).Delete();
-            var text = new string('a', 255) + new string('b', 255) + "c";
+            var text = new string('1', 255) + "0042";
             workbook.CustomDocumentProperties.Set("Notes", "short", v => v);
             workbook.CustomDocumentProperties.Set("Notes", text, v => v);
             sheet.CustomProperties.Set("Count", 5, v => v.ToString());
@@ -212,7 +223,7 @@ namespace Board.Reporting.Tests.Excel.Interop
 
             using (var saved = new XLWorkbook(PathOf("names.xlsx")))
             {
-                Assert.Equal(new[] { "Notes-1", "Notes-2", "Notes-3" }, saved.CustomProperties.Select(p => p.Name));
+                Assert.Equal(new[] { "Notes-1", "Notes-2" }, saved.CustomProperties.Select(p => p.Name));
                 Assert.Equal("'My Data'!$B$3:$D$6", saved.DefinedNames.Single().RefersTo);
             }
             var loaded = InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application()).Load(PathOf("names.xlsx"));
