@@ -21,6 +21,7 @@ namespace Aspose.Words
         public Document Document { get; internal set; }
         public CompositeNode ParentNode { get; internal set; }
         public abstract NodeType NodeType { get; }
+        public Node PreviousSibling => ParentNode?.Children.ElementAtOrDefault(ParentNode.Children.IndexOf(this) - 1);
 
         public void Remove()
         {
@@ -48,6 +49,7 @@ namespace Aspose.Words
         {
         }
 
+        public bool HasChildNodes => Children.Count > 0;
         public Paragraph FirstParagraph => Children.OfType<Paragraph>().FirstOrDefault();
         public Paragraph LastParagraph => Children.OfType<Paragraph>().LastOrDefault();
 

@@ -212,8 +212,9 @@ namespace Board.Reporting.Word.Aspose
         {
             _builder.MoveToDocumentEnd();
             // Removes the empty paragraph left by the last AfterHandle so the saved file does not
-            // end with a blank line or page.
-            if (_builder.CurrentParagraph?.Runs?.Count == 0)
+            // end with a blank line or page; one right after a table stays, as Word needs a
+            // paragraph there.
+            if (_builder.CurrentParagraph?.HasChildNodes == false && !(_builder.CurrentParagraph.PreviousSibling is Table))
             {
                 _builder.CurrentParagraph.Remove();
             }

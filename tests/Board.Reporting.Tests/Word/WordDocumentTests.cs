@@ -35,6 +35,7 @@ namespace Board.Reporting.Tests.Word
             document.Add(new ReportImageSource { Stream = Png(40, 20, Color.SteelBlue) });
             document.Add(new ReportFullPageSource { Title = "Title", SubTitle = "Sub", Background = Color.Navy });
             document.Add(new ReportTextSource { Text = "After" });
+            document.Add(new ReportImageSource { Stream = Png(8, 8, Color.Red) });
             var path = PathOf("report.docx");
             document.Save(path);
             Assert.False(document.IsLicensed());
@@ -44,6 +45,7 @@ namespace Board.Reporting.Tests.Word
             using (var copy = WordprocessingDocument.Open(stream, false))
             {
                 Assert.Equal(Body(package).InnerText, Body(copy).InnerText);
+                Assert.Equal(new[] { 4, 4 }, new[] { Body(package), Body(copy) }.Select(b => b.Descendants<W.Drawing>().Count()));
                 var sections = Body(package).Descendants<W.SectionProperties>().ToList();
                 Assert.Equal(3, sections.Count);
                 var size = sections[0].GetFirstChild<W.PageSize>();
@@ -71,10 +73,10 @@ namespace Board.Reporting.Tests.Word
                 var image = paragraphs[3].Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Inline>().Single();
                 Assert.Equal(381000, image.Extent.Cx.Value);
                 Assert.Equal(W.JustificationValues.Center, paragraphs[3].ParagraphProperties.Justification.Val.Value);
-                Assert.Single(package.MainDocumentPart.ImageParts);
+                Assert.Equal(2, package.MainDocumentPart.ImageParts.Count());
                 var boxes = Body(package).Descendants<W.TextBoxContent>().ToList();
                 Assert.Equal(new[] { string.Empty, "TitleSub" }, boxes.Select(b => b.InnerText));
-                Assert.Equal("After", Text(paragraphs.Last()));
+                Assert.Equal("After", Text(paragraphs[paragraphs.Count - 2]));
             }
         }
 

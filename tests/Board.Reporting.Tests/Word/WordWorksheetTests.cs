@@ -30,6 +30,18 @@ namespace Board.Reporting.Tests.Word
         }
 
         [Fact]
+        public void Worksheet_LastKeepsTheParagraphAfterItOnASecondSave()
+        {
+            var document = new AsposeWordDocument();
+            using (var worksheet = document.BeginWorksheet())
+                worksheet.GetCell(1, 1).Value = "A";
+            document.Save().Dispose();
+            using (var stream = document.Save())
+            using (var package = WordprocessingDocument.Open(stream, false))
+                Assert.IsType<W.Paragraph>(package.MainDocumentPart.Document.Body.LastChild.PreviousSibling());
+        }
+
+        [Fact]
         public void Worksheet_WritesAFormattedTableFollowedByTheNextSource()
         {
             var body = Worksheet(sheet =>
