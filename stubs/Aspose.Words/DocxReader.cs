@@ -1,6 +1,7 @@
 // Stand-in for Aspose.Words written from the calls in src/: a .docx read back into the model through DocumentFormat.OpenXml.
 using System;
 using System.Linq;
+using Aspose.Words.Drawing;
 using Aspose.Words.Fonts;
 using Aspose.Words.Tables;
 using DocumentFormat.OpenXml;
@@ -10,8 +11,9 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 namespace Aspose.Words
 {
     /// <summary>
-    /// Reads the body for comparison: sections, paragraphs with their runs (text and font),
-    /// tables. Tracked insertions and deletions become revisions of the document.
+    /// Reads the body for comparison: sections with their headers and footers, paragraphs with
+    /// their runs (text and font) and text boxes, tables. Tracked insertions and deletions become
+    /// revisions of the document.
     /// </summary>
     internal static class DocxReader
     {
@@ -23,7 +25,18 @@ namespace Aspose.Words
                 foreach (var element in package.MainDocumentPart.Document.Body.ChildElements)
                 {
                     Block(section.Body, element);
-                    if ((element as W.Paragraph)?.ParagraphProperties?.GetFirstChild<W.SectionProperties>() != null)
+                    var properties = element as W.SectionProperties ?? (element as W.Paragraph)?.ParagraphProperties?.GetFirstChild<W.SectionProperties>();
+                    if (properties == null)
+                        continue;
+                    foreach (var reference in properties.Elements<W.HeaderFooterReferenceType>())
+                    {
+                        var kind = reference.Type?.Value;
+                        var type = (reference is W.HeaderReference ? "Header" : "Footer") + (kind == W.HeaderFooterValues.First ? "First" : kind == W.HeaderFooterValues.Even ? "Even" : "Primary");
+                        var story = (HeaderFooter) section.AppendChild(new HeaderFooter(doc, (HeaderFooterType) Enum.Parse(typeof(HeaderFooterType), type)));
+                        foreach (var child in package.MainDocumentPart.GetPartById(reference.Id).RootElement.ChildElements)
+                            Block(story, child);
+                    }
+                    if (element is W.Paragraph)
                         section = NewSection(doc);
                 }
                 if (section.Body.Children.Count == 0 && doc.Sections.Count > 1)
@@ -70,12 +83,19 @@ namespace Aspose.Words
 
         /// <summary>
         /// Runs are read with their text ("\f" for a page break, "\v" for a line break, "\t" for a
-        /// tab); containers such as fields, hyperlinks and content controls are read through.
+        /// tab) and their drawings' text boxes; containers such as fields, hyperlinks and content
+        /// controls are read through.
         /// </summary>
         private static void Inline(Paragraph paragraph, OpenXmlElement element)
         {
             if (element is W.Run source)
             {
+                foreach (var content in source.Elements<W.Drawing>().Select(d => d.Descendants<W.TextBoxContent>().FirstOrDefault()).Where(c => c != null))
+                {
+                    var box = (Shape) paragraph.AppendChild(new Shape(paragraph.Document, ShapeType.TextBox));
+                    foreach (var child in content.ChildElements)
+                        Block(box, child);
+                }
                 var text = string.Concat(source.ChildElements.Select(e => e is W.Text || e is W.DeletedText ? e.InnerText
                     : e is W.TabChar ? "\t" : e is W.Break br ? (br.Type?.Value == W.BreakValues.Page ? "\f" : "\v") : string.Empty));
                 if (text.Length == 0)
