@@ -90,8 +90,8 @@ namespace Aspose.Cells.Drawing
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    // A check box at a cell. ClosedXML keeps no form controls, so check boxes live on the sheet
-    // object only and are not saved.
+    // A check box at a cell, placed like a picture. ClosedXML keeps no form controls, so check
+    // boxes live on the sheet object, and CheckBoxPart writes them into the package and reads them back.
     public class CheckBox
     {
         public int UpperLeftRow { get; internal set; }

@@ -61,6 +61,7 @@ namespace Aspose.Cells
                     sheetPart.Worksheet.AddChild(list);
                     sheetPart.Worksheet.Save();
                 }
+                CheckBoxPart.Write(document, workbook);
             }
         }
 
@@ -86,6 +87,7 @@ namespace Aspose.Cells
                         }
                     }
                 }
+                CheckBoxPart.Read(document, workbook);
             }
         }
     }

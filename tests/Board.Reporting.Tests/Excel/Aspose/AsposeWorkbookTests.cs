@@ -284,6 +284,17 @@ namespace Board.Reporting.Tests.Excel.Aspose
                 Assert.Equal(new[] { 4, 2, 60, 20 }, new[] { found.RefersTo.Row, found.RefersTo.Column, found.Width, found.Height });
                 Assert.True(found.Value);
                 Assert.Equal(Color.Red, found.Color);
+
+                // Saved as form controls: Load, then Load and Save, keep them.
+                sheet.CheckBoxes.Add(sheet.GetCell(6, 2), 20, 60);
+                using (var loaded = Reload(book, PathOf("w7.xlsx")))
+                using (var again = Reload(loaded, PathOf("w7.xlsx")))
+                {
+                    var kept = again.Worksheets[1].CheckBoxes.ToList();
+                    Assert.Equal(new[] { 4, 2, 60, 20 }, new[] { kept[0].RefersTo.Row, kept[0].RefersTo.Column, kept[0].Width, kept[0].Height });
+                    Assert.Equal(new[] { true, false }, kept.Select(b => b.Value));
+                    Assert.Equal(Color.Red.ToArgb(), kept[0].Color.ToArgb());
+                }
             }
         }
 
