@@ -107,6 +107,11 @@ namespace Aspose.Cells
         }
 
         internal int Stamp { get; private set; }
+
+        // A rule of a kind not modelled here, as ClosedXML loaded it; it is written back as it is
+        // but for its areas.
+        internal IXLConditionalFormat Xl { get; private set; }
+
         public bool StopIfTrue { get; set; }
         public OperatorType Operator { get; set; }
         public string Formula1 { get; set; }
@@ -158,7 +163,7 @@ namespace Aspose.Cells
             }
         }
 
-        // Reads a rule ClosedXML loaded; kinds other than the four here give null.
+        // Reads a rule ClosedXML loaded; one of a kind other than the four here is only carried.
         internal static FormatCondition FromXl(IXLConditionalFormat format, int priority)
         {
             FormatCondition condition;
@@ -167,7 +172,11 @@ namespace Aspose.Cells
             {
                 case XLConditionalFormatType.CellIs when format.Operator <= XLCFOperator.EqualOrLessThan:
                     condition = new FormatCondition(FormatConditionType.CellValue, priority) { Operator = (OperatorType)format.Operator };
-                    condition.Formula1 = format.Values[1].Value.Trim('"');
+                    // ClosedXML reads every value as formula text: a number, a quoted string, or a formula.
+                    double number;
+                    var text = format.Values[1].Value;
+                    condition.Formula1 = text.Length > 1 && text.StartsWith("\"") && text.EndsWith("\"") ? text.Substring(1, text.Length - 2).Replace("\"\"", "\"")
+                        : double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? text : "=" + text;
                     condition.Style.Font.IsBold = format.Style.Font.Bold;
                     condition.Style.Font.IsItalic = format.Style.Font.Italic;
                     condition.Style.Font.Color = Style.ToColor(format.Style.Font.FontColor);
@@ -189,7 +198,7 @@ namespace Aspose.Cells
                 case XLConditionalFormatType.IconSet:
                     if (!Enum.TryParse(format.IconSetStyle.ToString(), out iconSet))
                     {
-                        return null;
+                        goto default;
                     }
                     condition = new FormatCondition(FormatConditionType.IconSet, priority);
                     condition.IconSet.Type = iconSet;
@@ -200,7 +209,7 @@ namespace Aspose.Cells
                     }
                     break;
                 default:
-                    return null;
+                    return new FormatCondition(FormatConditionType.CellValue, priority) { Xl = format };
             }
             condition.StopIfTrue = format.StopIfTrue;
             return condition;
@@ -221,6 +230,9 @@ namespace Aspose.Cells
 
         internal List<FormatCondition> Conditions { get; } = new List<FormatCondition>();
 
+        // Rules of kinds not modelled here: written back, but neither counted nor listed.
+        internal List<FormatCondition> Carried { get; } = new List<FormatCondition>();
+
         public int Count => Conditions.Count;
 
         public FormatCondition this[int index] => Conditions[index];
@@ -236,13 +248,13 @@ namespace Aspose.Cells
         // A new rule comes last in priority on its sheet; returns its index in this block.
         public int AddCondition(FormatConditionType type)
         {
-            Conditions.Add(new FormatCondition(type, _owner.Blocks.Sum(b => b.Count) + 1));
+            Conditions.Add(new FormatCondition(type, _owner.Blocks.Sum(b => b.Count + b.Carried.Count) + 1));
             return Conditions.Count - 1;
         }
     }
 
     // The conditional formats of a sheet, kept here and written into ClosedXML's sheet as the
-    // workbook is saved, in priority order.
+    // workbook is saved, in priority order; a carried rule is put back with only its areas set.
     public class ConditionalFormattingCollection : IEnumerable<FormatConditionCollection>
     {
         internal List<FormatConditionCollection> Blocks { get; } = new List<FormatConditionCollection>();
@@ -253,13 +265,10 @@ namespace Aspose.Cells
             foreach (var format in sheet.Xl.ConditionalFormats)
             {
                 var condition = FormatCondition.FromXl(format, ++priority);
-                if (condition != null)
-                {
-                    var block = new FormatConditionCollection(this);
-                    block.Areas.AddRange(format.Ranges.Select(r => CellArea.FromXl(r.RangeAddress)));
-                    block.Conditions.Add(condition);
-                    Blocks.Add(block);
-                }
+                var block = new FormatConditionCollection(this);
+                block.Areas.AddRange(format.Ranges.Select(r => CellArea.FromXl(r.RangeAddress)));
+                (condition.Xl == null ? block.Conditions : block.Carried).Add(condition);
+                Blocks.Add(block);
             }
         }
 
@@ -287,10 +296,22 @@ namespace Aspose.Cells
         internal void WriteTo(IXLWorksheet sheet)
         {
             sheet.ConditionalFormats.RemoveAll();
-            var rules = Blocks.SelectMany(b => b.Conditions.Select(c => new { Block = b, Condition = c })).OrderBy(r => r.Condition.Priority).ThenByDescending(r => r.Condition.Stamp).ToList();
+            var rules = Blocks.SelectMany(b => b.Conditions.Concat(b.Carried).Select(c => new { Block = b, Condition = c })).OrderBy(r => r.Condition.Priority).ThenByDescending(r => r.Condition.Stamp).ToList();
             foreach (var rule in rules.Where(r => r.Block.Areas.Count > 0))
             {
                 var ranges = rule.Block.Areas.Select(a => a.ToXl(sheet)).ToList();
+                if (rule.Condition.Xl != null)
+                {
+                    // ClosedXML saves rules by the priority each was loaded or last saved with, new
+                    // ones first; a copy made through another workbook is new, so it keeps its place.
+                    rule.Condition.Xl.Ranges.RemoveAll();
+                    ranges.ForEach(r => rule.Condition.Xl.Ranges.Add(r));
+                    using (var scratch = new XLWorkbook())
+                    {
+                        rule.Condition.Xl.CopyTo(scratch.AddWorksheet()).CopyTo(sheet);
+                    }
+                    continue;
+                }
                 var format = ranges[0].AddConditionalFormat();
                 foreach (var range in ranges.Skip(1))
                 {

@@ -5,6 +5,8 @@ using System.Text;
 using DocumentFormat.OpenXml.CustomProperties;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
+using DocumentFormat.OpenXml.VariantTypes;
+using X14 = DocumentFormat.OpenXml.Office2010.Excel;
 
 namespace Aspose.Cells
 {
@@ -13,8 +15,9 @@ namespace Aspose.Cells
         private const string CustomPropertyType = "application/vnd.openxmlformats-officedocument.spreadsheetml.customProperty";
 
         // Puts the document properties back in the order they were added (the pieces of a long
-        // value are joined in that order) and writes each sheet's custom properties, a part
-        // holding the value in UTF-16 for each.
+        // value are joined in that order), text as text where ClosedXML wrote what reads as a
+        // number, and writes each sheet's custom properties, a part holding the value in UTF-16
+        // for each.
         internal static void Write(Stream xlsx, Workbook workbook)
         {
             using (var document = SpreadsheetDocument.Open(xlsx, true))
@@ -29,6 +32,12 @@ namespace Aspose.Cells
                     foreach (var item in items)
                     {
                         item.PropertyId = id++;
+                        var text = workbook.CustomDocumentProperties.Items[order.IndexOf(item.Name)].Value as string;
+                        if (text != null)
+                        {
+                            item.RemoveAllChildren();
+                            item.AppendChild(new VTLPWSTR(text));
+                        }
                         part.Properties.Append(item);
                     }
                     part.Properties.Save();
@@ -39,6 +48,7 @@ namespace Aspose.Cells
                     var sheetPart = (WorksheetPart)document.WorkbookPart.GetPartById(entry.Id);
                     sheetPart.Worksheet.RemoveAllChildren<CustomProperties>();
                     sheetPart.DeleteParts(sheetPart.CustomPropertyParts.ToList());
+                    DropStaleDataBars(sheetPart);
                     var sheet = workbook.Worksheets[entry.Name];
                     if (sheet.CustomProperties.Count == 0)
                     {
@@ -61,6 +71,29 @@ namespace Aspose.Cells
                     sheetPart.Worksheet.AddChild(list);
                     sheetPart.Worksheet.Save();
                 }
+            }
+        }
+
+        // ClosedXML writes a data bar's Excel 2010 part (x14) in the sheet's extension list and
+        // keeps those of the package it saved over; the ones whose rule is gone are dropped, and
+        // so is a list left empty (ClosedXML would add a second one beside it, and fail on the
+        // save after).
+        private static void DropStaleDataBars(WorksheetPart part)
+        {
+            var sheet = part.Worksheet;
+            var ids = sheet.Descendants<X14.Id>().Select(i => i.Text).ToList();
+            foreach (var rule in sheet.Descendants<X14.ConditionalFormattingRule>().Where(r => r.Type == ConditionalFormatValues.DataBar && !ids.Contains(r.Id)).ToList())
+            {
+                var formatting = rule.Parent;
+                rule.Remove();
+                if (!formatting.Elements<X14.ConditionalFormattingRule>().Any())
+                {
+                    formatting.Remove();
+                }
+            }
+            foreach (var list in sheet.Descendants<X14.ConditionalFormattings>().Where(l => !l.HasChildren).ToList())
+            {
+                list.Parent.Remove();
             }
         }
 

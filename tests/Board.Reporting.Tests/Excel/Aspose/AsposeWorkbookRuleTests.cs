@@ -4,6 +4,7 @@ using Board.Reporting.Excel.Aspose;
 using Board.Reporting.Pdf;
 using Board.Reporting.Report;
 using ClosedXML.Excel;
+using DocumentFormat.OpenXml.Packaging;
 using UglyToad.PdfPig;
 using Xunit;
 
@@ -93,6 +94,38 @@ namespace Board.Reporting.Tests.Excel.Aspose
                 properties.Set("Long", "", s => s);
                 Assert.False(properties.Contains("Long"));
                 Assert.Null(properties.Get<string>("Long", s => s));
+            }
+        }
+
+        [Fact]
+        public void FormatConditions_DeletedDataBarLeavesTheFile_LoadedRulesAndFormulasStay()
+        {
+            var path = PathOf("rules.xlsx");
+            using (var source = new XLWorkbook())
+            {
+                var sheet = source.AddWorksheet("Sheet1");
+                sheet.Range("A1:A5").AddConditionalFormat().WhenBetween("1", "5").Font.Bold = true;
+                sheet.Range("B1:B5").AddConditionalFormat().WhenIsTrue("=A1>2").Font.Italic = true;
+                source.SaveAs(path);
+            }
+            using (var book = new AsposeWorkbook().Load(path))
+            {
+                var range = Area(book.Worksheets[1], 1, 3, 5, 3);
+                range.FormatConditions.AddDatabar();
+                book.Save(path);
+                range.FormatConditions.Delete();
+                range.FormatConditions.AddCellValue(FormatConditionOperator.Equal, "=$H$1");
+                using (var loaded = Reload(book, path))
+                {
+                    Assert.Equal("=$H$1", loaded.Worksheets[1].GetCell(1, 1).FormatConditions.OfType<ICellValueCondition>().Single().Formula);
+                }
+            }
+            using (var saved = SpreadsheetDocument.Open(path, false))
+            {
+                var xml = saved.WorkbookPart.WorksheetParts.Single().Worksheet.OuterXml;
+                Assert.DoesNotContain("dataBar", xml);
+                Assert.Contains("priority=\"1\" operator=\"between\"", xml);
+                Assert.Contains("type=\"expression\"", xml);
             }
         }
 
