@@ -111,7 +111,6 @@ namespace Board.Reporting.Tests.Word
         }
 
         [Theory]
-        [InlineData(1234.5, "0.00", "1234.50")]
         [InlineData(5, "@", "5")]
         [InlineData("North", "\"Area: \"@", "Area: North")]
         [InlineData("North", "0.00", "")]

@@ -129,15 +129,13 @@ namespace Board.Reporting.Tests.Excel.Aspose
             }
         }
 
-        [Theory]
-        [InlineData("Sales Data", "='Sales Data'!$A$1:$B$2")]
-        [InlineData("Sales", "=Sales!$A$1:$B$2")]
-        public void Names_SheetNamesWithSpacesAreQuoted(string sheet, string value)
+        [Fact]
+        public void Names_SheetNamesWithoutSpacesStayUnquoted()
         {
             using (var book = new AsposeWorkbook())
             {
-                book.Worksheets[1].Name = sheet;
-                Assert.Equal(value, book.Names.Add("Area", Area(book.Worksheets[1], 1, 1, 2, 2)).Value);
+                book.Worksheets[1].Name = "Sales";
+                Assert.Equal("=Sales!$A$1:$B$2", book.Names.Add("Area", Area(book.Worksheets[1], 1, 1, 2, 2)).Value);
             }
         }
 

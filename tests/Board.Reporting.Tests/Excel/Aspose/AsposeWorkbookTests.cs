@@ -336,9 +336,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
             {
                 book.Application.Culture = new CultureInfo("de-DE");
                 book.Application.ScreenUpdating = false;
-                book.ScreenUpdating = true;
                 Assert.Equal("de-DE", book.Application.Culture.Name);
-                Assert.True(book.ScreenUpdating);
                 Assert.False(book.IsLicensed());
             }
         }

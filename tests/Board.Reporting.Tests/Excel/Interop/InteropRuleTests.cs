@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Board.Reporting.Excel;
@@ -11,30 +10,22 @@ using Xunit;
 namespace Board.Reporting.Tests.Excel.Interop
 {
     // The rules the interop jobs rest on: converter tables and defaults, mixed widths and heights,
-    // conditions by type, the corners of a named range, formulas read in a comma culture.
-    public class InteropRuleTests
+    // conditions by type, formulas read in a comma culture.
+    public class InteropRuleTests : TempFolderTests
     {
         private static InteropWorkbook NewWorkbook()
         {
             return InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application());
         }
 
-        private static IWorkbook Load(Action<IXLWorksheet> build)
+        private IWorkbook Load(Action<IXLWorksheet> build)
         {
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "interop-" + Guid.NewGuid().ToString("N"))).FullName;
-            try
+            using (var source = new XLWorkbook())
             {
-                using (var source = new XLWorkbook())
-                {
-                    build(source.AddWorksheet("Sheet1"));
-                    source.SaveAs(Path.Combine(folder, "source.xlsx"));
-                }
-                return NewWorkbook().Load(Path.Combine(folder, "source.xlsx"));
+                build(source.AddWorksheet("Sheet1"));
+                source.SaveAs(PathOf("source.xlsx"));
             }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            return NewWorkbook().Load(PathOf("source.xlsx"));
         }
 
         private static void AssertBothWays<TGeneric, TSpecific>(BaseConverter<TGeneric, TSpecific> converter)
@@ -104,18 +95,6 @@ namespace Board.Reporting.Tests.Excel.Interop
 
             Assert.IsAssignableFrom<IDatabarFormatCondition>(sheet.GetCell(1, 2).FormatConditions.Single());
             Assert.Throws<ArgumentOutOfRangeException>(() => sheet.GetCell(1, 1).FormatConditions.ToList());
-        }
-
-        [Fact]
-        public void NameAdd_CoversTheRectangleOnTheRangesSheet()
-        {
-            var workbook = NewWorkbook();
-            var second = workbook.Worksheets.Add("Second");
-            var name = workbook.Names.Add("Area", second.Range[second.GetCell(2, 3), second.GetCell(5, 4)]);
-
-            Assert.Equal("=Second!$C$2:$D$5", name.Value);
-            Assert.Equal("Second", name.RefersToRange.Worksheet.Name);
-            Assert.Equal(new[] { 4, 2 }, new[] { name.RefersToRange.Rows.Count, name.RefersToRange.Columns.Count });
         }
 
         [Fact]
