@@ -187,7 +187,8 @@ namespace Aspose.Words
         public bool IsHeader => HeaderFooterType == HeaderFooterType.HeaderPrimary || HeaderFooterType == HeaderFooterType.HeaderFirst || HeaderFooterType == HeaderFooterType.HeaderEven;
 
         /// <summary>
-        /// A section without its own header or footer of a type shows the previous section's.
+        /// Only stored; nothing reads it. A section is written with just the headers and footers
+        /// it holds.
         /// </summary>
         public bool IsLinkedToPrevious { get; set; }
     }
