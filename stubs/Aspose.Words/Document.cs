@@ -18,17 +18,13 @@ namespace Aspose.Words
 
     public class Revision
     {
-        internal Revision(RevisionType type, string author, DateTime dateTime, Action reject)
+        internal Revision(RevisionType type, Action reject)
         {
             RevisionType = type;
-            Author = author;
-            DateTime = dateTime;
             Reject = reject;
         }
 
         public RevisionType RevisionType { get; }
-        public string Author { get; }
-        public DateTime DateTime { get; }
         internal Action Reject { get; }
     }
 
@@ -90,8 +86,8 @@ namespace Aspose.Words
         }
 
         /// <summary>
-        /// Marks in this document where the other one differs, as revisions by the author at the
-        /// date: the paragraphs are matched by their text (longest common subsequence); a
+        /// Marks in this document where the other one differs, as revisions (the author and date
+        /// are not kept): the paragraphs are matched by their text (longest common subsequence); a
         /// paragraph only here is a deletion, one only there is inserted here as an insertion,
         /// and a matched paragraph whose characters differ in font takes the other's runs as a
         /// format change.
@@ -112,13 +108,13 @@ namespace Aspose.Words
                 if (m < mine.Count && t < theirs.Count && mine[m].Text == theirs[t].Text)
                 {
                     if (FontsOf(mine[m]) != FontsOf(theirs[t]))
-                        ChangeFormat(mine[m], theirs[t], author, dateTime);
+                        ChangeFormat(mine[m], theirs[t]);
                     last = mine[m++];
                     t++;
                 }
                 else if (m < mine.Count && (t == theirs.Count || common[m + 1, t] >= common[m, t + 1]))
                 {
-                    Revisions.Items.Add(new Revision(RevisionType.Deletion, author, dateTime, () => { }));
+                    Revisions.Items.Add(new Revision(RevisionType.Deletion, () => { }));
                     last = mine[m++];
                 }
                 else
@@ -126,7 +122,7 @@ namespace Aspose.Words
                     var inserted = (Paragraph) theirs[t++].Clone(this);
                     var parent = last?.ParentNode ?? LastSection.Body;
                     parent.InsertAt(last == null ? 0 : parent.Children.IndexOf(last) + 1, inserted);
-                    Revisions.Items.Add(new Revision(RevisionType.Insertion, author, dateTime, inserted.Remove));
+                    Revisions.Items.Add(new Revision(RevisionType.Insertion, inserted.Remove));
                     last = inserted;
                 }
             }
@@ -137,14 +133,14 @@ namespace Aspose.Words
             return string.Join(";", paragraph.Runs.SelectMany(r => r.Text.Select(c => r.Font.Key)));
         }
 
-        private void ChangeFormat(Paragraph paragraph, Paragraph other, string author, DateTime dateTime)
+        private void ChangeFormat(Paragraph paragraph, Paragraph other)
         {
             var old = paragraph.Runs.ToList();
             foreach (var run in old)
                 run.Remove();
             foreach (var run in other.Runs)
                 paragraph.AppendChild(run.Clone(this));
-            Revisions.Items.Add(new Revision(RevisionType.FormatChange, author, dateTime, () =>
+            Revisions.Items.Add(new Revision(RevisionType.FormatChange, () =>
             {
                 foreach (var run in paragraph.Runs.ToList())
                     run.Remove();

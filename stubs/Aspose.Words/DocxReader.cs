@@ -112,12 +112,10 @@ namespace Aspose.Words
                 Inline(paragraph, child);
             if (!(element is W.InsertedRun) && !(element is W.DeletedRun))
                 return;
-            var author = element.GetAttributes().FirstOrDefault(a => a.LocalName == "author").Value;
-            DateTime.TryParse(element.GetAttributes().FirstOrDefault(a => a.LocalName == "date").Value, out var date);
             foreach (var node in paragraph.Children.Skip(before).ToList())
                 paragraph.Document.Revisions.Items.Add(element is W.InsertedRun
-                    ? new Revision(RevisionType.Insertion, author, date, node.Remove)
-                    : new Revision(RevisionType.Deletion, author, date, () => { }));
+                    ? new Revision(RevisionType.Insertion, node.Remove)
+                    : new Revision(RevisionType.Deletion, () => { }));
         }
     }
 }

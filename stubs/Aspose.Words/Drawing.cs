@@ -18,12 +18,12 @@ namespace Aspose.Words.Drawing
 
     public enum HorizontalAlignment
     {
-        None, Left, Center, Right
+        None, Center
     }
 
     public enum VerticalAlignment
     {
-        None, Top, Center, Bottom
+        None, Center
     }
 
     public enum RelativeHorizontalPosition

@@ -118,7 +118,6 @@ namespace Aspose.Words
             { PaperSize.Legal, new SizeF(612, 1008) },
         };
 
-        private PaperSize _paperSize;
         private SizeF _portrait;
 
         public PageSetup()
@@ -128,12 +127,7 @@ namespace Aspose.Words
 
         public PaperSize PaperSize
         {
-            get => _paperSize;
-            set
-            {
-                _paperSize = value;
-                _portrait = Sizes[value];
-            }
+            set => _portrait = Sizes[value];
         }
 
         public Orientation Orientation { get; set; }
@@ -195,7 +189,6 @@ namespace Aspose.Words
         /// </summary>
         public LineStyle LineStyle
         {
-            get => _borders[BorderType.Top].LineStyle;
             set
             {
                 foreach (var border in _borders.Values)

@@ -18,11 +18,9 @@ namespace Aspose.Words.Markup
     {
         public StructuredDocumentTag(Document doc, SdtType type, MarkupLevel level) : base(doc)
         {
-            SdtType = type;
         }
 
         public override NodeType NodeType => NodeType.StructuredDocumentTag;
-        public SdtType SdtType { get; }
         public bool Checked { get; set; }
     }
 }
