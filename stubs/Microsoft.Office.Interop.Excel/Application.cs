@@ -12,8 +12,10 @@ namespace Microsoft.Office.Interop.Excel
         Sheets Sheets { get; }
     }
 
-    // The Excel host: a caller creates it and hands it to InteropWorkbook.Create. Workbooks,
-    // sheets and cells live in ClosedXML workbooks; there is no window or screen.
+    /// <summary>
+    /// The Excel host: a caller creates it and hands it to InteropWorkbook.Create. Workbooks,
+    /// sheets and cells live in ClosedXML workbooks; there is no window or screen.
+    /// </summary>
     public class Application : _Application
     {
         public Application()
@@ -31,7 +33,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public Sheets Sheets { get { return ActiveWorkbook.Worksheets; } }
 
-        // The window of the active workbook, showing its active sheet; null with no workbook open.
+        /// <summary>
+        /// The window of the active workbook, showing its active sheet; null with no workbook open.
+        /// </summary>
         public Window ActiveWindow { get { return ActiveWorkbook == null ? null : new Window(ActiveWorkbook.ActiveSheet); } }
 
         public RangeIndexer Range { get { return new RangeIndexer(); } }
@@ -53,8 +57,10 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // Stands for Excel's Application.Range[Cell1, Cell2], an indexed property that C# cannot declare:
-    // the rectangle between two cells of one sheet.
+    /// <summary>
+    /// Stands for Excel's Application.Range[Cell1, Cell2], an indexed property that C# cannot declare:
+    /// the rectangle between two cells of one sheet.
+    /// </summary>
     public class RangeIndexer
     {
         public Range this[object Cell1, object Cell2] { get { return ((Range)Cell1).get_Range(Cell1, Cell2); } }
@@ -70,7 +76,9 @@ namespace Microsoft.Office.Interop.Excel
             _application = application;
         }
 
-        // A new workbook with one sheet, Sheet1; it becomes the active workbook.
+        /// <summary>
+        /// A new workbook with one sheet, Sheet1; it becomes the active workbook.
+        /// </summary>
         public Workbook Add(object Template)
         {
             var xl = new XLWorkbook();
@@ -78,7 +86,9 @@ namespace Microsoft.Office.Interop.Excel
             return Activate(new Workbook(_application, xl));
         }
 
-        // Reads an .xlsx file; the optional arguments that src/ passes as Missing are not used.
+        /// <summary>
+        /// Reads an .xlsx file; the optional arguments that src/ passes as Missing are not used.
+        /// </summary>
         public Workbook Open(string Filename, object UpdateLinks, object ReadOnly, object Format, object Password,
             object WriteResPassword, object IgnoreReadOnlyRecommended, object Origin, object Delimiter, object Editable,
             object Notify, object Converter, object AddToMru, object Local, object CorruptLoad)
@@ -105,7 +115,9 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // A workbook window: its split applies to the sheet it shows and is saved as frozen panes.
+    /// <summary>
+    /// A workbook window: its split applies to the sheet it shows and is saved as frozen panes.
+    /// </summary>
     public class Window
     {
         private readonly Worksheet _sheet;

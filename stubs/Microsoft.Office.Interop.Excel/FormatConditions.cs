@@ -9,8 +9,10 @@ using Comparison = System.Func<ClosedXML.Excel.IXLConditionalFormat, string, Clo
 
 namespace Microsoft.Office.Interop.Excel
 {
-    // The conditional formats that touch a range, kept in the sheet's ClosedXML conditional formats.
-    // Their order there is their priority: the first one is evaluated first.
+    /// <summary>
+    /// The conditional formats that touch a range, kept in the sheet's ClosedXML conditional formats.
+    /// Their order there is their priority: the first one is evaluated first.
+    /// </summary>
     public class FormatConditions : IEnumerable
     {
         private readonly Range _range;
@@ -30,7 +32,9 @@ namespace Microsoft.Office.Interop.Excel
                 { XlFormatConditionOperator.xlLessEqual, (c, f) => c.WhenEqualOrLessThan(f) }
             };
 
-        // A cell-value rule comparing each cell with Formula1: a number, or a formula as text (its '=' optional).
+        /// <summary>
+        /// A cell-value rule comparing each cell with Formula1: a number, or a formula as text (its '=' optional).
+        /// </summary>
         public FormatCondition Add(XlFormatConditionType Type, object Operator, object Formula1, object Formula2,
             object String, object TextOperator, object DateOperator, object ScopeType)
         {
@@ -44,7 +48,9 @@ namespace Microsoft.Office.Interop.Excel
             return new FormatCondition(_range.Worksheet, condition);
         }
 
-        // A data bar from the lowest to the highest value, in Excel's blue.
+        /// <summary>
+        /// A data bar from the lowest to the highest value, in Excel's blue.
+        /// </summary>
         public Databar AddDatabar()
         {
             var condition = _range.Xl.AddConditionalFormat();
@@ -52,7 +58,9 @@ namespace Microsoft.Office.Interop.Excel
             return new Databar(_range.Worksheet, condition);
         }
 
-        // A two-colour scale (the only kind src/ asks for) from the lowest value, red, to the highest, green.
+        /// <summary>
+        /// A two-colour scale (the only kind src/ asks for) from the lowest value, red, to the highest, green.
+        /// </summary>
         public ColorScale AddColorScale(int ColorScaleType)
         {
             if (ColorScaleType != 2)
@@ -64,7 +72,9 @@ namespace Microsoft.Office.Interop.Excel
             return new ColorScale(_range.Worksheet, condition);
         }
 
-        // Three traffic lights, at 0, 33 and 67 percent.
+        /// <summary>
+        /// Three traffic lights, at 0, 33 and 67 percent.
+        /// </summary>
         public IconSetCondition AddIconSetCondition()
         {
             var condition = _range.Xl.AddConditionalFormat();
@@ -72,7 +82,9 @@ namespace Microsoft.Office.Interop.Excel
             return new IconSetCondition(_range.Worksheet, condition);
         }
 
-        // Removes conditional formatting from the range's cells.
+        /// <summary>
+        /// Removes conditional formatting from the range's cells.
+        /// </summary>
         public void Delete()
         {
             _range.Xl.Clear(XLClearOptions.ConditionalFormats);
@@ -104,10 +116,14 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // What every kind of conditional format has: its range, type and priority.
+    /// <summary>
+    /// What every kind of conditional format has: its range, type and priority.
+    /// </summary>
     public abstract class ConditionBase
     {
-        // Excel's XlFormatConditionType numbers for ClosedXML's types, in ClosedXML's order.
+        /// <summary>
+        /// Excel's XlFormatConditionType numbers for ClosedXML's types, in ClosedXML's order.
+        /// </summary>
         private static readonly int[] Types = { 2, 1, 3, 4, 6, 5, 8, 8, 9, 9, 9, 9, 10, 13, 16, 17, 11, 12 };
 
         internal readonly Worksheet Sheet;
@@ -123,7 +139,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public int Type { get { return Types[(int)Xl.ConditionalFormatType]; } }
 
-        // 1 for the rule evaluated first among the sheet's conditional formats.
+        /// <summary>
+        /// 1 for the rule evaluated first among the sheet's conditional formats.
+        /// </summary>
         public int Priority { get { return Sheet.Xl.ConditionalFormats.ToList().IndexOf(Xl) + 1; } }
 
         public void SetFirstPriority()
@@ -131,7 +149,9 @@ namespace Microsoft.Office.Interop.Excel
             Place(Xl, true);
         }
 
-        // Puts a rule in this one's place (or first) among the sheet's conditional formats.
+        /// <summary>
+        /// Puts a rule in this one's place (or first) among the sheet's conditional formats.
+        /// </summary>
         internal void Place(IXLConditionalFormat replacement, bool first)
         {
             var formats = Sheet.Xl.ConditionalFormats;
@@ -144,10 +164,14 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // A rule that formats cells by a comparison or a formula, with its own font and fill.
+    /// <summary>
+    /// A rule that formats cells by a comparison or a formula, with its own font and fill.
+    /// </summary>
     public class FormatCondition : ConditionBase
     {
-        // Excel's XlFormatConditionOperator numbers for ClosedXML's operators, in ClosedXML's order.
+        /// <summary>
+        /// Excel's XlFormatConditionOperator numbers for ClosedXML's operators, in ClosedXML's order.
+        /// </summary>
         private static readonly int[] Operators = { 3, 4, 5, 6, 7, 8, 1, 2, 0, 0, 0, 0 };
 
         internal FormatCondition(Worksheet sheet, IXLConditionalFormat xl)
@@ -155,8 +179,10 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        // The first formula with its '='; a number is written in the current culture, as Excel
-        // shows it to its user ("=1,5" in German).
+        /// <summary>
+        /// The first formula with its '='; a number is written in the current culture, as Excel
+        /// shows it to its user ("=1,5" in German).
+        /// </summary>
         public string Formula1
         {
             get
@@ -197,7 +223,9 @@ namespace Microsoft.Office.Interop.Excel
         public Criteria<ColorScaleCriterion> ColorScaleCriteria { get { return new Criteria<ColorScaleCriterion>(i => new ColorScaleCriterion(this, i)); } }
     }
 
-    // The points of a colour scale or the thresholds of an icon set, 1-based from the lowest.
+    /// <summary>
+    /// The points of a colour scale or the thresholds of an icon set, 1-based from the lowest.
+    /// </summary>
     public class Criteria<T>
     {
         private readonly Func<int, T> _make;
@@ -210,10 +238,14 @@ namespace Microsoft.Office.Interop.Excel
         public T this[int Index] { get { return _make(Index); } }
     }
 
-    // One point of a colour scale or threshold of an icon set: how its value is read, and the value.
+    /// <summary>
+    /// One point of a colour scale or threshold of an icon set: how its value is read, and the value.
+    /// </summary>
     public abstract class Criterion
     {
-        // Excel's XlConditionValueTypes numbers for ClosedXML's content types, in ClosedXML's order.
+        /// <summary>
+        /// Excel's XlConditionValueTypes numbers for ClosedXML's content types, in ClosedXML's order.
+        /// </summary>
         private static readonly int[] Types = { 0, 3, 4, 5, 1, 2 };
 
         internal readonly ConditionBase Owner;
@@ -231,7 +263,9 @@ namespace Microsoft.Office.Interop.Excel
             set { Owner.Xl.ContentTypes[Index] = (XLCFContentType)Array.IndexOf(Types, (int)value); }
         }
 
-        // The number; 0 for the lowest or highest value, which have none.
+        /// <summary>
+        /// The number; 0 for the lowest or highest value, which have none.
+        /// </summary>
         public double Value
         {
             get
@@ -277,8 +311,10 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // An icon set rule. ClosedXML fixes an icon set's style and icon-only flag when it is made, so
-    // changing either makes the rule anew in the same place.
+    /// <summary>
+    /// An icon set rule. ClosedXML fixes an icon set's style and icon-only flag when it is made, so
+    /// changing either makes the rule anew in the same place.
+    /// </summary>
     public class IconSetCondition : ConditionBase
     {
         internal IconSetCondition(Worksheet sheet, IXLConditionalFormat xl)
@@ -288,7 +324,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public bool ShowIconOnly { get { return Xl.ShowIconOnly; } set { Remake(Xl.IconSetStyle, value, true); } }
 
-        // Setting another set resets the thresholds to even percents for its number of icons.
+        /// <summary>
+        /// Setting another set resets the thresholds to even percents for its number of icons.
+        /// </summary>
         public IconSet IconSet
         {
             get { return new IconSet((int)Xl.IconSetStyle + 1); }
@@ -331,7 +369,9 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        // xlGreaterEqual or xlGreater, the two comparisons an icon threshold can make.
+        /// <summary>
+        /// xlGreaterEqual or xlGreater, the two comparisons an icon threshold can make.
+        /// </summary>
         public int Operator
         {
             get { return (int)(Owner.Xl.IconSetOperators[Index] == XLCFIconSetOperator.GreaterThan ? XlFormatConditionOperator.xlGreater : XlFormatConditionOperator.xlGreaterEqual); }

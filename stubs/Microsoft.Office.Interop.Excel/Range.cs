@@ -11,8 +11,10 @@ using V = ClosedXML.Excel.XLAlignmentVerticalValues;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    // A rectangle of cells on one sheet, seen as cells, as rows (Rows, enumerated row by row) or as
-    // columns. Reads of a property that differs between the cells give null, as in Excel.
+    /// <summary>
+    /// A rectangle of cells on one sheet, seen as cells, as rows (Rows, enumerated row by row) or as
+    /// columns. Reads of a property that differs between the cells give null, as in Excel.
+    /// </summary>
     public class Range : IEnumerable
     {
         private enum Kind
@@ -22,7 +24,9 @@ namespace Microsoft.Office.Interop.Excel
             Columns
         }
 
-        // A read over a very large range (such as a whole sheet) looks at its first cells only.
+        /// <summary>
+        /// A read over a very large range (such as a whole sheet) looks at its first cells only.
+        /// </summary>
         private const int ReadLimit = 100000;
         private readonly Kind _kind;
         internal readonly int R1, C1, R2, C2;
@@ -65,7 +69,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public Range EntireColumn { get { return new Range(Worksheet, 1, C1, XLHelper.MaxRowNumber, C2, Kind.Columns); } }
 
-        // Cells, rows or columns, by how the range is seen; too many cells overflow, as in Excel.
+        /// <summary>
+        /// Cells, rows or columns, by how the range is seen; too many cells overflow, as in Excel.
+        /// </summary>
         public int Count
         {
             get
@@ -75,7 +81,9 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // The cell at a 1-based row and column from the range's top left cell.
+        /// <summary>
+        /// The cell at a 1-based row and column from the range's top left cell.
+        /// </summary>
         public dynamic this[object RowIndex, object ColumnIndex]
         {
             get
@@ -85,7 +93,9 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // The rectangle that spans both ranges on this range's sheet.
+        /// <summary>
+        /// The rectangle that spans both ranges on this range's sheet.
+        /// </summary>
         public Range get_Range(object Cell1, object Cell2)
         {
             var a = (Range)Cell1;
@@ -93,14 +103,18 @@ namespace Microsoft.Office.Interop.Excel
             return new Range(Worksheet, Math.Min(a.R1, b.R1), Math.Min(a.C1, b.C1), Math.Max(a.R2, b.R2), Math.Max(a.C2, b.C2));
         }
 
-        // Column width in characters; null when the columns differ.
+        /// <summary>
+        /// Column width in characters; null when the columns differ.
+        /// </summary>
         public dynamic ColumnWidth
         {
             get { return Same(Enumerable.Range(C1, C2 - C1 + 1).Select(c => (object)Worksheet.Xl.Column(c).Width)); }
             set { Worksheet.Xl.Columns(C1, C2).Width = Convert.ToDouble(value); }
         }
 
-        // Row height in points; null when the rows differ.
+        /// <summary>
+        /// Row height in points; null when the rows differ.
+        /// </summary>
         public dynamic RowHeight
         {
             get { return Same(Enumerable.Range(R1, Math.Min(R2 - R1 + 1, ReadLimit)).Select(r => (object)Worksheet.Xl.Row(r).Height)); }
@@ -143,7 +157,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public object NumberFormat { set { Xl.Style.NumberFormat.Format = (string)value; } }
 
-        // The number format as written in this Excel's own (English) locale; General when none.
+        /// <summary>
+        /// The number format as written in this Excel's own (English) locale; General when none.
+        /// </summary>
         public object NumberFormatLocal
         {
             get
@@ -154,9 +170,11 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // Sets a value, a formula (text starting with '='), or clears with null or empty text. A
-        // 2-D array fills the range from its first element, cells past its end get #N/A; one value
-        // fills every cell, a formula adjusted to each cell as Excel does.
+        /// <summary>
+        /// Sets a value, a formula (text starting with '='), or clears with null or empty text. A
+        /// 2-D array fills the range from its first element, cells past its end get #N/A; one value
+        /// fills every cell, a formula adjusted to each cell as Excel does.
+        /// </summary>
         public object Value2
         {
             set
@@ -188,8 +206,10 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // One cell gives its value, several a 1-based object[,]. Formulas give their results, dates
-        // come as DateTime and errors as Excel's error numbers (#N/A is -2146826246).
+        /// <summary>
+        /// One cell gives its value, several a 1-based object[,]. Formulas give their results, dates
+        /// come as DateTime and errors as Excel's error numbers (#N/A is -2146826246).
+        /// </summary>
         public object Value
         {
             get
@@ -210,7 +230,9 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // Hides (or shows) the range's rows; src/ hides the rows of a range one at a time.
+        /// <summary>
+        /// Hides (or shows) the range's rows; src/ hides the rows of a range one at a time.
+        /// </summary>
         public object Hidden
         {
             set
@@ -227,7 +249,9 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // Fits the width of the columns to their contents (src/ fits whole columns).
+        /// <summary>
+        /// Fits the width of the columns to their contents (src/ fits whole columns).
+        /// </summary>
         public void AutoFit()
         {
             Worksheet.Xl.Columns(C1, C2).AdjustToContents();
@@ -261,14 +285,18 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // The styles of the cells to read from: all of them, or the first for a very large range.
+        /// <summary>
+        /// The styles of the cells to read from: all of them, or the first for a very large range.
+        /// </summary>
         internal IEnumerable<IXLStyle> StylesRead()
         {
             var cells = (long)(R2 - R1 + 1) * (C2 - C1 + 1) <= ReadLimit ? Xl.Cells() : (IEnumerable<IXLCell>)new[] { Xl.FirstCell() };
             return cells.Select(c => c.Style);
         }
 
-        // The value that every item has, or null when they differ (or there are none).
+        /// <summary>
+        /// The value that every item has, or null when they differ (or there are none).
+        /// </summary>
         internal static object Same(IEnumerable<object> values)
         {
             var distinct = values.Distinct().Take(2).ToList();
@@ -355,7 +383,9 @@ namespace Microsoft.Office.Interop.Excel
             _range = range;
         }
 
-        // Removes data validation from the range's cells.
+        /// <summary>
+        /// Removes data validation from the range's cells.
+        /// </summary>
         public void Delete()
         {
             _range.Xl.Clear(XLClearOptions.DataValidation);

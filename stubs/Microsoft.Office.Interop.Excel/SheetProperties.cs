@@ -9,13 +9,17 @@ using X = DocumentFormat.OpenXml.Spreadsheet;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    // Sheets' custom properties, which ClosedXML leaves out of the file: kept as Excel keeps them,
-    // each value in a part of its own as UTF-16 text, listed by name in the sheet's customProperties.
+    /// <summary>
+    /// Sheets' custom properties, which ClosedXML leaves out of the file: kept as Excel keeps them,
+    /// each value in a part of its own as UTF-16 text, listed by name in the sheet's customProperties.
+    /// </summary>
     internal static class SheetProperties
     {
         private const string ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.customProperty";
 
-        // The worksheet elements that come after customProperties.
+        /// <summary>
+        /// The worksheet elements that come after customProperties.
+        /// </summary>
         private static readonly string[] Later =
         {
             "cellWatches", "ignoredErrors", "smartTags", "drawing", "legacyDrawing", "legacyDrawingHF", "drawingHF",

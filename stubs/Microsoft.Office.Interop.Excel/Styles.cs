@@ -6,7 +6,9 @@ using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    // Colours as Excel gives them: OLE numbers (red + green * 256 + blue * 65536) held in a double.
+    /// <summary>
+    /// Colours as Excel gives them: OLE numbers (red + green * 256 + blue * 65536) held in a double.
+    /// </summary>
     internal static class Colors
     {
         internal static object ToOle(XLColor color, XLWorkbook workbook, double none)
@@ -26,7 +28,9 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // The style of a range (read from its cells, null where they differ) or of a conditional format.
+    /// <summary>
+    /// The style of a range (read from its cells, null where they differ) or of a conditional format.
+    /// </summary>
     public abstract class StyleView
     {
         private readonly Func<IEnumerable<IXLStyle>> _read;
@@ -61,7 +65,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public dynamic Italic { get { return Get(s => s.Font.Italic); } set { Write.Font.Italic = Convert.ToBoolean(value); } }
 
-        // An automatic (unset) font colour reads as black.
+        /// <summary>
+        /// An automatic (unset) font colour reads as black.
+        /// </summary>
         public dynamic Color
         {
             get { return Get(s => Colors.ToOle(s.Font.FontColor, Workbook, 0)); }
@@ -69,7 +75,9 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // No fill reads as white, as in Excel.
+    /// <summary>
+    /// No fill reads as white, as in Excel.
+    /// </summary>
     public class Interior : StyleView
     {
         internal Interior(Func<IEnumerable<IXLStyle>> read, IXLStyle write, XLWorkbook workbook)
@@ -84,8 +92,10 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // The borders of a range. Read as a whole, the four outer edges give their common value; for
-    // differing edges the colour reads 0 and the line style and weight null, as in Excel.
+    /// <summary>
+    /// The borders of a range. Read as a whole, the four outer edges give their common value; for
+    /// differing edges the colour reads 0 and the line style and weight null, as in Excel.
+    /// </summary>
     public class Borders
     {
         private static readonly XlBordersIndex[] Edges =
@@ -109,15 +119,19 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic Weight { get { return Range.Same(Edges.Select(e => (object)this[e].Weight)); } }
     }
 
-    // One edge of a range: the left side of its first column, the bottom of its last row and so on.
-    // Excel's line style and weight together make one ClosedXML border style.
+    /// <summary>
+    /// One edge of a range: the left side of its first column, the bottom of its last row and so on.
+    /// Excel's line style and weight together make one ClosedXML border style.
+    /// </summary>
     public class Border
     {
         private const int None = (int)XlLineStyle.xlLineStyleNone, Continuous = (int)XlLineStyle.xlContinuous,
             Thin = (int)XlBorderWeight.xlThin, Medium = (int)XlBorderWeight.xlMedium, Thick = (int)XlBorderWeight.xlThick;
 
-        // ClosedXML style, Excel line style (xlDash -4115, xlDot -4118, xlDouble -4119, xlDashDot 4,
-        // xlDashDotDot 5, xlSlantDashDot 13) and Excel weight (xlHairline 1).
+        /// <summary>
+        /// ClosedXML style, Excel line style (xlDash -4115, xlDot -4118, xlDouble -4119, xlDashDot 4,
+        /// xlDashDotDot 5, xlSlantDashDot 13) and Excel weight (xlHairline 1).
+        /// </summary>
         private static readonly Tuple<XLBorderStyleValues, int, int>[] Styles =
         {
             Tuple.Create(XLBorderStyleValues.Thin, Continuous, Thin),
@@ -154,7 +168,9 @@ namespace Microsoft.Office.Interop.Excel
             set { Setters[_index](_edge.Xl.Style.Border, null, Colors.FromOle(value)); }
         }
 
-        // A line style without a border reads as xlLineStyleNone; setting one keeps the weight.
+        /// <summary>
+        /// A line style without a border reads as xlLineStyleNone; setting one keeps the weight.
+        /// </summary>
         public dynamic LineStyle
         {
             get { return Range.Same(_edge.StylesRead().Select(s => (object)Find(Sides[_index](s.Border).Item1, t => t.Item2, None))); }
@@ -165,8 +181,10 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // An edge without a border weighs xlThin; setting a weight draws a continuous line when
-        // there was none.
+        /// <summary>
+        /// An edge without a border weighs xlThin; setting a weight draws a continuous line when
+        /// there was none.
+        /// </summary>
         public dynamic Weight
         {
             get { return Range.Same(_edge.StylesRead().Select(s => (object)Find(Sides[_index](s.Border).Item1, t => t.Item3, Thin))); }
@@ -177,7 +195,9 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // Colours here carry no tint, so only 0, the one value src/ sets, can be kept.
+        /// <summary>
+        /// Colours here carry no tint, so only 0, the one value src/ sets, can be kept.
+        /// </summary>
         public dynamic TintAndShade
         {
             set
@@ -214,7 +234,9 @@ namespace Microsoft.Office.Interop.Excel
                 { XlBordersIndex.xlEdgeBottom, b => Tuple.Create(b.BottomBorder, b.BottomBorderColor) }
             };
 
-        // Each sets what it is given (a style, a colour or both) on one side of the edge's cells.
+        /// <summary>
+        /// Each sets what it is given (a style, a colour or both) on one side of the edge's cells.
+        /// </summary>
         private static readonly Dictionary<XlBordersIndex, Action<IXLBorder, XLBorderStyleValues?, XLColor>> Setters =
             new Dictionary<XlBordersIndex, Action<IXLBorder, XLBorderStyleValues?, XLColor>>
             {

@@ -15,8 +15,10 @@ namespace Microsoft.Office.Interop.Excel
         object CustomDocumentProperties { get; }
     }
 
-    // A workbook over a ClosedXML workbook. Each ClosedXML sheet has one Worksheet object, so the
-    // same sheet reached twice is the same object, as with Excel's COM objects.
+    /// <summary>
+    /// A workbook over a ClosedXML workbook. Each ClosedXML sheet has one Worksheet object, so the
+    /// same sheet reached twice is the same object, as with Excel's COM objects.
+    /// </summary>
     public class Workbook : _Workbook
     {
         private readonly Dictionary<IXLWorksheet, Worksheet> _sheets = new Dictionary<IXLWorksheet, Worksheet>();
@@ -43,8 +45,10 @@ namespace Microsoft.Office.Interop.Excel
 
         public IconSets IconSets { get { return new IconSets(); } }
 
-        // Writes the workbook as .xlsx (the only format src/ asks for) to the given path, whatever
-        // its extension; the other arguments are not used.
+        /// <summary>
+        /// Writes the workbook as .xlsx (the only format src/ asks for) to the given path, whatever
+        /// its extension; the other arguments are not used.
+        /// </summary>
         public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword,
             object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution,
             object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
@@ -59,7 +63,9 @@ namespace Microsoft.Office.Interop.Excel
             File.WriteAllBytes((string)Filename, _saved.ToArray());
         }
 
-        // Closes without saving, as src/ asks; the workbook leaves the application's workbooks.
+        /// <summary>
+        /// Closes without saving, as src/ asks; the workbook leaves the application's workbooks.
+        /// </summary>
         public void Close(object SaveChanges)
         {
             Application.Workbooks.Remove(this);
@@ -85,7 +91,9 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // The sheets of a workbook in their order; indexes are 1-based and names match ignoring case.
+    /// <summary>
+    /// The sheets of a workbook in their order; indexes are 1-based and names match ignoring case.
+    /// </summary>
     public class Sheets : IEnumerable
     {
         private readonly Workbook _workbook;
@@ -119,7 +127,9 @@ namespace Microsoft.Office.Interop.Excel
             get { return _workbook.Xl.Worksheets.OrderBy(s => s.Position).Select(_workbook.Wrap); }
         }
 
-        // Adds one worksheet, named SheetN, after After, as src/ asks; it becomes the active sheet.
+        /// <summary>
+        /// Adds one worksheet, named SheetN, after After, as src/ asks; it becomes the active sheet.
+        /// </summary>
         public dynamic Add(object Before, object After, object Count, object Type)
         {
             var number = this.Count + 1;
@@ -173,7 +183,9 @@ namespace Microsoft.Office.Interop.Excel
         void Delete();
     }
 
-    // An interface, as in Excel, since a class cannot have a member named as itself.
+    /// <summary>
+    /// An interface, as in Excel, since a class cannot have a member named as itself.
+    /// </summary>
     public interface Name : _Name
     {
     }
@@ -210,7 +222,9 @@ namespace Microsoft.Office.Interop.Excel
         public IconSet this[object Index] { get { return new IconSet(Convert.ToInt32(Index)); } }
     }
 
-    // An icon set; its Id is the XlIconSet number.
+    /// <summary>
+    /// An icon set; its Id is the XlIconSet number.
+    /// </summary>
     public class IconSet
     {
         internal IconSet(int id)

@@ -48,8 +48,10 @@ namespace Microsoft.Office.Interop.Excel
             Xl.SetTabActive();
         }
 
-        // Removes the sheet; like Excel, refuses to remove the only one. When the active sheet goes,
-        // the first sheet becomes active.
+        /// <summary>
+        /// Removes the sheet; like Excel, refuses to remove the only one. When the active sheet goes,
+        /// the first sheet becomes active.
+        /// </summary>
         public void Delete()
         {
             if (Workbook.Xl.Worksheets.Count == 1)
@@ -64,7 +66,9 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // A sheet's custom properties, in the order they were added; saved with the workbook.
+    /// <summary>
+    /// A sheet's custom properties, in the order they were added; saved with the workbook.
+    /// </summary>
     public class CustomProperties : IEnumerable
     {
         private readonly Worksheet _sheet;

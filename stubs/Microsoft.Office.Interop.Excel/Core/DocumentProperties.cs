@@ -15,8 +15,10 @@ namespace Microsoft.Office.Core
         msoPropertyTypeString = 4
     }
 
-    // A workbook's custom document properties, reached by src/ through dynamic. They are kept in the
-    // order they were added, as Excel keeps them, and written to the ClosedXML workbook on save.
+    /// <summary>
+    /// A workbook's custom document properties, reached by src/ through dynamic. They are kept in the
+    /// order they were added, as Excel keeps them, and written to the ClosedXML workbook on save.
+    /// </summary>
     public class DocumentProperties : IEnumerable
     {
         private readonly XLWorkbook _xl;
@@ -59,8 +61,10 @@ namespace Microsoft.Office.Core
             }
         }
 
-        // ClosedXML writes text that reads as a number as a number (vt:r8); text added is written
-        // back into the saved package as text.
+        /// <summary>
+        /// ClosedXML writes text that reads as a number as a number (vt:r8); text added is written
+        /// back into the saved package as text.
+        /// </summary>
         internal void Write(Stream package)
         {
             using (var document = SpreadsheetDocument.Open(package, true))
