@@ -1,9 +1,7 @@
 // A stand-in for Excel's automation interface, written from the calls in src/.
 namespace Microsoft.Office.Interop.Excel
 {
-    /// <summary>
-    /// Only the members that src/ names, with Excel's numbers, since src/ casts raw values to them.
-    /// </summary>
+    // Only the members that src/ names, with Excel's numbers, since src/ casts raw values to them.
     public enum XlBordersIndex
     {
         xlEdgeLeft = 7,
@@ -75,9 +73,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public enum XlSaveAsAccessMode { xlNoChange = 1 }
 
-    /// <summary>
-    /// Named only by using aliases in src/; none of their values is used.
-    /// </summary>
+    // Named only by using aliases in src/; none of their values is used.
     public enum XlPageOrientation { }
 
     public enum XlPaperSize { }
