@@ -175,13 +175,11 @@ namespace Aspose.Slides
         /// </summary>
         public float RelativeScaleWidth
         {
-            get { return Width / NativeSize().Width; }
             set { OwnTransform.Extents.Cx = Emu(value * NativeSize().Width); }
         }
 
         public float RelativeScaleHeight
         {
-            get { return Height / NativeSize().Height; }
             set { OwnTransform.Extents.Cy = Emu(value * NativeSize().Height); }
         }
 

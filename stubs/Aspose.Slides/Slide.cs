@@ -40,7 +40,6 @@ namespace Aspose.Slides
 
     public enum BackgroundType
     {
-        NotDefined,
         OwnBackground
     }
 
@@ -58,7 +57,6 @@ namespace Aspose.Slides
 
         public BackgroundType Type
         {
-            get { return _data.Background?.BackgroundProperties != null ? BackgroundType.OwnBackground : BackgroundType.NotDefined; }
             set
             {
                 if (value == BackgroundType.OwnBackground)

@@ -81,7 +81,6 @@ namespace Aspose.Slides
 
     public enum FillType
     {
-        NotDefined,
         Solid
     }
 
@@ -99,7 +98,6 @@ namespace Aspose.Slides
 
         public FillType FillType
         {
-            get { return _owner.GetFirstChild<D.SolidFill>() != null ? FillType.Solid : FillType.NotDefined; }
             set
             {
                 if (value == FillType.Solid)
@@ -142,11 +140,10 @@ namespace Aspose.Slides
         }
 
         /// <summary>
-        /// An RGB colour (a:srgbClr); reads Color.Empty for any other kind of colour.
+        /// An RGB colour (a:srgbClr).
         /// </summary>
         public Color Color
         {
-            get { return Read(_fill.ExistingSolidFill); }
             set
             {
                 var fill = _fill.SolidFill();
