@@ -156,7 +156,6 @@ namespace Aspose.Pdf.Text
 
         public HorizontalAlignment HorizontalAlignment
         {
-            get { return Align ?? HorizontalAlignment.Left; }
             set { Align = value; }
         }
 
