@@ -193,7 +193,6 @@ namespace Aspose.Cells
                     condition.ColorScale.MaxCfvo.Read(format, last);
                     condition.ColorScale.MinColor = Style.ToColor(format.Colors[1]);
                     condition.ColorScale.MaxColor = Style.ToColor(format.Colors[last]);
-                    condition.ColorScale.Is3ColorScale = last == 3;
                     break;
                 case XLConditionalFormatType.IconSet:
                     if (!Enum.TryParse(format.IconSetStyle.ToString(), out iconSet))

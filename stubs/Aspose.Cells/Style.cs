@@ -35,7 +35,6 @@ namespace Aspose.Cells
 
         public int Size
         {
-            get { return (int)DoubleSize; }
             set { DoubleSize = value; }
         }
 
