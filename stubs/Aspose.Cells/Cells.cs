@@ -10,7 +10,9 @@ namespace Aspose.Cells
 {
     public enum ShiftType { None }
 
-    // In the order of ClosedXML's XLDataType, so each casts to the one of the same place.
+    /// <summary>
+    /// In the order of ClosedXML's XLDataType, so each casts to the one of the same place.
+    /// </summary>
     public enum CellValueType { IsNull, IsBool, IsNumeric, IsString, IsError, IsDateTime, IsTimeSpan }
 
     public struct CellArea
@@ -22,8 +24,10 @@ namespace Aspose.Cells
 
         internal bool Intersects(CellArea other) => StartRow <= other.EndRow && other.StartRow <= EndRow && StartColumn <= other.EndColumn && other.StartColumn <= EndColumn;
 
-        // The parts of this area left when the cut is taken out: up to four areas (above, below,
-        // left and right of the cut).
+        /// <summary>
+        /// The parts of this area left when the cut is taken out: up to four areas (above, below,
+        /// left and right of the cut).
+        /// </summary>
         internal CellArea[] Subtract(CellArea cut)
         {
             if (!Intersects(cut))
@@ -55,7 +59,9 @@ namespace Aspose.Cells
         }
     }
 
-    // The cells of one sheet; rows and columns are 0-based.
+    /// <summary>
+    /// The cells of one sheet; rows and columns are 0-based.
+    /// </summary>
     public class Cells
     {
         private readonly Worksheet _sheet;
@@ -71,7 +77,9 @@ namespace Aspose.Cells
 
         public Range CreateRange(int firstRow, int firstColumn, int rowCount, int columnCount) => new Range(_sheet, firstRow, firstColumn, rowCount, columnCount);
 
-        // Corners by their A1 names, e.g. "B2" and "D4".
+        /// <summary>
+        /// Corners by their A1 names, e.g. "B2" and "D4".
+        /// </summary>
         public Range CreateRange(string upperLeftCell, string lowerRightCell)
         {
             var first = _sheet.Xl.Cell(upperLeftCell).Address;
@@ -79,7 +87,9 @@ namespace Aspose.Cells
             return CreateRange(first.RowNumber - 1, first.ColumnNumber - 1, last.RowNumber - first.RowNumber + 1, last.ColumnNumber - first.ColumnNumber + 1);
         }
 
-        // From A1 to the last used row and column (values or formats); A1 alone on an empty sheet.
+        /// <summary>
+        /// From A1 to the last used row and column (values or formats); A1 alone on an empty sheet.
+        /// </summary>
         public Range MaxDisplayRange
         {
             get
@@ -90,12 +100,16 @@ namespace Aspose.Cells
             }
         }
 
-        // Pixels at the default font's 7-pixel digit width: a width of 8.43 characters is 64 pixels.
+        /// <summary>
+        /// Pixels at the default font's 7-pixel digit width: a width of 8.43 characters is 64 pixels.
+        /// </summary>
         public int GetColumnWidthPixel(int column) => (int)Math.Round(_sheet.Xl.Column(column + 1).Width * 7 + 5);
 
         public void SetColumnWidthPixel(int column, int pixels) => _sheet.Xl.Column(column + 1).Width = Math.Max(0, Math.Truncate((pixels - 5) / 7.0 * 100 + 0.5) / 100);
 
-        // Row heights are kept in points; a pixel is 3/4 point.
+        /// <summary>
+        /// Row heights are kept in points; a pixel is 3/4 point.
+        /// </summary>
         public int GetRowHeightPixel(int row) => (int)Math.Round(_sheet.Xl.Row(row + 1).Height / 0.75);
 
         public void SetRowHeightPixel(int row, int pixels) => _sheet.Xl.Row(row + 1).Height = pixels * 0.75;
@@ -106,12 +120,16 @@ namespace Aspose.Cells
 
         public void HideRows(int row, int count) => _sheet.Xl.Rows(row + 1, row + count).Hide();
 
-        // Empties every cell of the sheet, values and formats.
+        /// <summary>
+        /// Empties every cell of the sheet, values and formats.
+        /// </summary>
         public void Clear() => _sheet.Xl.Cells().Clear(XLClearOptions.Contents | XLClearOptions.NormalFormats);
 
-        // Writes the table at (firstRow, firstColumn), the column names first when asked; dates
-        // get the given number format, and strings that read as numbers in the workbook's
-        // culture become numbers when asked.
+        /// <summary>
+        /// Writes the table at (firstRow, firstColumn), the column names first when asked; dates
+        /// get the given number format, and strings that read as numbers in the workbook's
+        /// culture become numbers when asked.
+        /// </summary>
         public void ImportDataTable(DataTable table, bool isFieldNameShown, int firstRow, int firstColumn, int rowNumber, int columnNumber, bool insertRows, string dateFormatString, bool convertStringToNumber)
         {
             var culture = _sheet.Workbook.Settings.CultureInfo;
@@ -168,11 +186,15 @@ namespace Aspose.Cells
 
         internal IXLCell Xl => _sheet.Xl.Cell(Row + 1, Column + 1);
 
-        // The A1 name, e.g. "B3" for row 2, column 1.
+        /// <summary>
+        /// The A1 name, e.g. "B3" for row 2, column 1.
+        /// </summary>
         public string Name => CellsHelper.ColumnIndexToName(Column) + CellsHelper.RowIndexToName(Row);
 
-        // A formula cell gives its computed value; an error cell its text, e.g. "#N/A". A string
-        // that is an error's text sets that error, as it does when typed into a sheet.
+        /// <summary>
+        /// A formula cell gives its computed value; an error cell its text, e.g. "#N/A". A string
+        /// that is an error's text sets that error, as it does when typed into a sheet.
+        /// </summary>
         public object Value
         {
             get { return ToObject(Xl.Value); }
@@ -188,14 +210,18 @@ namespace Aspose.Cells
 
         public bool IsFormula => Xl.HasFormula;
 
-        // The formula with its "=", or null when the cell holds none.
+        /// <summary>
+        /// The formula with its "=", or null when the cell holds none.
+        /// </summary>
         public string Formula
         {
             get { return Xl.HasFormula ? "=" + Xl.FormulaA1 : null; }
             set { Xl.FormulaA1 = value.TrimStart('='); }
         }
 
-        // An empty formula clears the cell's content.
+        /// <summary>
+        /// An empty formula clears the cell's content.
+        /// </summary>
         public string R1C1Formula
         {
             set
@@ -228,7 +254,9 @@ namespace Aspose.Cells
         }
     }
 
-    // A block of cells; enumerating it gives its cells row by row.
+    /// <summary>
+    /// A block of cells; enumerating it gives its cells row by row.
+    /// </summary>
     public class Range : IEnumerable
     {
         internal Range(Worksheet sheet, int firstRow, int firstColumn, int rowCount, int columnCount)
@@ -252,7 +280,9 @@ namespace Aspose.Cells
 
         internal IXLRange Xl => Worksheet.Xl.Range(FirstRow + 1, FirstColumn + 1, FirstRow + RowCount, FirstColumn + ColumnCount);
 
-        // One value for a one-cell range, otherwise an object[rows, columns] from 0.
+        /// <summary>
+        /// One value for a one-cell range, otherwise an object[rows, columns] from 0.
+        /// </summary>
         public object Value
         {
             get
@@ -281,10 +311,14 @@ namespace Aspose.Cells
             }
         }
 
-        // Applies the parts of the style chosen in the flag to every cell.
+        /// <summary>
+        /// Applies the parts of the style chosen in the flag to every cell.
+        /// </summary>
         public void ApplyStyle(Style style, StyleFlag flag) => style.ApplyTo(Xl.Style, flag);
 
-        // Replaces the whole style of every cell, borders included.
+        /// <summary>
+        /// Replaces the whole style of every cell, borders included.
+        /// </summary>
         public void SetStyle(Style style)
         {
             Xl.Style = Worksheet.Workbook.Xl.Style;
@@ -298,8 +332,10 @@ namespace Aspose.Cells
 
         public void Merge() => Xl.Merge();
 
-        // Sets one outer edge of the range: the top border of the first row's cells, and so on.
-        // An empty colour leaves the edge's colour as it is.
+        /// <summary>
+        /// Sets one outer edge of the range: the top border of the first row's cells, and so on.
+        /// An empty colour leaves the edge's colour as it is.
+        /// </summary>
         public void SetOutlineBorder(BorderType type, CellBorderType lineStyle, System.Drawing.Color color)
         {
             bool rowEdge = type == BorderType.TopBorder || type == BorderType.BottomBorder;

@@ -18,10 +18,12 @@ namespace Aspose.Cells
     {
         private static readonly XNamespace V = "urn:schemas-microsoft-com:vml", O = "urn:schemas-microsoft-com:office:office", X = "urn:schemas-microsoft-com:office:excel";
 
-        // Each check box is a shape in the sheet's VML drawing (the one ClosedXML's comments use, if
-        // any), a control-properties part, and an entry in the sheet's controls list that Excel 2010
-        // and later read. A sheet with check boxes has them all on its object (a loaded package's
-        // were read on Load), so the ones already in the package are replaced.
+        /// <summary>
+        /// Each check box is a shape in the sheet's VML drawing (the one ClosedXML's comments use, if
+        /// any), a control-properties part, and an entry in the sheet's controls list that Excel 2010
+        /// and later read. A sheet with check boxes has them all on its object (a loaded package's
+        /// were read on Load), so the ones already in the package are replaced.
+        /// </summary>
         internal static void Write(SpreadsheetDocument document, Workbook workbook)
         {
             foreach (var entry in document.WorkbookPart.Workbook.Sheets.Elements<Sheet>())
@@ -116,8 +118,10 @@ namespace Aspose.Cells
             }
         }
 
-        // Check boxes come from the shapes of the sheet's VML drawing; a sheet without form
-        // controls is left alone.
+        /// <summary>
+        /// Check boxes come from the shapes of the sheet's VML drawing; a sheet without form
+        /// controls is left alone.
+        /// </summary>
         internal static void Read(SpreadsheetDocument document, Workbook workbook)
         {
             foreach (var entry in document.WorkbookPart.Workbook.Sheets.Elements<Sheet>())
@@ -159,8 +163,10 @@ namespace Aspose.Cells
             }
         }
 
-        // The cell (counted on from first) and the offset in it, in pixels, that lie the given
-        // number of pixels on from first's edge.
+        /// <summary>
+        /// The cell (counted on from first) and the offset in it, in pixels, that lie the given
+        /// number of pixels on from first's edge.
+        /// </summary>
         private static int[] Locate(Func<int, int> size, int first, int pixels)
         {
             while (pixels >= size(first))

@@ -11,16 +11,24 @@ namespace Aspose.Cells
 {
     public enum FormatConditionType { CellValue, DataBar, ColorScale, IconSet }
 
-    // In the order of ClosedXML's XLCFOperator, so each casts to the one of the same place.
+    /// <summary>
+    /// In the order of ClosedXML's XLCFOperator, so each casts to the one of the same place.
+    /// </summary>
     public enum OperatorType { Equal, NotEqual, GreaterThan, LessThan, GreaterOrEqual, LessOrEqual }
 
-    // In the order of ClosedXML's XLCFContentType, so each casts to the one of the same place.
+    /// <summary>
+    /// In the order of ClosedXML's XLCFContentType, so each casts to the one of the same place.
+    /// </summary>
     public enum FormatConditionValueType { Number, Percent, Formula, Percentile, Min, Max }
 
-    // Named as ClosedXML's icon set styles.
+    /// <summary>
+    /// Named as ClosedXML's icon set styles.
+    /// </summary>
     public enum IconSetType { ThreeArrows, ThreeArrowsGray, ThreeFlags, ThreeTrafficLights1, ThreeTrafficLights2, ThreeSigns, ThreeSymbols, ThreeSymbols2, FiveArrows, FiveArrowsGray, FiveRating, FiveQuarters }
 
-    // A threshold of a colour scale or icon set: its kind and value.
+    /// <summary>
+    /// A threshold of a colour scale or icon set: its kind and value.
+    /// </summary>
     public class ConditionalFormattingValue
     {
         public FormatConditionValueType Type { get; set; }
@@ -54,8 +62,10 @@ namespace Aspose.Cells
         public Color Color { get; set; } = Color.FromArgb(0x63, 0x8E, 0xC6);
     }
 
-    // Cfvos holds the thresholds of the second and later icons; the first icon takes the rest.
-    // Changing the set's type resets them to equal percent steps.
+    /// <summary>
+    /// Cfvos holds the thresholds of the second and later icons; the first icon takes the rest.
+    /// Changing the set's type resets them to equal percent steps.
+    /// </summary>
     public class IconSet
     {
         private IconSetType _type;
@@ -95,7 +105,9 @@ namespace Aspose.Cells
 
         public FormatConditionType Type { get; }
 
-        // Among rules of the same priority, the one whose priority was set last comes first.
+        /// <summary>
+        /// Among rules of the same priority, the one whose priority was set last comes first.
+        /// </summary>
         public int Priority
         {
             get { return _priority; }
@@ -108,16 +120,20 @@ namespace Aspose.Cells
 
         internal int Stamp { get; private set; }
 
-        // A rule of a kind not modelled here, as ClosedXML loaded it; it is written back as it is
-        // but for its areas.
+        /// <summary>
+        /// A rule of a kind not modelled here, as ClosedXML loaded it; it is written back as it is
+        /// but for its areas.
+        /// </summary>
         internal IXLConditionalFormat Xl { get; private set; }
 
         public bool StopIfTrue { get; set; }
         public OperatorType Operator { get; set; }
         public string Formula1 { get; set; }
 
-        // The font and fill (BackgroundColor) shown where a cell-value rule holds; parts left
-        // unset are not written.
+        /// <summary>
+        /// The font and fill (BackgroundColor) shown where a cell-value rule holds; parts left
+        /// unset are not written.
+        /// </summary>
         public Style Style { get; } = new Style();
         public ColorScale ColorScale { get; } = new ColorScale();
         public DataBar DataBar { get; } = new DataBar();
@@ -163,7 +179,9 @@ namespace Aspose.Cells
             }
         }
 
-        // Reads a rule ClosedXML loaded; one of a kind other than the four here is only carried.
+        /// <summary>
+        /// Reads a rule ClosedXML loaded; one of a kind other than the four here is only carried.
+        /// </summary>
         internal static FormatCondition FromXl(IXLConditionalFormat format, int priority)
         {
             FormatCondition condition;
@@ -215,7 +233,9 @@ namespace Aspose.Cells
         }
     }
 
-    // One block of conditional formatting: the rules and the areas they cover.
+    /// <summary>
+    /// One block of conditional formatting: the rules and the areas they cover.
+    /// </summary>
     public class FormatConditionCollection
     {
         private readonly ConditionalFormattingCollection _owner;
@@ -229,7 +249,9 @@ namespace Aspose.Cells
 
         internal List<FormatCondition> Conditions { get; } = new List<FormatCondition>();
 
-        // Rules of kinds not modelled here: written back, but neither counted nor listed.
+        /// <summary>
+        /// Rules of kinds not modelled here: written back, but neither counted nor listed.
+        /// </summary>
         internal List<FormatCondition> Carried { get; } = new List<FormatCondition>();
 
         public int Count => Conditions.Count;
@@ -244,7 +266,9 @@ namespace Aspose.Cells
 
         public CellArea GetCellArea(int index) => Areas[index];
 
-        // A new rule comes last in priority on its sheet; returns its index in this block.
+        /// <summary>
+        /// A new rule comes last in priority on its sheet; returns its index in this block.
+        /// </summary>
         public int AddCondition(FormatConditionType type)
         {
             Conditions.Add(new FormatCondition(type, _owner.Blocks.Sum(b => b.Count + b.Carried.Count) + 1));
@@ -252,8 +276,10 @@ namespace Aspose.Cells
         }
     }
 
-    // The conditional formats of a sheet, kept here and written into ClosedXML's sheet as the
-    // workbook is saved, in priority order; a carried rule is put back with only its areas set.
+    /// <summary>
+    /// The conditional formats of a sheet, kept here and written into ClosedXML's sheet as the
+    /// workbook is saved, in priority order; a carried rule is put back with only its areas set.
+    /// </summary>
     public class ConditionalFormattingCollection : IEnumerable<FormatConditionCollection>
     {
         internal List<FormatConditionCollection> Blocks { get; } = new List<FormatConditionCollection>();
@@ -279,7 +305,9 @@ namespace Aspose.Cells
             return Blocks.Count - 1;
         }
 
-        // Takes the area out of every block; a block left with no area goes.
+        /// <summary>
+        /// Takes the area out of every block; a block left with no area goes.
+        /// </summary>
         public void RemoveArea(int startRow, int startColumn, int totalRows, int totalColumns)
         {
             var cut = new CellArea { StartRow = startRow, StartColumn = startColumn, EndRow = startRow + totalRows - 1, EndColumn = startColumn + totalColumns - 1 };
@@ -325,7 +353,9 @@ namespace Aspose.Cells
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    // The data validation of a sheet, held by ClosedXML.
+    /// <summary>
+    /// The data validation of a sheet, held by ClosedXML.
+    /// </summary>
     public class ValidationCollection
     {
         private readonly Worksheet _sheet;
@@ -335,7 +365,9 @@ namespace Aspose.Cells
             _sheet = sheet;
         }
 
-        // Takes the area out of every validation; the parts of its ranges outside the area stay.
+        /// <summary>
+        /// Takes the area out of every validation; the parts of its ranges outside the area stay.
+        /// </summary>
         public void RemoveArea(CellArea area)
         {
             foreach (var validation in _sheet.Xl.DataValidations.ToList())

@@ -23,8 +23,10 @@ namespace Aspose.Cells.Drawing
         public SolidFill SolidFill { get; } = new SolidFill();
     }
 
-    // A picture placed at a cell. Left and Top are its offset in pixels from that cell's corner;
-    // Width and Height its size in pixels.
+    /// <summary>
+    /// A picture placed at a cell. Left and Top are its offset in pixels from that cell's corner;
+    /// Width and Height its size in pixels.
+    /// </summary>
     public class Picture
     {
         private readonly IXLPicture _picture;
@@ -78,7 +80,9 @@ namespace Aspose.Cells.Drawing
 
         public Picture this[int index] => new Picture(_sheet.Xl.Pictures.ElementAt(index));
 
-        // Places the image at its own size at the cell (0-based); returns its index.
+        /// <summary>
+        /// Places the image at its own size at the cell (0-based); returns its index.
+        /// </summary>
         public int Add(int upperLeftRow, int upperLeftColumn, Stream stream)
         {
             _sheet.Xl.AddPicture(stream).MoveTo(_sheet.Xl.Cell(upperLeftRow + 1, upperLeftColumn + 1));
@@ -90,8 +94,10 @@ namespace Aspose.Cells.Drawing
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    // A check box at a cell, placed like a picture. ClosedXML keeps no form controls, so check
-    // boxes live on the sheet object, and CheckBoxPart writes them into the package and reads them back.
+    /// <summary>
+    /// A check box at a cell, placed like a picture. ClosedXML keeps no form controls, so check
+    /// boxes live on the sheet object, and CheckBoxPart writes them into the package and reads them back.
+    /// </summary>
     public class CheckBox
     {
         public int UpperLeftRow { get; internal set; }

@@ -7,7 +7,9 @@ using ClosedXML.Excel;
 
 namespace Aspose.Cells
 {
-    // A defined name; it reaches ClosedXML once it refers to something.
+    /// <summary>
+    /// A defined name; it reaches ClosedXML once it refers to something.
+    /// </summary>
     public class Name
     {
         private readonly Workbook _workbook;
@@ -22,7 +24,9 @@ namespace Aspose.Cells
 
         public string Text { get; }
 
-        // The reference with its "=", e.g. ='Sales Data'!$B$2:$D$10.
+        /// <summary>
+        /// The reference with its "=", e.g. ='Sales Data'!$B$2:$D$10.
+        /// </summary>
         public string RefersTo
         {
             get { return _refersTo; }
@@ -38,7 +42,9 @@ namespace Aspose.Cells
             }
         }
 
-        // The first range the name covers, or null when it covers none.
+        /// <summary>
+        /// The first range the name covers, or null when it covers none.
+        /// </summary>
         public Range GetRange()
         {
             IXLDefinedName name;

@@ -14,10 +14,12 @@ namespace Aspose.Cells
     {
         private const string CustomPropertyType = "application/vnd.openxmlformats-officedocument.spreadsheetml.customProperty";
 
-        // Puts the document properties back in the order they were added (the pieces of a long
-        // value are joined in that order), text as text where ClosedXML wrote what reads as a
-        // number, and writes each sheet's custom properties, a part holding the value in UTF-16
-        // for each.
+        /// <summary>
+        /// Puts the document properties back in the order they were added (the pieces of a long
+        /// value are joined in that order), text as text where ClosedXML wrote what reads as a
+        /// number, and writes each sheet's custom properties, a part holding the value in UTF-16
+        /// for each.
+        /// </summary>
         internal static void Write(Stream xlsx, Workbook workbook)
         {
             using (var document = SpreadsheetDocument.Open(xlsx, true))
@@ -75,10 +77,12 @@ namespace Aspose.Cells
             }
         }
 
-        // ClosedXML writes a data bar's Excel 2010 part (x14) in the sheet's extension list and
-        // keeps those of the package it saved over; the ones whose rule is gone are dropped, and
-        // so is a list left empty (ClosedXML would add a second one beside it, and fail on the
-        // save after).
+        /// <summary>
+        /// ClosedXML writes a data bar's Excel 2010 part (x14) in the sheet's extension list and
+        /// keeps those of the package it saved over; the ones whose rule is gone are dropped, and
+        /// so is a list left empty (ClosedXML would add a second one beside it, and fail on the
+        /// save after).
+        /// </summary>
         private static void DropStaleDataBars(WorksheetPart part)
         {
             var sheet = part.Worksheet;

@@ -15,8 +15,10 @@ namespace Aspose.Cells
 
     public enum PdfOptimizationType { Standard }
 
-    // The sheet's page setup, written through to ClosedXML's so it is saved with the workbook.
-    // Margins are in centimetres.
+    /// <summary>
+    /// The sheet's page setup, written through to ClosedXML's so it is saved with the workbook.
+    /// Margins are in centimetres.
+    /// </summary>
     public class PageSetup
     {
         private const double CmPerInch = 2.54;
@@ -46,8 +48,10 @@ namespace Aspose.Cells
         public bool CenterHorizontally { set { Xl.CenterHorizontally = value; } }
         public bool CenterVertically { set { Xl.CenterVertically = value; } }
 
-        // While true, the page is scaled by ClosedXML's Scale percentage and the FitToPages
-        // values are not used.
+        /// <summary>
+        /// While true, the page is scaled by ClosedXML's Scale percentage and the FitToPages
+        /// values are not used.
+        /// </summary>
         public bool IsPercentScale { get; set; } = true;
 
         public int FitToPagesWide { set { Xl.PagesWide = value; } }
@@ -55,7 +59,9 @@ namespace Aspose.Cells
         public PaperSizeType PaperSize { set { Xl.PaperSize = Papers[value]; } }
         public PageOrientationType Orientation { set { Xl.PageOrientation = value == PageOrientationType.Landscape ? XLPageOrientation.Landscape : XLPageOrientation.Portrait; } }
 
-        // Rows repeated at the top of each printed page, as "$1:$2".
+        /// <summary>
+        /// Rows repeated at the top of each printed page, as "$1:$2".
+        /// </summary>
         public string PrintTitleRows
         {
             set
@@ -65,7 +71,9 @@ namespace Aspose.Cells
             }
         }
 
-        // Columns repeated at the left of each printed page, as "$A:$B".
+        /// <summary>
+        /// Columns repeated at the left of each printed page, as "$A:$B".
+        /// </summary>
         public string PrintTitleColumns
         {
             set
@@ -89,7 +97,9 @@ namespace Aspose.Cells
         public PdfOptimizationType OptimizationType { get; set; }
         public bool EmbedStandardWindowsFonts { get; set; }
 
-        // The plain renderer draws no images, so there is nothing to resample.
+        /// <summary>
+        /// The plain renderer draws no images, so there is nothing to resample.
+        /// </summary>
         public void SetImageResample(int pixelsPerInch, int jpegQuality)
         {
         }

@@ -10,10 +10,12 @@ using PdfSharpCore.Pdf;
 
 namespace Aspose.Cells
 {
-    // Lays each sheet's used cells (A1 to the last used cell, hidden rows and columns left out)
-    // on pages of its paper size, orientation and margins; the print-title rows and columns are
-    // repeated on every page, and pages run down, then across. FitToPagesWide/Tall shrink the
-    // grid to at most that many pages (0: no limit); with a percent scale, the sheet's scale applies.
+    /// <summary>
+    /// Lays each sheet's used cells (A1 to the last used cell, hidden rows and columns left out)
+    /// on pages of its paper size, orientation and margins; the print-title rows and columns are
+    /// repeated on every page, and pages run down, then across. FitToPagesWide/Tall shrink the
+    /// grid to at most that many pages (0: no limit); with a percent scale, the sheet's scale applies.
+    /// </summary>
     internal static class PdfRenderer
     {
         private const string FontFamily = "Liberation Sans";
@@ -107,8 +109,10 @@ namespace Aspose.Cells
             }
         }
 
-        // Splits the rows or columns into runs that fit the room; one that alone is larger gets
-        // a run of its own.
+        /// <summary>
+        /// Splits the rows or columns into runs that fit the room; one that alone is larger gets
+        /// a run of its own.
+        /// </summary>
         private static IEnumerable<List<int>> Bands(List<int> items, Func<int, double> size, double room)
         {
             var band = new List<int>();

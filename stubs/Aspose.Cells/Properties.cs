@@ -19,8 +19,10 @@ namespace Aspose.Cells.Properties
         public object Value { get; }
     }
 
-    // Properties in the order they were added; ClosedXML holds them for the file, and the order
-    // is put back into the package as it is saved.
+    /// <summary>
+    /// Properties in the order they were added; ClosedXML holds them for the file, and the order
+    /// is put back into the package as it is saved.
+    /// </summary>
     public class DocumentPropertyCollection : IEnumerable<DocumentProperty>
     {
         internal XLWorkbook Workbook { get; }
@@ -73,8 +75,10 @@ namespace Aspose.Cells.Properties
         public string Value { get; }
     }
 
-    // A worksheet's custom properties; ClosedXML does not keep them, so they are written into the
-    // package as it is saved and read from it as it is loaded.
+    /// <summary>
+    /// A worksheet's custom properties; ClosedXML does not keep them, so they are written into the
+    /// package as it is saved and read from it as it is loaded.
+    /// </summary>
     public class CustomPropertyCollection : IEnumerable<CustomProperty>
     {
         private readonly List<CustomProperty> _items = new List<CustomProperty>();

@@ -11,10 +11,14 @@ namespace Aspose.Cells
 
     public enum BorderType { TopBorder, BottomBorder, LeftBorder, RightBorder }
 
-    // Named as ClosedXML's border styles, so each maps to the one of the same name.
+    /// <summary>
+    /// Named as ClosedXML's border styles, so each maps to the one of the same name.
+    /// </summary>
     public enum CellBorderType { None, Thin, Medium, Thick, Dashed, Dotted, Double, Hair, MediumDashed, DashDot, MediumDashDot, DashDotDot, MediumDashDotDot, SlantDashDot }
 
-    // Chooses which parts of a style ApplyStyle writes.
+    /// <summary>
+    /// Chooses which parts of a style ApplyStyle writes.
+    /// </summary>
     public class StyleFlag
     {
         internal static readonly StyleFlag All = new StyleFlag { Font = true, Locked = true, WrapText = true, HorizontalAlignment = true, VerticalAlignment = true, NumberFormat = true, CellShading = true };
@@ -81,8 +85,10 @@ namespace Aspose.Cells
         public Border this[BorderType type] => _borders[(int)type];
     }
 
-    // A style apart from any cell: changing it changes no cell until it is applied. A cell's
-    // fill is ForegroundColor with a solid Pattern; a conditional format's fill is BackgroundColor.
+    /// <summary>
+    /// A style apart from any cell: changing it changes no cell until it is applied. A cell's
+    /// fill is ForegroundColor with a solid Pattern; a conditional format's fill is BackgroundColor.
+    /// </summary>
     public class Style
     {
         public Font Font { get; } = new Font();
@@ -173,7 +179,9 @@ namespace Aspose.Cells
             }
         }
 
-        // Theme and automatic colours have no fixed RGB here and read as Color.Empty.
+        /// <summary>
+        /// Theme and automatic colours have no fixed RGB here and read as Color.Empty.
+        /// </summary>
         internal static Color ToColor(XLColor color)
         {
             if (color == null || color.ColorType == XLColorType.Theme || (color.ColorType == XLColorType.Indexed && color.Indexed >= 64))

@@ -17,7 +17,9 @@ namespace Aspose.Cells
 
     public enum SheetType { Worksheet }
 
-    // No licence is ever accepted: SetLicense takes no file and no key, and stores nothing.
+    /// <summary>
+    /// No licence is ever accepted: SetLicense takes no file and no key, and stores nothing.
+    /// </summary>
     public class License
     {
         public void SetLicense(string licenseName)
@@ -25,7 +27,9 @@ namespace Aspose.Cells
         }
     }
 
-    // What ClosedXML does not keep stays here, on the one settings object of the workbook.
+    /// <summary>
+    /// What ClosedXML does not keep stays here, on the one settings object of the workbook.
+    /// </summary>
     public class WorkbookSettings
     {
         public CultureInfo CultureInfo { get; set; } = CultureInfo.CurrentCulture;
@@ -43,7 +47,9 @@ namespace Aspose.Cells
 
         public bool IsLicensed => false;
 
-        // A new workbook has one sheet, Sheet1.
+        /// <summary>
+        /// A new workbook has one sheet, Sheet1.
+        /// </summary>
         public Workbook()
         {
             Xl = new XLWorkbook();
@@ -88,8 +94,10 @@ namespace Aspose.Cells
             }
         }
 
-        // What the stand-in keeps on its own objects (conditional formats, property order, sheet
-        // properties) is written into the package as it is saved.
+        /// <summary>
+        /// What the stand-in keeps on its own objects (conditional formats, property order, sheet
+        /// properties) is written into the package as it is saved.
+        /// </summary>
         public void Save(Stream stream, SaveFormat format)
         {
             foreach (Worksheet sheet in Worksheets)
@@ -110,8 +118,10 @@ namespace Aspose.Cells
         public void Dispose() => Xl.Dispose();
     }
 
-    // Sheets in ClosedXML's order; each ClosedXML sheet has one wrapper for the workbook's life,
-    // so what is kept on the wrapper (check boxes, conditional formats) is found again.
+    /// <summary>
+    /// Sheets in ClosedXML's order; each ClosedXML sheet has one wrapper for the workbook's life,
+    /// so what is kept on the wrapper (check boxes, conditional formats) is found again.
+    /// </summary>
     public class WorksheetCollection : IEnumerable<Worksheet>
     {
         private readonly Dictionary<IXLWorksheet, Worksheet> _sheets = new Dictionary<IXLWorksheet, Worksheet>();
@@ -131,7 +141,9 @@ namespace Aspose.Cells
 
         public Worksheet this[int index] => Get(Workbook.Xl.Worksheet(index + 1));
 
-        // The name is matched without regard to case; an unknown name gives null.
+        /// <summary>
+        /// The name is matched without regard to case; an unknown name gives null.
+        /// </summary>
         public Worksheet this[string name]
         {
             get
@@ -212,11 +224,15 @@ namespace Aspose.Cells
             set { Xl.Name = value; }
         }
 
-        // Evaluates a formula ("=..." or without the sign) on this sheet.
+        /// <summary>
+        /// Evaluates a formula ("=..." or without the sign) on this sheet.
+        /// </summary>
         public object CalculateFormula(string formula) => Cell.ToObject(Xl.Evaluate(formula.TrimStart('='), null));
 
-        // row and column are the first cell below and right of the frozen panes, 0-based, so
-        // they are also the counts of frozen rows and columns.
+        /// <summary>
+        /// row and column are the first cell below and right of the frozen panes, 0-based, so
+        /// they are also the counts of frozen rows and columns.
+        /// </summary>
         public void FreezePanes(int row, int column, int freezedRows, int freezedColumns) => Xl.SheetView.Freeze(freezedRows, freezedColumns);
 
         public bool GetFreezedPanes(out int row, out int column, out int freezedRows, out int freezedColumns)
@@ -233,7 +249,9 @@ namespace Aspose.Cells
 
     public static class CellsHelper
     {
-        // 0 gives A, 25 Z, 26 AA.
+        /// <summary>
+        /// 0 gives A, 25 Z, 26 AA.
+        /// </summary>
         public static string ColumnIndexToName(int column) => XLHelper.GetColumnLetterFromNumber(column + 1);
 
         public static string RowIndexToName(int row) => (row + 1).ToString(CultureInfo.InvariantCulture);
