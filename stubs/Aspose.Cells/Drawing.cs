@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using ClosedXML.Excel;
 using ClosedXML.Excel.Drawings;
 
 namespace Aspose.Cells.Drawing

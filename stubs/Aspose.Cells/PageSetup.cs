@@ -1,7 +1,5 @@
 // Stand-in for Aspose.Cells written from the calls in src/: page setup (on ClosedXML's) and the PDF save options.
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using Aspose.Cells.Rendering;
 using ClosedXML.Excel;
 

@@ -1,5 +1,4 @@
 // Stand-in for Aspose.Words written from the calls in src/: the node tree (sections, stories, paragraphs, runs).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

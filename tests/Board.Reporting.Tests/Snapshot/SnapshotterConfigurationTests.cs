@@ -6,19 +6,14 @@ using Xunit;
 
 namespace Board.Reporting.Tests.Snapshot
 {
-    public class SnapshotterConfigurationTests : IDisposable
+    public class SnapshotterConfigurationTests : TempFolderTests
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "config");
-
-        public void Dispose()
-        {
-            Directory.Delete(Path.GetDirectoryName(_folder), true);
-        }
+        private string Folder => PathOf("config");
 
         private SnapshotterConfiguration Convert(string keys)
         {
-            Directory.CreateDirectory(_folder);
-            var path = Path.Combine(_folder, "snapshotter.config");
+            Directory.CreateDirectory(Folder);
+            var path = Path.Combine(Folder, "snapshotter.config");
             File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><configSections>"
                 + "<section name=\"snapshotter\" type=\"Board.Reporting.Snapshot.Config.SnapshotterConfigurationSection, Board.Reporting\" />"
                 + "</configSections><snapshotter>" + keys + "</snapshotter></configuration>");
@@ -30,7 +25,7 @@ namespace Board.Reporting.Tests.Snapshot
         [Fact]
         public void Convert_ReadsEveryKey()
         {
-            var logPath = Path.Combine(Path.GetDirectoryName(_folder), "logs", "s.log");
+            var logPath = PathOf(Path.Combine("logs", "s.log"));
             var result = Convert("<add key=\"host\" value=\"https://snap:9000/\" />"
                 + "<add key=\"applicationUrl\" value=\"http://board/app\" />"
                 + "<add key=\"minPoolSize\" value=\"2\" /><add key=\"maxPoolSize\" value=\"8\" />"
@@ -48,13 +43,13 @@ namespace Board.Reporting.Tests.Snapshot
             Assert.Equal("http://board/app/", result.ApplicationUrl);
             Assert.Equal(2, result.MinPoolSize);
             Assert.Equal(8, result.MaxPoolSize);
-            Assert.Equal(Path.Combine(_folder, "work"), result.WorkingFolderPath);
+            Assert.Equal(Path.Combine(Folder, "work"), result.WorkingFolderPath);
             Assert.True(Directory.Exists(result.WorkingFolderPath));
             Assert.Equal(LoggerLevel.Debug, result.LogLevel);
             Assert.Equal(logPath, result.LogPath);
             Assert.True(Directory.Exists(Path.GetDirectoryName(logPath)));
-            Assert.Equal(Path.Combine(_folder, "cef", "cef.log"), result.CefLogPath);
-            Assert.True(Directory.Exists(Path.Combine(_folder, "cef")));
+            Assert.Equal(Path.Combine(Folder, "cef", "cef.log"), result.CefLogPath);
+            Assert.True(Directory.Exists(Path.Combine(Folder, "cef")));
             Assert.Equal(TimeSpan.FromSeconds(150), result.OperationTimeout);
             Assert.Equal(100, result.RenderingRefreshMilliseconds);
             Assert.Equal(30, result.FrameRate);
@@ -76,10 +71,10 @@ namespace Board.Reporting.Tests.Snapshot
             Assert.Equal("http://localhost/", result.ApplicationUrl);
             Assert.Equal(1, result.MinPoolSize);
             Assert.Equal(5, result.MaxPoolSize);
-            Assert.Equal(Path.GetFullPath(Path.Combine(_folder, "..", "reporting")) + Path.DirectorySeparatorChar, result.WorkingFolderPath);
+            Assert.Equal(Path.GetFullPath(Path.Combine(Folder, "..", "reporting")) + Path.DirectorySeparatorChar, result.WorkingFolderPath);
             Assert.True(Directory.Exists(result.WorkingFolderPath));
             Assert.Equal(LoggerLevel.Error, result.LogLevel);
-            Assert.Equal(Path.GetFullPath(Path.Combine(_folder, "..", "log", "Snapshotter", "cef.log")), result.CefLogPath);
+            Assert.Equal(Path.GetFullPath(Path.Combine(Folder, "..", "log", "Snapshotter", "cef.log")), result.CefLogPath);
             Assert.Equal(TimeSpan.FromMinutes(5), result.OperationTimeout);
             Assert.Equal(300, result.RenderingRefreshMilliseconds);
             Assert.Equal(24, result.FrameRate);

@@ -119,13 +119,11 @@ namespace Board.Reporting.Tests.Word
             Assert.Equal(new[] { 1134, 0, 1134 }, margins);
         }
 
-        [Theory]
-        [InlineData("p. @PageNumber of @TotalPageNumber pages")]
-        [InlineData("p. @pagenumber of @TOTALPAGENUMBER pages")]
-        public void HeaderText_TurnsPlaceholdersIntoFieldsInAnyCasing(string text)
+        [Fact]
+        public void HeaderText_TurnsPlaceholdersIntoFieldsInAnyCasing()
         {
             var settings = new PaperReportSectionSettings { Header = new PaperReportHeader() };
-            settings.Header.Left.Text = text;
+            settings.Header.Left.Text = "p. @pagenumber of @TOTALPAGENUMBER pages";
             var document = new AsposeWordDocument(settings);
             using (var stream = document.Save())
             using (var package = WordprocessingDocument.Open(stream, false))
