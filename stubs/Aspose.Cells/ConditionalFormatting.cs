@@ -50,7 +50,7 @@ namespace Aspose.Cells
 
     public class ColorScale
     {
-        public bool Is3ColorScale { get; set; }
+        public bool Is3ColorScale { set { } }
         public ConditionalFormattingValue MinCfvo { get; } = new ConditionalFormattingValue { Type = FormatConditionValueType.Min };
         public ConditionalFormattingValue MaxCfvo { get; } = new ConditionalFormattingValue { Type = FormatConditionValueType.Max };
         public Color MinColor { get; set; } = Color.FromArgb(0xF8, 0x69, 0x6B);

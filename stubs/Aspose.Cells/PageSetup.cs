@@ -90,10 +90,10 @@ namespace Aspose.Cells
 
     public class PdfSaveOptions
     {
-        public PrintingPageType PrintingPageType { get; set; }
+        public PrintingPageType PrintingPageType { set { } }
         public PdfCompressionCore PdfCompression { get; set; } = PdfCompressionCore.Flate;
-        public PdfOptimizationType OptimizationType { get; set; }
-        public bool EmbedStandardWindowsFonts { get; set; }
+        public PdfOptimizationType OptimizationType { set { } }
+        public bool EmbedStandardWindowsFonts { set { } }
 
         /// <summary>
         /// The plain renderer draws no images, so there is nothing to resample.

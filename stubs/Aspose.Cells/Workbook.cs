@@ -182,7 +182,7 @@ namespace Aspose.Cells
 
     public class AutoFitterOptions
     {
-        public bool IgnoreHidden { get; set; }
+        public bool IgnoreHidden { set { } }
     }
 
     public class Worksheet
