@@ -22,7 +22,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             Workbooks = new Workbooks(this);
             ScreenUpdating = true;
-            DisplayAlerts = true;
         }
 
         public Workbooks Workbooks { get; private set; }
@@ -42,11 +41,11 @@ namespace Microsoft.Office.Interop.Excel
 
         public bool ScreenUpdating { get; set; }
 
-        public bool UserControl { get; set; }
+        public bool UserControl { set { } }
 
-        public bool Visible { get; set; }
+        public bool Visible { set { } }
 
-        public bool DisplayAlerts { get; set; }
+        public bool DisplayAlerts { set { } }
 
         public void Quit()
         {
