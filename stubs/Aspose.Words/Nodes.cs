@@ -148,16 +148,8 @@ namespace Aspose.Words
 
         public override NodeType NodeType => NodeType.Section;
         public PageSetup PageSetup { get; internal set; } = new PageSetup();
-        public HeaderFooterCollection HeadersFooters { get; private set; }
+        public HeaderFooterCollection HeadersFooters { get; }
         public Body Body => Children.OfType<Body>().FirstOrDefault();
-
-        internal override Node Clone(Document doc)
-        {
-            var copy = (Section) base.Clone(doc);
-            copy.PageSetup = PageSetup.Clone();
-            copy.HeadersFooters = new HeaderFooterCollection(copy);
-            return copy;
-        }
     }
 
     public class Body : CompositeNode
