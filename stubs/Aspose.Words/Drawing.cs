@@ -28,12 +28,12 @@ namespace Aspose.Words.Drawing
 
     public enum RelativeHorizontalPosition
     {
-        Column, Page, Margin
+        Column, Page
     }
 
     public enum RelativeVerticalPosition
     {
-        Paragraph, Page, Margin
+        Paragraph, Page
     }
 
     /// <summary>
