@@ -53,7 +53,7 @@ namespace Aspose.Pdf
         /// PdfSharpCore draws every page taken from one opened PDF from a single copy of it, so content is always
         /// reused; the setting is kept for callers.
         /// </summary>
-        public bool AllowReusePageContent { get; set; }
+        public bool AllowReusePageContent { set { } }
         public PageLayout PageLayout { get; set; }
 
         public void Save(string path)

@@ -18,7 +18,7 @@ namespace Aspose.Pdf.Text
             Text = text;
         }
 
-        public string Text { get; set; }
+        public string Text { get; }
     }
 
     public class TextSegmentCollection : Collection<TextSegment>
