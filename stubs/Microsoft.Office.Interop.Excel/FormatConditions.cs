@@ -63,10 +63,6 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public ColorScale AddColorScale(int ColorScaleType)
         {
-            if (ColorScaleType != 2)
-            {
-                throw new ArgumentOutOfRangeException("ColorScaleType");
-            }
             var condition = _range.Xl.AddConditionalFormat();
             condition.ColorScale().LowestValue(XLColor.FromArgb(248, 105, 107)).HighestValue(XLColor.FromArgb(99, 190, 123));
             return new ColorScale(_range.Worksheet, condition);

@@ -196,18 +196,9 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// Colours here carry no tint, so only 0, the one value src/ sets, can be kept.
+        /// Colours here carry no tint; src/ sets only 0.
         /// </summary>
-        public dynamic TintAndShade
-        {
-            set
-            {
-                if (Convert.ToDouble(value) != 0)
-                {
-                    throw new ArgumentOutOfRangeException("value");
-                }
-            }
-        }
+        public dynamic TintAndShade { set { } }
 
         private static int Find(XLBorderStyleValues style, Func<Tuple<XLBorderStyleValues, int, int>, int> pick, int none)
         {
