@@ -63,8 +63,8 @@ namespace Aspose.Cells
     }
 
     /// <summary>
-    /// Cfvos holds the thresholds of the second and later icons; the first icon takes the rest.
-    /// Changing the set's type resets them to equal percent steps.
+    /// Cfvos holds one threshold per icon, the first icon's minimum first. Changing the set's type
+    /// resets them to equal percent steps from 0.
     /// </summary>
     public class IconSet
     {
@@ -87,7 +87,7 @@ namespace Aspose.Cells
                 _type = value;
                 int icons = value.ToString().StartsWith("Five") ? 5 : 3;
                 Cfvos.Clear();
-                Cfvos.AddRange(Enumerable.Range(1, icons - 1).Select(i => new ConditionalFormattingValue { Type = FormatConditionValueType.Percent, Value = (double)(100 * i / icons) }));
+                Cfvos.AddRange(Enumerable.Range(0, icons).Select(i => new ConditionalFormattingValue { Type = FormatConditionValueType.Percent, Value = (double)(100 * i / icons) }));
             }
         }
     }
@@ -171,7 +171,6 @@ namespace Aspose.Cells
             else
             {
                 var set = format.IconSet((XLIconSetStyle)Enum.Parse(typeof(XLIconSetStyle), IconSet.Type.ToString()), false, !IconSet.ShowValue);
-                set.AddValue(XLCFIconSetOperator.EqualOrGreaterThan, "0", XLCFContentType.Percent);
                 foreach (var cfvo in IconSet.Cfvos)
                 {
                     set.AddValue(cfvo.IsGTE ? XLCFIconSetOperator.EqualOrGreaterThan : XLCFIconSetOperator.GreaterThan, cfvo.Text, (XLCFContentType)cfvo.Type);
@@ -220,9 +219,9 @@ namespace Aspose.Cells
                     condition = new FormatCondition(FormatConditionType.IconSet, priority);
                     condition.IconSet.Type = iconSet;
                     condition.IconSet.ShowValue = !format.ShowIconOnly;
-                    for (int i = 0; i < condition.IconSet.Cfvos.Count && i + 2 <= format.ContentTypes.Count; i++)
+                    for (int i = 0; i < condition.IconSet.Cfvos.Count && i + 1 <= format.ContentTypes.Count; i++)
                     {
-                        condition.IconSet.Cfvos[i].Read(format, i + 2);
+                        condition.IconSet.Cfvos[i].Read(format, i + 1);
                     }
                     break;
                 default:

@@ -3,7 +3,8 @@ using Aspose.Cells;
 namespace Board.Reporting.Excel.Aspose
 {
   /// <summary>
-  /// Indexes icon thresholds from 2 to 5, so index 2 is the first stored threshold.
+  /// Indexes icon thresholds from 2 to 5; the library's list starts with the first icon's minimum,
+  /// so index 2 is its second entry.
   /// </summary>
   internal class AsposeIconCriteriaCollection : BaseWrapper<FormatCondition>, IIconCriteriaCollection
   {
@@ -18,7 +19,7 @@ namespace Board.Reporting.Excel.Aspose
 
         // The upper bound depends on the icon set; a set with fewer thresholds throws from the
         // library for higher indexes.
-        return new AsposeIconCriteria(Data.IconSet.Cfvos[index - 2]);
+        return new AsposeIconCriteria(Data.IconSet.Cfvos[index - 1]);
       }
     }
 

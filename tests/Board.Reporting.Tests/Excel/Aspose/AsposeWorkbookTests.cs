@@ -193,6 +193,11 @@ namespace Board.Reporting.Tests.Excel.Aspose
                     Area(loaded.Worksheets[1], 1, 1, 5, 1).FormatConditions.Delete();
                     Assert.Empty(loaded.Worksheets[1].GetCell(1, 1).FormatConditions);
                 }
+                using (var saved = new XLWorkbook(path))
+                {
+                    // Criterion 2 is the icon set's second threshold; the first is the lowest icon's minimum.
+                    Assert.Equal("3", saved.Worksheet(1).ConditionalFormats.Single(f => f.ConditionalFormatType == XLConditionalFormatType.IconSet).Values[2].Value);
+                }
             }
         }
 
