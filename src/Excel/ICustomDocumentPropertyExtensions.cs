@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Board.Reporting.Excel
 {
@@ -12,16 +13,16 @@ namespace Board.Reporting.Excel
     {
         internal static bool Contains(this IEnumerable<ICustomDocumentProperty> properties, string name)
         {
-            // A match on either the bare name or any "name-" piece counts, so a value already
+            // A match on either the bare name or any "name-N" piece counts, so a value already
             // split into pieces is still found.
-            return properties != null && properties.Any(property => property.Name == name || property.Name.StartsWith(NameBuilder(name)));
+            return properties != null && properties.Any(property => property.Name == name || IsPiece(property.Name, name));
         }
 
         internal static void Delete(this IEnumerable<ICustomDocumentProperty> properties, string name)
         {
             // The matches are copied to a list before deleting, so removing properties does not
             // disturb the enumeration.
-            foreach (var prop in properties.Where(prop => prop.Name == name || prop.Name.StartsWith(NameBuilder(name))).ToList())
+            foreach (var prop in properties.Where(prop => prop.Name == name || IsPiece(prop.Name, name)).ToList())
             {
                 prop.Delete();
             }
@@ -34,7 +35,7 @@ namespace Board.Reporting.Excel
             {
                 // Pieces are joined in the order the collection yields them; any failure while
                 // reading leaves the value empty, so the default of T is returned.
-                value = properties.Where(prop => prop.Name.StartsWith(NameBuilder(name))).Aggregate(value, (current, prop) => current + prop.Value);
+                value = properties.Where(prop => IsPiece(prop.Name, name)).Aggregate(value, (current, prop) => current + prop.Value);
             }
             catch
             {
@@ -75,5 +76,8 @@ namespace Board.Reporting.Excel
         private static readonly Func<string, string> NameBuilder = name => name + "-";
 
         private static readonly Func<string, int, string> NameBuilderWithCounter = (name, counter) => NameBuilder(name) + counter;
+
+        // Only "name-" and a number is a piece, so "name-other-1" belongs to another property.
+        private static readonly Func<string, string, bool> IsPiece = (propertyName, name) => Regex.IsMatch(propertyName, "^" + Regex.Escape(NameBuilder(name)) + @"\d+$");
     }
 }

@@ -249,6 +249,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
             using (var book = new AsposeWorkbook())
             {
                 book.CustomDocumentProperties.Set("Long", new string('z', 600), s => s);
+                book.CustomDocumentProperties.Set("Long-Note", "n", s => s);
                 book.CustomDocumentProperties.Set("Long", text, s => s);
                 book.CustomDocumentProperties.Set("Gone", "1", s => s);
                 book.CustomDocumentProperties.Set("Code", "0042", s => s);
@@ -259,6 +260,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
                     Assert.True(loaded.CustomDocumentProperties.Contains("Long"));
                     Assert.False(loaded.CustomDocumentProperties.Contains("Gone"));
                     Assert.Equal(text, loaded.CustomDocumentProperties.Get<string>("Long", s => s));
+                    Assert.Equal("n", loaded.CustomDocumentProperties.Get<string>("Long-Note", s => s));
                     Assert.Equal("0042", loaded.CustomDocumentProperties.Get<string>("Code", s => s));
                     Assert.Equal("report", loaded.Worksheets[1].CustomProperties.Get<string>("Kind", s => s));
                 }
