@@ -94,7 +94,7 @@ namespace Microsoft.Office.Interop.Excel
 
     /// <summary>
     /// The borders of a range. Read as a whole, the four outer edges give their common value; for
-    /// differing edges the colour reads 0 and the line style and weight null, as in Excel.
+    /// differing edges each reads null, as in Excel.
     /// </summary>
     public class Borders
     {
@@ -112,7 +112,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Border this[XlBordersIndex Index] { get { return new Border(_range, Index); } }
 
-        public dynamic Color { get { return Range.Same(Edges.Select(e => (object)this[e].Color)) ?? 0.0; } }
+        public dynamic Color { get { return Range.Same(Edges.Select(e => (object)this[e].Color)); } }
 
         public dynamic LineStyle { get { return Range.Same(Edges.Select(e => (object)this[e].LineStyle)); } }
 

@@ -17,10 +17,17 @@ namespace Board.Reporting.Excel.Interop
         {
             get
             {
-                // When every edge has the same colour that colour is returned; when they differ,
-                // the colour of the whole Borders object is used.
-                var colorList = _types.Select(t => Data[t].Color).Distinct().ToList();
-                return ColorTranslator.FromOle((int)(colorList.Count == 1 ? colorList.First() : Data.Color));
+                try
+                {
+                    // When every edge has the same colour that colour is returned; when they differ,
+                    // the colour of the whole Borders object is used, and a mixed one gives Empty.
+                    var colorList = _types.Select(t => Data[t].Color).Distinct().ToList();
+                    return ColorTranslator.FromOle((int)(colorList.Count == 1 ? colorList.First() : Data.Color));
+                }
+                catch (Exception)
+                {
+                    return Color.Empty;
+                }
             }
             set
             {

@@ -93,6 +93,7 @@ namespace Board.Reporting.Tests.Excel.Interop
             cell.Borders.LineStyle = BorderStyle.Continuous;
             cell.Borders.Weight = BorderWeight.Medium;
             cell.Borders[BorderIndex.Left].WeightDouble = 2.5;
+            cell.Borders[BorderIndex.Left].Color = Color.Blue;
             cell.HorizontalAlignment = HorizontalAlignment.Center;
             cell.VerticalAlignment = VerticalAlignment.Top;
             cell.WrapText = true;
@@ -114,6 +115,7 @@ namespace Board.Reporting.Tests.Excel.Interop
             Assert.Equal(BorderWeight.Thick, cell.Borders[BorderIndex.Left].Weight);
             Assert.Equal(BorderWeight.Medium, cell.Borders[BorderIndex.Top].Weight);
             Assert.Equal(BorderWeight.None, cell.Borders.Weight);
+            Assert.Equal(Color.Empty, cell.Borders.Color);
             Assert.Equal(HorizontalAlignment.Center, cell.HorizontalAlignment);
             Assert.Equal(VerticalAlignment.Top, cell.VerticalAlignment);
             Assert.True(cell.WrapText);
