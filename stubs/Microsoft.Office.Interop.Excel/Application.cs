@@ -115,7 +115,8 @@ namespace Microsoft.Office.Interop.Excel
     }
 
     /// <summary>
-    /// A workbook window: its split applies to the sheet it shows and is saved as frozen panes.
+    /// A workbook window: its split applies to the sheet it shows. Only frozen panes are saved, as
+    /// ClosedXML keeps no plain split.
     /// </summary>
     public class Window
     {
@@ -126,8 +127,17 @@ namespace Microsoft.Office.Interop.Excel
             _sheet = sheet;
         }
 
-        public int SplitRow { set { _sheet.Xl.SheetView.SplitRow = value; } }
+        public int SplitRow { set { _sheet.SplitRow = value; } }
 
-        public int SplitColumn { set { _sheet.Xl.SheetView.SplitColumn = value; } }
+        public int SplitColumn { set { _sheet.SplitColumn = value; } }
+
+        public bool FreezePanes
+        {
+            set
+            {
+                _sheet.Xl.SheetView.SplitRow = value ? _sheet.SplitRow : 0;
+                _sheet.Xl.SheetView.SplitColumn = value ? _sheet.SplitColumn : 0;
+            }
+        }
     }
 }

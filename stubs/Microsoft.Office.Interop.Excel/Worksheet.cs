@@ -17,6 +17,8 @@ namespace Microsoft.Office.Interop.Excel
 
         CustomProperties CustomProperties { get; }
 
+        void Activate();
+
         void Delete();
     }
 
@@ -25,6 +27,7 @@ namespace Microsoft.Office.Interop.Excel
         internal readonly Workbook Workbook;
         internal readonly IXLWorksheet Xl;
         internal readonly List<CustomProperty> Properties = new List<CustomProperty>();
+        internal int SplitRow, SplitColumn;
 
         internal Worksheet(Workbook workbook, IXLWorksheet xl)
         {

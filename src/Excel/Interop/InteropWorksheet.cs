@@ -46,9 +46,13 @@ namespace Board.Reporting.Excel.Interop {
         }
 
         public void FreezePanes(int row, int column) {
+            // The window shows the active sheet, so this sheet is activated before it is split and
+            // frozen.
+            Data.Activate();
             // ReSharper disable PossibleNullReferenceException
             Data.Application.ActiveWindow.SplitRow = row;
             Data.Application.ActiveWindow.SplitColumn = column;
+            Data.Application.ActiveWindow.FreezePanes = true;
             // ReSharper restore PossibleNullReferenceException
         }
 

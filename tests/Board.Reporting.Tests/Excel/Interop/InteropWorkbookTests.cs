@@ -247,6 +247,7 @@ namespace Board.Reporting.Tests.Excel.Interop
         {
             var excel = new Microsoft.Office.Interop.Excel.Application();
             var workbook = InteropWorkbook.Create(excel);
+            workbook.Worksheets.Add("Active");
             workbook.Worksheets[1].FreezePanes(2, 1);
             workbook.Application.ScreenUpdating = false;
             Assert.False(excel.ScreenUpdating);
@@ -272,6 +273,7 @@ namespace Board.Reporting.Tests.Excel.Interop
             {
                 var view = saved.Worksheet(1).SheetView;
                 Assert.Equal(new[] { 2, 1 }, new[] { view.SplitRow, view.SplitColumn });
+                Assert.Equal(0, saved.Worksheet("Active").SheetView.SplitRow);
             }
         }
     }
