@@ -29,6 +29,14 @@ namespace Aspose.Words
         }
 
         /// <summary>
+        /// An unattached copy in the same document; src/ asks only for copies with their children.
+        /// </summary>
+        public Node Clone(bool isCloneChildren)
+        {
+            return Clone(Document);
+        }
+
+        /// <summary>
         /// Copies the node (and what it holds) into the given document, unattached.
         /// </summary>
         internal virtual Node Clone(Document doc)

@@ -65,11 +65,11 @@ namespace Board.Reporting.Tests.Word
                 value.WrapText = false;
                 value.Width = 120;
                 value.Height = 30;
-                var picture = sheet.Pictures.Add(sheet.GetCell(4, 1), TempFolderTests.Png(64, 48, Color.SteelBlue));
+                var picture = sheet.Pictures.Add(sheet.Range[sheet.GetCell(4, 1), sheet.GetCell(5, 1)], TempFolderTests.Png(64, 48, Color.SteelBlue));
                 picture.Width = 32;
                 picture.Height = 24;
                 Assert.Equal(new[] { 64, 48 }, new[] { picture.OriginalWidth, picture.OriginalHeight });
-                sheet.CheckBoxes.Add(sheet.GetCell(4, 2), 16, 16).Value = true;
+                sheet.CheckBoxes.Add(sheet.Range[sheet.GetCell(4, 2), sheet.GetCell(5, 2)], 16, 16).Value = true;
                 sheet.GetCell(4, 2).Autofit();
                 sheet.GetCell(3, 1).HideRows();
                 sheet.FitMode = WordWorksheetFitMode.FixedColumnWidth;
@@ -78,7 +78,7 @@ namespace Board.Reporting.Tests.Word
             var table = body.Elements<W.Table>().Single();
             Assert.Equal(W.TableLayoutValues.Fixed, table.GetFirstChild<W.TableProperties>().TableLayout.Type.Value);
             var rows = table.Elements<W.TableRow>().ToList();
-            Assert.Equal(4, rows.Count);
+            Assert.Equal(5, rows.Count);
             Assert.NotNull(rows[0].TableRowProperties.GetFirstChild<W.TableHeader>());
             var title = rows[0].Elements<W.TableCell>().Single();
             Assert.Equal(("Title", 2), (title.InnerText, title.TableCellProperties.GridSpan.Val.Value));
@@ -100,10 +100,12 @@ namespace Board.Reporting.Tests.Word
             Assert.Equal((450u, W.HeightRuleValues.AtLeast), (height.Val.Value, height.HeightType.Value));
             Assert.Equal(W.HeightRuleValues.Exact, rows[2].TableRowProperties.GetFirstChild<W.TableRowHeight>().HeightType.Value);
 
-            var pictureCell = rows[3].Elements<W.TableCell>().First();
-            Assert.Equal(304800, pictureCell.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Extent>().Single().Cx.Value);
+            foreach (var row in rows.Skip(3))
+            {
+                Assert.Equal(304800, row.Elements<W.TableCell>().First().Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Extent>().Single().Cx.Value);
+                Assert.Equal("\u2612", row.Elements<W.TableCell>().ElementAt(1).Descendants<W.SdtRun>().Single().InnerText);
+            }
             var checkBox = rows[3].Elements<W.TableCell>().ElementAt(1);
-            Assert.Equal("\u2612", checkBox.Descendants<W.SdtRun>().Single().InnerText);
             Assert.Equal(W.TableWidthUnitValues.Auto, checkBox.TableCellProperties.TableCellWidth.Type.Value);
 
             Assert.IsType<W.Table>(body.ChildElements.First());

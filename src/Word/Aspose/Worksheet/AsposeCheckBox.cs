@@ -1,5 +1,6 @@
 using Board.Reporting.Excel;
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using Aspose.Words.Markup;
 using Aspose.Words;
@@ -8,13 +9,14 @@ using Border = Aspose.Words.Border;
 namespace Board.Reporting.Word.Aspose.Worksheet
 {
     /// <summary>
-    /// One checkbox tag is shared by every cell in the range. Width and height are fixed at 16, and
-    /// Top and Color are ignored on set.
+    /// Every cell in the range gets a copy of one checkbox tag, and Value sets them all. Width and
+    /// height are fixed at 16, and Top and Color are ignored on set.
     /// </summary>
     internal class AsposeCheckBox : ICheckBox
     {
         private readonly AsposeRange _range;
         private readonly StructuredDocumentTag _checkBox;
+        private readonly List<StructuredDocumentTag> _checkBoxes = new List<StructuredDocumentTag>();
 
         public IRange RefersTo => _range;
 
@@ -43,7 +45,7 @@ namespace Board.Reporting.Word.Aspose.Worksheet
         public bool Value
         {
             get { throw new NotImplementedException(); }
-            set { _checkBox.Checked = value; }
+            set { _checkBoxes.ForEach(checkBox => checkBox.Checked = value); }
         }
 
         public AsposeCheckBox(DocumentBuilder builder, AsposeRange range, int width, int height)
@@ -61,9 +63,11 @@ namespace Board.Reporting.Word.Aspose.Worksheet
                 cell.CellFormat.WrapText = true;
                 cell.CellFormat.FitText = true;
                 cell.CellFormat.SetPaddings(0, 0, 0, 0);
-                // The same tag node is added to every cell; the constructor's width and height are
-                // not used.
-                cell.LastParagraph.Runs.Add(_checkBox);
+                // A node stands in one place only, so cells after the first get a copy of the tag;
+                // the constructor's width and height are not used.
+                var checkBox = _checkBoxes.Count == 0 ? _checkBox : (StructuredDocumentTag)_checkBox.Clone(true);
+                _checkBoxes.Add(checkBox);
+                cell.LastParagraph.Runs.Add(checkBox);
             });
 
             _range.HorizontalAlignment = HorizontalAlignment.Center;

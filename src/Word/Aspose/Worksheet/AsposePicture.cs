@@ -2,17 +2,19 @@ using Aspose.Words;
 using Aspose.Words.Drawing;
 using Board.Reporting.Excel;
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace Board.Reporting.Word.Aspose.Worksheet
 {
     /// <summary>
-    /// Holds an inline image placed in the range's cells. Left and Top are ignored; size is set in
-    /// pixels and stored in points.
+    /// Holds an inline image placed in each of the range's cells. Left and Top are ignored; size is
+    /// set in pixels and stored in points.
     /// </summary>
     internal class AsposePicture : IPicture
     {
         private readonly Shape _shape;
+        private readonly List<Shape> _shapes = new List<Shape>();
         private readonly AsposeRange _range;
 
         public IRange RefersTo => _range;
@@ -35,12 +37,12 @@ namespace Board.Reporting.Word.Aspose.Worksheet
             }
         }
 
-        public int Width { get { return (int) ConvertUtil.PointToPixel(_shape.Width); } set { _shape.Width = ConvertUtil.PixelToPoint(value); } }
+        public int Width { get { return (int) ConvertUtil.PointToPixel(_shape.Width); } set { _shapes.ForEach(shape => shape.Width = ConvertUtil.PixelToPoint(value)); } }
 
         public int Height
         {
             get { return (int)ConvertUtil.PointToPixel(_shape.Height); }
-            set { _shape.Height = ConvertUtil.PixelToPoint(value);
+            set { _shapes.ForEach(shape => shape.Height = ConvertUtil.PixelToPoint(value));
 
                 // Rows are only made taller, never shorter, so the image fits without cutting off
                 // taller content.
@@ -75,8 +77,10 @@ namespace Board.Reporting.Word.Aspose.Worksheet
                 cell.CellFormat.FitText = true;
                 cell.CellFormat.SetPaddings(0, 0, 0, 0);
 
-                // The same shape node is added to every cell in the range.
-                cell.LastParagraph.Runs.Add(_shape);
+                // A node stands in one place only, so cells after the first get a copy of the shape.
+                var shape = _shapes.Count == 0 ? _shape : (Shape)_shape.Clone(true);
+                _shapes.Add(shape);
+                cell.LastParagraph.Runs.Add(shape);
             });
 
             _range.HorizontalAlignment = Reporting.Excel.HorizontalAlignment.Center;
