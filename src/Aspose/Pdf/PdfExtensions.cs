@@ -159,9 +159,10 @@ namespace Aspose.Pdf
 
         private static FloatingBox BuildHeaderFooterAsFloatingBox(this Page page, int pageCount, PaperReportHeaderFooter value, out double height)
         {
+            // In landscape the height is the horizontal extent, as for the table's columns.
             var box = new FloatingBox
             {
-                Width = page.PageInfo.Width - page.PageInfo.Margin.Right - page.PageInfo.Margin.Left
+                Width = (page.PageInfo.IsLandscape ? page.PageInfo.Height : page.PageInfo.Width) - page.PageInfo.Margin.Right - page.PageInfo.Margin.Left
             };
 
             var table = page.BuildHeaderFooterTableAndGetHeight(pageCount, value, out height);
