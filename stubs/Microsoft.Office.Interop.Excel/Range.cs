@@ -155,12 +155,10 @@ namespace Microsoft.Office.Interop.Excel
 
         public Validation Validation { get { return new Validation(this); } }
 
-        public object NumberFormat { set { Xl.Style.NumberFormat.Format = (string)value; } }
-
         /// <summary>
-        /// The number format as written in this Excel's own (English) locale; General when none.
+        /// The number format, General when none.
         /// </summary>
-        public object NumberFormatLocal
+        public object NumberFormat
         {
             get
             {
@@ -168,6 +166,7 @@ namespace Microsoft.Office.Interop.Excel
                     ? "General"
                     : s.NumberFormat.Format)));
             }
+            set { Xl.Style.NumberFormat.Format = (string)value; }
         }
 
         /// <summary>

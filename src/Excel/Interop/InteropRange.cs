@@ -117,9 +117,9 @@ namespace Board.Reporting.Excel.Interop {
         }
 
         public string NumberFormat {
-            // Reads the locale-specific format but writes the invariant one, so a value read here
-            // may not round-trip through the setter on a non-English locale.
-            get { return (string)Data.NumberFormatLocal; }
+            // Reads and writes the invariant format, so a value read here round-trips through the
+            // setter on any locale.
+            get { return (string)Data.NumberFormat; }
             set { Data.NumberFormat = value; }
         }
 

@@ -161,6 +161,10 @@ namespace Board.Reporting.Excel.Interop {
         #region DIspose
 
         public void Dispose() {
+            // A second call finds everything released and set to null by the first.
+            if (_workbook == null) {
+                return;
+            }
             // A provided application stays running and only the workbook is closed; an application
             // created here is quit.
             if (_closeOnExit) {

@@ -61,7 +61,7 @@ namespace Board.Reporting.Excel.Interop
 			{
 				// Indexes are 1-based as in the automation model, so 0 is rejected here rather
 				// than by the COM call.
-				if (index < 1 || index > Application.Sheets.Count)
+				if (index < 1 || index > Application.Worksheets.Count)
 					throw new ArgumentOutOfRangeException();
 
 				_Worksheet worksheet = Application.Worksheets[index];
