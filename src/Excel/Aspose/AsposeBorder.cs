@@ -28,11 +28,7 @@ namespace Board.Reporting.Excel.Aspose
 
 		public BorderStyle LineStyle
 		{
-			get
-			{
-				BorderStyle style = CurrentSharedValue(border => border.LineStyle).GetStyle();
-				return style;
-			}
+			get { return CurrentSharedValue(border => border.LineStyle).GetStyle(); }
 
 			set
 			{
@@ -47,11 +43,7 @@ namespace Board.Reporting.Excel.Aspose
 
 		public BorderWeight Weight
 		{
-			get
-			{
-				BorderWeight weight = CurrentSharedValue(border => border.LineStyle).GetWeight();
-				return weight;
-			}
+			get { return CurrentSharedValue(border => border.LineStyle).GetWeight(); }
 
 			set { SetBorderType(value.ToCellType()); }
 		}

@@ -30,8 +30,7 @@ namespace Board.Reporting.Excel.Interop
             {
                 // The raw operator value is cast to the interop enum before being mapped to the
                 // library-neutral operator.
-                var @operator = (XlFormatConditionOperator)Data.Operator;
-                return InteropConverters.FormatConditionOperator.ToGeneric(@operator);
+                return InteropConverters.FormatConditionOperator.ToGeneric((XlFormatConditionOperator)Data.Operator);
             }
         }
 

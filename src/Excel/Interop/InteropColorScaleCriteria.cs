@@ -8,16 +8,8 @@ namespace Board.Reporting.Excel.Interop
     {
         public ConditionValueType Type
         {
-            get
-            {
-                var type = Data.Type;
-                return InteropConverters.ConditionValueType.ToGeneric(type);
-            }
-            set
-            {
-                var type = InteropConverters.ConditionValueType.ToSpecific(value);
-                Data.Type = type;
-            }
+            get { return InteropConverters.ConditionValueType.ToGeneric(Data.Type); }
+            set { Data.Type = InteropConverters.ConditionValueType.ToSpecific(value); }
         }
 
         public double Value
@@ -30,16 +22,14 @@ namespace Board.Reporting.Excel.Interop
         {
             get
             {
-                var color = Data.FormatColor;
                 // The spreadsheet keeps colours as OLE values held in a double, so they are cast
                 // to int before converting.
-                return ColorTranslator.FromOle((int)color.Color);
+                return ColorTranslator.FromOle((int)Data.FormatColor.Color);
             }
             set
             {
-                var colorConvert = ColorTranslator.ToOle(value);
                 // The colour is written to the criterion's existing FormatColor object.
-                Data.FormatColor.Color = (double)colorConvert;
+                Data.FormatColor.Color = (double)ColorTranslator.ToOle(value);
             }
         }
 

@@ -11,21 +11,14 @@ namespace Board.Reporting.Excel.Interop
         {
             get
             {
-                FormatColor color = Data.BarColor;
                 // BarColor.Color comes back as a double holding an OLE colour value; it is
                 // narrowed to int before conversion.
-                return ColorTranslator.FromOle((int)(double)color.Color);
+                return ColorTranslator.FromOle((int)(double)Data.BarColor.Color);
             }
 
-            set
-            {
-                int color = ColorTranslator.ToOle(value);
-
-                // Writes go through the FormatColor object taken from the bar, so the change lands
-                // on the live data bar.
-                FormatColor c = Data.BarColor;
-                c.Color = (double)color;
-            }
+            // Writes go through the FormatColor object taken from the bar, so the change lands on
+            // the live data bar.
+            set { Data.BarColor.Color = (double)ColorTranslator.ToOle(value); }
         }
 
         internal InteropDatabarCondition(Databar data) : base(data)

@@ -9,16 +9,8 @@ namespace Board.Reporting.Excel.Interop
     {
         public ConditionValueType Type
         {
-            get
-            {
-                XlConditionValueTypes cvType = Data.Type;
-                return InteropConverters.ConditionValueType.ToGeneric(cvType);
-            }
-            set
-            {
-                XlConditionValueTypes cvType = InteropConverters.ConditionValueType.ToSpecific(value);
-                Data.Type = cvType;
-            }
+            get { return InteropConverters.ConditionValueType.ToGeneric(Data.Type); }
+            set { Data.Type = InteropConverters.ConditionValueType.ToSpecific(value); }
         }
 
         public FormatConditionOperator Operator
@@ -27,14 +19,9 @@ namespace Board.Reporting.Excel.Interop
             {
                 // The COM property is a plain int, so it is cast to the enum before conversion and
                 // cast back to int when set.
-                var fco = (XlFormatConditionOperator)Data.Operator;
-                return InteropConverters.FormatConditionOperator.ToGeneric(fco);
+                return InteropConverters.FormatConditionOperator.ToGeneric((XlFormatConditionOperator)Data.Operator);
             }
-            set
-            {
-                XlFormatConditionOperator fco = InteropConverters.FormatConditionOperator.ToSpecific(value);
-                Data.Operator = (int)fco;
-            }
+            set { Data.Operator = (int)InteropConverters.FormatConditionOperator.ToSpecific(value); }
         }
 
         public double Value

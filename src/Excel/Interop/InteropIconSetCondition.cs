@@ -25,16 +25,9 @@ namespace Board.Reporting.Excel.Interop
         {
             get
             {
-                BaseConverter<IconSet, XlIconSet> converter = InteropConverters.IconSet;
                 // The current set is identified by its numeric Id, which is cast directly to
                 // XlIconSet, so the Id must match an enum value for conversion.
-                int iconSetId = Data.IconSet.Id;
-
-                XlIconSet xIconSet = (XlIconSet) iconSetId;
-
-                IconSet RetVal = converter.ToGeneric(xIconSet);
-
-                return RetVal;
+                return InteropConverters.IconSet.ToGeneric((XlIconSet)Data.IconSet.Id);
             }
             set
             {

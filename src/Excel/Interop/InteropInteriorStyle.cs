@@ -13,11 +13,7 @@ namespace Board.Reporting.Excel.Interop
             // Excel returns the color as a double; it is narrowed to int for OLE conversion. For
             // example, OLE 255 yields pure red.
             get { return ColorTranslator.FromOle((int)(double)Data.Color); }
-            set
-            {
-                int ole  = ColorTranslator.ToOle(value);
-                Data.Color = (double)ole;
-            }
+            set { Data.Color = (double)ColorTranslator.ToOle(value); }
         }
 
         internal InteropInteriorStyle(Interior data) : base(data)

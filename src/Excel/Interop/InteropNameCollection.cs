@@ -35,8 +35,7 @@ namespace Board.Reporting.Excel.Interop
             // The rectangle is rebuilt from its corner cells on the sheet given by refersTo.Sheet,
             // so the name always covers a single contiguous block.
             Excel.Range fullRange = _collection.Application.Range[leftTop, rightBottom];
-            Excel.Name n = _collection.Add(name, fullRange);
-            return new InteropName(n);
+            return new InteropName(_collection.Add(name, fullRange));
         }
 
         public IEnumerator<IName> GetEnumerator()

@@ -88,24 +88,14 @@ namespace Board.Reporting.Excel.Interop {
             get {
                 // Excel returns the alignment as a boxed int, so it is cast to int first and then
                 // to Constants for the converter.
-                int xlHAlign = (int)Data.HorizontalAlignment;
-                return InteropConverters.HorizontalAlignment.ToGeneric((Constants)xlHAlign);
+                return InteropConverters.HorizontalAlignment.ToGeneric((Constants)(int)Data.HorizontalAlignment);
             }
-            set {
-                Constants xlHAlign = InteropConverters.HorizontalAlignment.ToSpecific(value);
-                Data.HorizontalAlignment = xlHAlign;
-            }
+            set { Data.HorizontalAlignment = InteropConverters.HorizontalAlignment.ToSpecific(value); }
         }
 
         public VerticalAlignment VerticalAlignment {
-            get {
-                int xlVAlign = (int)Data.VerticalAlignment;
-                return InteropConverters.VerticalAlignment.ToGeneric((Constants)xlVAlign);
-            }
-            set {
-                Constants xlVAlign = InteropConverters.VerticalAlignment.ToSpecific(value);
-                Data.VerticalAlignment = xlVAlign;
-            }
+            get { return InteropConverters.VerticalAlignment.ToGeneric((Constants)(int)Data.VerticalAlignment); }
+            set { Data.VerticalAlignment = InteropConverters.VerticalAlignment.ToSpecific(value); }
         }
 
         public IFormatConditionCollection FormatConditions {

@@ -100,9 +100,7 @@ namespace Board.Reporting.Excel.Interop {
 
             // Stores the application's Sheets collection as it was when this object was created;
             // Load does not refresh it.
-            InteropWorkbook instance = new InteropWorkbook(closeOnExit, excelIstanceHasBeenProvided, excelInstance, workbook, sheets);
-
-            return instance;
+            return new InteropWorkbook(closeOnExit, excelIstanceHasBeenProvided, excelInstance, workbook, sheets);
         }
         #endregion
 
