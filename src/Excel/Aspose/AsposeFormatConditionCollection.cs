@@ -59,9 +59,9 @@ namespace Board.Reporting.Excel.Aspose
 
       formatConditionCollection.AddArea(Data.ToCellArea());
 
-      int count = formatConditionCollection.AddCondition(type);
+      int conditionIndex = formatConditionCollection.AddCondition(type);
 
-      FormatCondition condition = formatConditionCollection[count];
+      FormatCondition condition = formatConditionCollection[conditionIndex];
 
       // StopIfTrue is set on every condition created here, so lower-priority rules on the same
       // cells are skipped once this one matches.

@@ -24,8 +24,8 @@ namespace Board.Reporting.Excel.Aspose
     {
       // The generic range is 1-based while the library is 0-based, so both coordinates are shifted
       // down by one.
-      int count = _worksheet.Pictures.Add(range.Row - 1, range.Column - 1, stream);
-      Picture picture = _worksheet.Pictures[count];
+      int index = _worksheet.Pictures.Add(range.Row - 1, range.Column - 1, stream);
+      Picture picture = _worksheet.Pictures[index];
 
       return new AsposePicture(_worksheet, picture);
     }

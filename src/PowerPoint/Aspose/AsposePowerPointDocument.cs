@@ -74,13 +74,13 @@ namespace Board.Reporting.PowerPoint.Aspose
             var shape = slide.GetContentPlaceholder();
             var image = _presentation.Images.AddImage(source.Stream);
 
-            var speakerNotesWidth = ConvertUtil.PointToPixel(shape.Width);
-            var speakerNotesHeight = ConvertUtil.PointToPixel(shape.Height);
+            var placeholderWidth = ConvertUtil.PointToPixel(shape.Width);
+            var placeholderHeight = ConvertUtil.PointToPixel(shape.Height);
 
             // Fits the image into the placeholder, measured in pixels like the source size; a zero
             // origin size would give infinity here.
-            var scaleX = speakerNotesWidth/source.OriginWidth;
-            var scaleY = speakerNotesHeight/source.OriginHeight;
+            var scaleX = placeholderWidth/source.OriginWidth;
+            var scaleY = placeholderHeight/source.OriginHeight;
             // Capped at 1 so images are only shrunk, never enlarged; e.g. a 2000 px wide image in
             // a 1000 px box gets 0.5.
             var scale = (float) Math.Min(Math.Min(scaleX, scaleY), 1);
