@@ -49,7 +49,7 @@ namespace Board.Reporting.Excel
         {
             // Unmapped values fall back to the pair whose generic side equals the default, in both
             // directions.
-            var tuple = _converters.FirstOrDefault(_ => _.Item2.Equals(specific)) ?? GetDefault();
+            var tuple = _converters.FirstOrDefault(pair => pair.Item2.Equals(specific)) ?? GetDefault();
 
             if (tuple == null)
             {
@@ -63,7 +63,7 @@ namespace Board.Reporting.Excel
 
         public TSpecific ToSpecific(TGeneric generic)
         {
-            var tuple = _converters.FirstOrDefault(_ => _.Item1.Equals(generic)) ?? GetDefault();
+            var tuple = _converters.FirstOrDefault(pair => pair.Item1.Equals(generic)) ?? GetDefault();
 
             if (tuple == null)
             {
@@ -79,7 +79,7 @@ namespace Board.Reporting.Excel
             {
                 // The default is found by its generic value, so it must also be added as a pair to
                 // be of use.
-                return _converters.FirstOrDefault(_ => _.Item1.Equals(Default));
+                return _converters.FirstOrDefault(pair => pair.Item1.Equals(Default));
             }
 
             return null;

@@ -187,8 +187,8 @@ namespace Aspose.Pdf
             }
             catch
             {
-                var temp = page.BuildHeaderFooterTable(value);
-                foreach (Cell cell in temp.Rows[0].Cells)
+                var measuredTable = page.BuildHeaderFooterTable(value);
+                foreach (Cell cell in measuredTable.Rows[0].Cells)
                 {
                     if (cell.Paragraphs.Count > 0)
                     {
@@ -199,7 +199,7 @@ namespace Aspose.Pdf
                         }
                     }
                 }
-                height = temp.GetHeight();
+                height = measuredTable.GetHeight();
             }
 
             return table;

@@ -53,8 +53,8 @@ namespace Board.Reporting.Excel.Interop
         /// </summary>
         IEnumerable<ICustomDocumentProperty> GetEnumerable()
         {
-            foreach (dynamic i in Dyn)
-                yield return new InteropCustomDocumentProperty(i);
+            foreach (dynamic property in Dyn)
+                yield return new InteropCustomDocumentProperty(property);
         }
     }
 }

@@ -53,8 +53,8 @@ namespace Board.Reporting.Excel.Interop
         /// </summary>
         IEnumerable<ICustomProperty> GetEnumerable()
         {
-            foreach (CustomProperty i in _worksheet.CustomProperties)
-                yield return new InteropCustomProperty(i);
+            foreach (CustomProperty property in _worksheet.CustomProperties)
+                yield return new InteropCustomProperty(property);
         }
     }
 }

@@ -66,9 +66,9 @@ namespace Board.Reporting.PowerPoint.Aspose
             {
                 for (int x = 0; x < bmp1.Width; x++)
                 {
-                    for (int j = 0; j < bmp1.Height; j++)
+                    for (int y = 0; y < bmp1.Height; y++)
                     {
-                        if (bmp1.GetPixel(x, j) != bmp2.GetPixel(x, j))
+                        if (bmp1.GetPixel(x, y) != bmp2.GetPixel(x, y))
                         {
                             result = false;
                             cancel = true;

@@ -26,16 +26,16 @@ namespace Board.Reporting.Word.Aspose.Worksheet
 
         public ICheckBox Add(IRange range, int height, int width)
         {
-            var asPoseRange = range as AsposeRange;
-            if (asPoseRange == null)
+            var asposeRange = range as AsposeRange;
+            if (asposeRange == null)
             {
                 // Any other range type cannot reach table cells and is rejected.
                 throw new NotImplementedException();
             }
 
-            var asPoseCheckBox = new AsposeCheckBox(_builder, asPoseRange, width, height);
-            _cache.Add(asPoseCheckBox);
-            return asPoseCheckBox;
+            var asposeCheckBox = new AsposeCheckBox(_builder, asposeRange, width, height);
+            _cache.Add(asposeCheckBox);
+            return asposeCheckBox;
         }
 
         public IEnumerator<ICheckBox> GetEnumerator()

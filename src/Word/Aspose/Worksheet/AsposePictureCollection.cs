@@ -27,16 +27,16 @@ namespace Board.Reporting.Word.Aspose.Worksheet
 
         public IPicture Add(IRange range, Stream stream)
         {
-            var asPoseRange = range as AsposeRange;
-            if (asPoseRange == null)
+            var asposeRange = range as AsposeRange;
+            if (asposeRange == null)
             {
                 // Any other range type cannot reach table cells and is rejected.
                 throw new NotImplementedException();
             }
 
-            var asPosePicture = new AsposePicture(_builder, asPoseRange, stream);
-            _cache.Add(asPosePicture);
-            return asPosePicture;
+            var asposePicture = new AsposePicture(_builder, asposeRange, stream);
+            _cache.Add(asposePicture);
+            return asposePicture;
         }
 
         public IEnumerator<IPicture> GetEnumerator()

@@ -80,9 +80,9 @@ namespace Board.Reporting.Word.Aspose.Worksheet
             {
                 // Only runs that already exist are styled; text added to the cells later keeps its
                 // own font.
-                foreach (global::Aspose.Words.Run i in cell.GetChildNodes(global::Aspose.Words.NodeType.Run, true))
+                foreach (global::Aspose.Words.Run run in cell.GetChildNodes(global::Aspose.Words.NodeType.Run, true))
                 {
-                    i.Font.Set(_value);
+                    run.Font.Set(_value);
                 }
             });
         }
