@@ -1,4 +1,5 @@
 using Aspose.Pdf.Text;
+using Board.Reporting.Pdf.Aspose;
 using Board.Reporting.Report;
 using System;
 using System.Drawing;
@@ -195,7 +196,7 @@ namespace Aspose.Pdf
                         var text = cell.Paragraphs[0] as Text.TextFragment;
                         if (text != null)
                         {
-                            text.Text = text.Text.Replace(@"$p", page.Number.ToString()).Replace(@"$P", pageCount.ToString());
+                            text.Text = text.Text.Replace(AsposePdfConsts.ScriptCommandForCurrentPageNumber, page.Number.ToString()).Replace(AsposePdfConsts.ScriptCommandForTotalNumberOfPages, pageCount.ToString());
                         }
                     }
                 }
@@ -254,8 +255,8 @@ namespace Aspose.Pdf
             cell.Paragraphs.Add(text);
             // This rewrites the placeholder text itself, so a placeholder reused later carries $p
             // and $P rather than the original tokens.
-            value.Text = Regex.Replace(value.Text, @"@PageNumber", @"$p", RegexOptions.IgnoreCase);
-            value.Text = Regex.Replace(value.Text, @"@TotalPageNumber", @"$P", RegexOptions.IgnoreCase);
+            value.Text = Regex.Replace(value.Text, PaperReportConsts.ScriptCommandForCurrentPageNumber, AsposePdfConsts.ScriptCommandForCurrentPageNumber, RegexOptions.IgnoreCase);
+            value.Text = Regex.Replace(value.Text, PaperReportConsts.ScriptCommandForTotalNumberOfPages, AsposePdfConsts.ScriptCommandForTotalNumberOfPages, RegexOptions.IgnoreCase);
             text.Text = value.Text;
             text.TextState.SetFont(value.Font);
         }
