@@ -121,7 +121,7 @@ namespace Aspose.Words
 
             // Each cell gets a third of the full page width, rounded down, so margins are not
             // subtracted; a width of 595 gives 198 per cell.
-            var placeholderWidth = Math.Floor((builder.PageSetup.PageWidth)/(double)3);
+            var placeholderWidth = Math.Floor(builder.PageSetup.PageWidth / 3);
             left.CellFormat.Width = placeholderWidth;
             center.CellFormat.Width = placeholderWidth;
             right.CellFormat.Width = placeholderWidth;
