@@ -4,7 +4,6 @@ using Border = Microsoft.Office.Interop.Excel.Border;
 using Borders = Microsoft.Office.Interop.Excel.Borders;
 using FormatConditions = Microsoft.Office.Interop.Excel.FormatConditions;
 using Interior = Microsoft.Office.Interop.Excel.Interior;
-using RowMatchConditionEnum = Microsoft.Office.Interop.Excel.XlFormatConditionOperator;
 using UnderlineStyle = Microsoft.Office.Interop.Excel.XlUnderlineStyle;
 
 namespace Board.Reporting.Excel.Interop {
