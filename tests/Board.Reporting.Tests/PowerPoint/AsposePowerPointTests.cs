@@ -16,7 +16,7 @@ namespace Board.Reporting.Tests.PowerPoint
     public class AsposePowerPointTests : TempFolderTests
     {
         [Fact]
-        public void S1_Deck_SavesImageTextAndSectionSlidesToFileAndStream()
+        public void Deck_SavesImageTextAndSectionSlidesToFileAndStream()
         {
             var document = new AsposePowerPointDocument();
             document.Add(Image(100, 50, Color.Green, annotation: "<p>First</p><p>Second</p>"));
@@ -67,7 +67,7 @@ namespace Board.Reporting.Tests.PowerPoint
         }
 
         [Fact]
-        public void S2_Compare_NamesTheFirstDifference()
+        public void Compare_NamesTheFirstDifference()
         {
             var deck = Save("deck", Image(40, 30, Color.Red), new PowerPointTextSource { Name = "Text", Content = "A" }, Image(40, 30, Color.Blue, annotation: "<p>Note</p>"));
             var copy = Save("copy", Image(40, 30, Color.Red), new PowerPointTextSource { Name = "Text", Content = "A" }, Image(40, 30, Color.Blue, annotation: "<p>Note</p>"));

@@ -143,7 +143,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         [InlineData(PdfWorkbookFitMode.None, false, false)]
         [InlineData(PdfWorkbookFitMode.FitToPage, true, true)]
         [InlineData(PdfWorkbookFitMode.FitColsToPage, false, true)]
-        public void W9_SaveToPdf_SectionFitModesAndPrintTitles(PdfWorkbookFitMode mode, bool onePage, bool allColumnsOnEachPage)
+        public void SaveToPdf_SectionFitModesAndPrintTitles(PdfWorkbookFitMode mode, bool onePage, bool allColumnsOnEachPage)
         {
             using (var book = new AsposeWorkbook())
             {

@@ -13,7 +13,7 @@ using Xunit;
 namespace Board.Reporting.Tests.Excel.Aspose
 {
     /// <summary>
-    /// One test a job (W1..W10), through AsposeWorkbook as a caller uses it.
+    /// One test a job, through AsposeWorkbook as a caller uses it.
     /// </summary>
     public partial class AsposeWorkbookTests : TempFolderTests
     {
@@ -28,7 +28,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         internal static IRange Area(IWorksheet sheet, int row1, int col1, int row2, int col2) => sheet.Cells[sheet.GetCell(row1, col1), sheet.GetCell(row2, col2)];
 
         [Fact]
-        public void W1_Sheets_AddFindRenameDeleteSaveAndLoad()
+        public void Sheets_AddFindRenameDeleteSaveAndLoad()
         {
             var path = PathOf("w1.xlsx");
             using (var book = new AsposeWorkbook())
@@ -57,7 +57,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W2_Values_ArrayPaddingFormulaClearAndRanges()
+        public void Values_ArrayPaddingFormulaClearAndRanges()
         {
             using (var book = new AsposeWorkbook())
             {
@@ -91,7 +91,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W3_Formatting_ReadsBackAndSurvivesSave()
+        public void Formatting_ReadsBackAndSurvivesSave()
         {
             var path = PathOf("w3.xlsx");
             using (var book = new AsposeWorkbook())
@@ -145,7 +145,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W4_ConditionalFormats_AddEnumeratePriorityAndDelete()
+        public void ConditionalFormats_AddEnumeratePriorityAndDelete()
         {
             var path = PathOf("w4.xlsx");
             using (var book = new AsposeWorkbook())
@@ -202,7 +202,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W4_ValidationDelete_KeepsTheRestOfTheValidatedRange()
+        public void ValidationDelete_KeepsTheRestOfTheValidatedRange()
         {
             var path = PathOf("w4v.xlsx");
             using (var source = new XLWorkbook())
@@ -223,7 +223,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W5_Names_AddEnumerateRefersToAndDelete()
+        public void Names_AddEnumerateRefersToAndDelete()
         {
             using (var book = new AsposeWorkbook())
             {
@@ -242,7 +242,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W6_Properties_DocumentAndSheet_SurviveSaveAndLoad()
+        public void Properties_DocumentAndSheet_SurviveSaveAndLoad()
         {
             var path = PathOf("w6.xlsx");
             var text = new string('x', 300) + new string('y', 300);
@@ -268,7 +268,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W7_PicturesAndCheckBoxes_AtACell()
+        public void PicturesAndCheckBoxes_AtACell()
         {
             using (var book = new AsposeWorkbook())
             using (var image = new MemoryStream())
@@ -308,7 +308,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W8_ImportDataTable_AndFreezePanes()
+        public void ImportDataTable_AndFreezePanes()
         {
             var path = PathOf("w8.xlsx");
             var table = new DataTable();
@@ -337,7 +337,7 @@ namespace Board.Reporting.Tests.Excel.Aspose
         }
 
         [Fact]
-        public void W10_Application_CultureScreenUpdatingAndLicence()
+        public void Application_CultureScreenUpdatingAndLicence()
         {
             using (var book = new AsposeWorkbook())
             {

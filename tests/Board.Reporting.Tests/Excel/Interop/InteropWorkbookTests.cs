@@ -15,11 +15,11 @@ using VerticalAlignment = Board.Reporting.Excel.VerticalAlignment;
 
 namespace Board.Reporting.Tests.Excel.Interop
 {
-    // One test a job (X1-X5), each through InteropWorkbook over the Excel stand-in handed in.
+    // One test a job, each through InteropWorkbook over the Excel stand-in handed in.
     public class InteropWorkbookTests : TempFolderTests
     {
         [Fact]
-        public void X1_Sheets_SaveAndLoad()
+        public void Sheets_SaveAndLoad()
         {
             var workbook = InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application());
             var sheets = workbook.Worksheets;
@@ -55,7 +55,7 @@ namespace Board.Reporting.Tests.Excel.Interop
         }
 
         [Fact]
-        public void X2_ValuesAndRanges()
+        public void ValuesAndRanges()
         {
             var sheet = InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application()).Worksheets[1];
             var block = sheet.Range[sheet.GetCell(2, 2), sheet.GetCell(3, 4)];
@@ -79,7 +79,7 @@ namespace Board.Reporting.Tests.Excel.Interop
         }
 
         [Fact]
-        public void X2_Formatting()
+        public void Formatting()
         {
             var workbook = InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application());
             var sheet = workbook.Worksheets[1];
@@ -142,7 +142,7 @@ namespace Board.Reporting.Tests.Excel.Interop
         }
 
         [Fact]
-        public void X3_ConditionalFormatsAndValidation()
+        public void ConditionalFormatsAndValidation()
         {
             using (var source = new XLWorkbook())
             {
@@ -201,7 +201,7 @@ namespace Board.Reporting.Tests.Excel.Interop
         }
 
         [Fact]
-        public void X4_NamesAndProperties()
+        public void NamesAndProperties()
         {
             var workbook = InteropWorkbook.Create(new Microsoft.Office.Interop.Excel.Application());
             var sheet = workbook.Worksheets.Add("My Data");
@@ -243,7 +243,7 @@ namespace Board.Reporting.Tests.Excel.Interop
         }
 
         [Fact]
-        public void X5_FreezePanesApplicationAndWrap()
+        public void FreezePanesApplicationAndWrap()
         {
             var excel = new Microsoft.Office.Interop.Excel.Application();
             var workbook = InteropWorkbook.Create(excel);
