@@ -209,23 +209,23 @@ namespace Board.Reporting.Pdf.Aspose
                 VerticalAlignment = VerticalAlignment.Center
             };
 
-            var row1 = table.Rows.Add();
-            var fragment1 = new TextFragment(source.Title);
-            fragment1.TextState.SetFont(source.TitleFont);
-            fragment1.TextState.HorizontalAlignment = HorizontalAlignment.Center;
-            row1.Cells.Add().Paragraphs.Add(fragment1);
+            var titleRow = table.Rows.Add();
+            var title = new TextFragment(source.Title);
+            title.TextState.SetFont(source.TitleFont);
+            title.TextState.HorizontalAlignment = HorizontalAlignment.Center;
+            titleRow.Cells.Add().Paragraphs.Add(title);
 
-            var row2 = table.Rows.Add();
-            var fragment2 = new TextFragment(source.SubTitle)
+            var subTitleRow = table.Rows.Add();
+            var subTitle = new TextFragment(source.SubTitle)
             {
                 Margin =
                 {
                     Top = 16
                 }
             };
-            fragment2.TextState.SetFont(source.SubTitleFont);
-            fragment2.TextState.HorizontalAlignment = HorizontalAlignment.Center;
-            row2.Cells.Add().Paragraphs.Add(fragment2);
+            subTitle.TextState.SetFont(source.SubTitleFont);
+            subTitle.TextState.HorizontalAlignment = HorizontalAlignment.Center;
+            subTitleRow.Cells.Add().Paragraphs.Add(subTitle);
 
             var tableHeight = table.GetHeight();
             // Centres the two-row table vertically; the height is measured before the table is
