@@ -146,10 +146,10 @@ namespace Board.Reporting.Excel.Aspose
 		        // Turning off percent scaling lets the FitToPages values below take effect.
 		        w.PageSetup.IsPercentScale = false;
 
-		        int row, column, row2, column2;
+		        int row, column, frozenRows, frozenColumns;
 		        // The frozen rows and columns become repeated print titles. Example: panes frozen
 		        // at row 2, column 1 give title rows $1:$2 and title column $A:$A.
-		        if (w.GetFreezedPanes(out row, out column, out row2, out column2))
+		        if (w.GetFreezedPanes(out row, out column, out frozenRows, out frozenColumns))
 		        {
 			        // Zero frozen columns means no title columns are set.
 			        if (column > 0)
